@@ -1,0 +1,43 @@
+using roaster_core.InterfaceLibrary.AutomationDirect.LSRModbus.Blocks;
+using roaster_core.InterfaceLibrary.AutomationDirect.LSRModbus.Connections;
+using roaster_core.InterfaceLibrary.AutomationDirect.Tag;
+using roaster_core.InterfaceLibrary.Common;
+using roaster_core.Utils;
+using RalrinorLoggingStatic;
+
+namespace roaster_core.InterfaceLibrary.AutomationDirect.LSRModbus.MB_Types
+{
+	public class MB_HoldingRegsters : MB_UshortBlock
+	{
+		public MB_HoldingRegsters(MB_Connection LSRConnection)
+			: base(LSRConnection, 0)
+		{
+			_startAddrRange = 0;
+			_endAddrRange = 9999;
+			// Register blocks are capped at 120 per read, below the Modbus limit of 125.
+			_maxAddrRange = 120;
+			_maxBlockRange = _maxAddrRange;
+		}
+		protected override bool BlockPollDevice()
+		{
+
+			if (_lconn == null)
+			{
+				LLog.AppLog.Error("MB_HoldingRegsters-BlockPollDevice: Comms Connection is null.");
+				return false;
+			}
+			MB_TCPConnection lsrmbConn = (MB_TCPConnection)_lconn;
+			if (lsrmbConn == null || !lsrmbConn.IsConnected)
+			{
+				LLog.AppLog.Error("MB_HoldingRegsters-BlockPollDevice read holding registers is not connected.");
+				return false;
+			}
+			
+			// The cast throws if the connection is not an MB_TCPConnection. The block result
+			// follows the connection's error flag.
+			_elementArray = lsrmbConn.ReadHoldingRegisters(_blockStartAddr, BlockAddressSpan);
+
+			return !lsrmbConn.CommunicationError;
+		}
+	}
+}

@@ -1,0 +1,14 @@
+using roaster_core.Enumerations;
+
+namespace roaster_core.InterfaceLibrary.Polling
+{
+    /// <summary>
+    /// Has no members yet.
+    /// </summary>
+    public class PollingClass
+    {
+        public PollingClass()
+        {
+        }
+    }
+}
