@@ -1,5 +1,4 @@
 using LoringLoggingStatic;
-using LoringUtilDotNet;
 using roaster_core.InterfaceLibrary.DataAq;
 using roaster_core.Models;
 using System;

@@ -1,5 +1,4 @@
 using LoringLoggingStatic;
-using MathNet.Filtering;
 using MathNet.Numerics.Interpolation;
 using MathNet.Numerics.RootFinding;
 using roaster_core.InterfaceLibrary.Common;
@@ -16,7 +15,6 @@ namespace roaster_core.FileFormats
         private List<double> _tempsInDegrees = new List<double>();
         private List<double> _timeInMinutes;
         private const int RORPOINTS2CUT = 0;
-        private OnlineFilter _denoise = OnlineFilter.CreateDenoise(0);
 
         private List<double> _rorRawTimeCurve = new List<double>();
         private List<double> _rorRawTempCurve = new List<double>();

@@ -1,6 +1,5 @@
 using roaster_core.InterfaceLibrary.DataAq;
 using roaster_core.InterfaceLibrary.AutomationDirect.Roasters;
-using roaster_core.InterfaceLibrary.AutomationDirect.XGC;
 using roaster_core.InterfaceLibrary.Device;
 using roaster_core.InterfaceLibrary.Polling;
 using roaster_core.Models;

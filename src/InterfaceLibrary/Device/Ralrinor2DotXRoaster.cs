@@ -1,5 +1,4 @@
 using roaster_core.InterfaceLibrary.AutomationDirect.Roasters;
-using roaster_core.InterfaceLibrary.AutomationDirect.XGC;
 using roaster_core.InterfaceLibrary.Beijer;
 using roaster_core.InterfaceLibrary.Device;
 

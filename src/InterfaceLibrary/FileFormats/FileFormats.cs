@@ -8,7 +8,6 @@ using System.Linq;
 namespace roaster_core.InterfaceLibrary.FileFormats
 {
 	using LSRBeijeriXCFLib;
-	using MathNet.Filtering;
 	using MathNet.Numerics.Interpolation;
 
 	[Serializable]
@@ -108,7 +107,6 @@ namespace roaster_core.InterfaceLibrary.FileFormats
 		List<double> _flttempsInDegrees;
 		List<double> _tempsInDegrees = new List<double>();
 
-		OnlineFilter _denoise = OnlineFilter.CreateDenoise(2);
 		List<double> _rorRawTimeCurve = new List<double>();
 		List<double> _rorRawTempCurve = new List<double>();
 		List<double> _rorOutputTimeCurve = new List<double>();

@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Runtime.CompilerServices;
-using roaster_core.InterfaceLibrary.FileFormats.JSONableobjects;
-using roaster_core.InterfaceLibrary.FileFormats.converter;
 using LSRBeijeriXCFLib;
 using System.Linq;
 

@@ -7,7 +7,6 @@ using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
 using roaster_core.InterfaceLibrary.NetworkUtils;
-using roaster_core.Library;
 
 namespace roaster_core.InterfaceLibrary.NORVIDORConnections
 {

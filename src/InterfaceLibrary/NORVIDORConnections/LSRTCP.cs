@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
-using roaster_core.Library;
 
 
 namespace roaster_core.InterfaceLibrary.NORVIDORConnections

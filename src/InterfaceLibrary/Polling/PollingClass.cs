@@ -1,4 +1,3 @@
-using roaster_core.Enumerations;
 
 namespace roaster_core.InterfaceLibrary.Polling
 {

@@ -8,7 +8,6 @@ using StringSplitOptions = System.StringSplitOptions;
 using roaster_core.InterfaceLibrary.AutomationDirect.Tag;
 using roaster_core.InterfaceLibrary.Common;
 using roaster_core.InterfaceLibrary.AutomationDirect.LSRModbus.Connections;
-using roaster_core.Hardware.BeijerE700;
 
 namespace roaster_core.InterfaceLibrary.AutomationDirect.H2Tags
 {

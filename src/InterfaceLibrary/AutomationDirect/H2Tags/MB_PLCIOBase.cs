@@ -1,5 +1,4 @@
 using roaster_core.InterfaceLibrary.AutomationDirect.NORVIDORModbus.Connections;
-using roaster_core.InterfaceLibrary.AutomationDirect.NORVIDORModbus.Stores;
 using NORVIDORModbus = roaster_core.InterfaceLibrary.AutomationDirect.NORVIDORModbus;
 using Tag = roaster_core.InterfaceLibrary.AutomationDirect.Tag;
 using System;

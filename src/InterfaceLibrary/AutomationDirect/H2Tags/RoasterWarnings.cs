@@ -1,7 +1,6 @@
 using roaster_core.Globals;
 using roaster_core.InterfaceLibrary.AutomationDirect.LSRModbus.Connections;
 using roaster_core.InterfaceLibrary.AutomationDirect.LSRModbus.MB_Types;
-using roaster_core.InterfaceLibrary.AutomationDirect.Supporting;
 using roaster_core.InterfaceLibrary.AutomationDirect.Tag;
 using roaster_core.InterfaceLibrary.Common;
 using System.Collections.Generic;

@@ -2,7 +2,7 @@ using roaster_core.Globals;
 using roaster_core.InterfaceLibrary.AutomationDirect.LSRModbus.Connections;
 using roaster_core.InterfaceLibrary.AutomationDirect.LSRModbus.TagDefs;
 using roaster_core.InterfaceLibrary.AutomationDirect.Roasters;
-using roaster_core.InterfaceLibrary.AutomationDirect.Roasters.HBRoaster;
+using static roaster_core.InterfaceLibrary.AutomationDirect.Roasters.HBRoaster;
 using roaster_core.InterfaceLibrary.AutomationDirect.Tag;
 
 namespace roaster_core.InterfaceLibrary.AutomationDirect.LSRModbus.MB_Types

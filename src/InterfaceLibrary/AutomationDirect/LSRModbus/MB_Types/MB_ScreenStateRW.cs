@@ -2,7 +2,7 @@ using RalrinorLoggingStatic;
 using roaster_core.Globals;
 using roaster_core.InterfaceLibrary.AutomationDirect.LSRModbus.Connections;
 using roaster_core.InterfaceLibrary.AutomationDirect.Roasters;
-using roaster_core.InterfaceLibrary.AutomationDirect.Roasters.HBRoaster;
+using static roaster_core.InterfaceLibrary.AutomationDirect.Roasters.HBRoaster;
 using roaster_core.InterfaceLibrary.AutomationDirect.Tag;
 using roaster_core.InterfaceLibrary.LSRConnections;
 

@@ -3,7 +3,6 @@ using System.Net;
 using System.Net.NetworkInformation;
 using RalrinorLoggingStatic;
 using roaster_core.InterfaceLibrary.NORVIDORConnections;
-using roaster_core.InterfaceLibrary.Ethernet;
 using NModbus;
 using NModbus.Device;
 using System.Net.Sockets;

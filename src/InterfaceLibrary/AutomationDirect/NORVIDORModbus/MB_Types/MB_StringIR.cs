@@ -1,5 +1,3 @@
-using roaster_core.InterfaceLibrary.AutomationDirect.Base;
-using roaster_core.InterfaceLibrary.AutomationDirect.NORVIDORModbus.BlockManagement;
 using roaster_core.InterfaceLibrary.AutomationDirect.NORVIDORModbus.Connections;
 using roaster_core.InterfaceLibrary.AutomationDirect.Tag;
 

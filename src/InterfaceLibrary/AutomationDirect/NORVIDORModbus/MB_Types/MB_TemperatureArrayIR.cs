@@ -4,8 +4,6 @@ using System.Globalization;
 
 using NORVIDORBeijeriXCFLib.Globals;
 
-using roaster_core.InterfaceLibrary.AutomationDirect.Base;
-using roaster_core.InterfaceLibrary.AutomationDirect.NORVIDORModbus.BlockManagement;
 using roaster_core.InterfaceLibrary.AutomationDirect.NORVIDORModbus.Connections;
 using roaster_core.InterfaceLibrary.AutomationDirect.Tag;
 

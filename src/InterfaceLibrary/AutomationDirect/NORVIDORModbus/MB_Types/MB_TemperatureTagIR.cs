@@ -3,8 +3,6 @@ using System.Globalization;
 
 using NORVIDORBeijeriXCFLib.Globals;
 
-using roaster_core.InterfaceLibrary.AutomationDirect.Base;
-using roaster_core.InterfaceLibrary.AutomationDirect.NORVIDORModbus.TagDefs;
 
 namespace roaster_core.InterfaceLibrary.AutomationDirect.NORVIDORModbus.MB_Types;
 

@@ -1,6 +1,5 @@
 using System.Diagnostics;
 
-using roaster_core.InterfaceLibrary.AutomationDirect.NORVIDORModbus.BlockManagement;
 using roaster_core.InterfaceLibrary.AutomationDirect.NORVIDORModbus.Connections;
 using roaster_core.InterfaceLibrary.AutomationDirect.Tag;
 using roaster_core.Utils;
