@@ -9,3 +9,4 @@ global using roaster_core.InterfaceLibrary.AutomationDirect.LSRModbus.TagDefs;
 global using roaster_core.InterfaceLibrary.AutomationDirect.NORVIDORModbus.Connections;
 global using roaster_core.InterfaceLibrary.AutomationDirect.NORVIDORModbus.MB_Types;
 global using roaster_core.InterfaceLibrary.LSRConnections;
+global using roaster_core.InterfaceLibrary.NORVIDORConnections;

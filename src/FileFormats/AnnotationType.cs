@@ -27,5 +27,8 @@ namespace roaster_core.FileFormats
 
         [Description("2nd Crack")]
         SECOND_CRACK,
+
+        [Description("")]
+        TICK,
     }
 }

@@ -1,5 +1,5 @@
 using NotVisualBasic.FileIO;
-using NORVIDORBeijeriXCFLib;
+using LSRBeijeriXCFLib;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -8,7 +8,7 @@ using System.Linq;
 
 namespace roaster_core.FileFormats
 {
-    public class Beijer1xBaselineRecipe : NORVIDORLegacyRecipeFiles
+    public class Beijer1xBaselineRecipe : LSRLegacyRecipeFiles
     {
 
         public Beijer1xBaselineRecipe(Stream                  Stream2Open = null,
@@ -27,14 +27,14 @@ namespace roaster_core.FileFormats
         /// 385 becomes 3850, clamped to ushort by Int2Ushort. The 300 zero words pad the curve and
         /// make sure a zero terminator exists.
         /// </summary>
-        public override NORVIDORRoastRecipe Convert()
+        public override LSRRoastRecipe Convert()
         {
             List<UInt16> lcurve = new List<UInt16>(_recipeWords).
                 Select(r => r * 10).
                 ToList().
                 ConvertAll(Int2Ushort);
             lcurve.AddRange(new UInt16[300]);
-            NORVIDORRoastRecipe Recipe = new NORVIDORRoastRecipe(lcurve.ToArray());
+            LSRRoastRecipe Recipe = new LSRRoastRecipe(lcurve.ToArray());
 
             Recipe.BatchSize = 300;
 
@@ -119,7 +119,7 @@ namespace roaster_core.FileFormats
                 && HeaderRow[3] == "200")
             {
                 _fileTypeCorrect = true;
-                _format = NORVIDORFilesBase.NORVIDORFormatTypes.Beijer1xBaselineRecipe;
+                _format = LSRFilesBase.LSRFormatTypes.Beijer1xBaselineRecipe;
 
                 Int32 WordCount = Int32.Parse(HeaderRow[3]);
                 Int32         i = 0;

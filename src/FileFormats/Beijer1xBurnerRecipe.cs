@@ -1,5 +1,5 @@
 using NotVisualBasic.FileIO;
-using NORVIDORBeijeriXCFLib;
+using LSRBeijeriXCFLib;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -8,7 +8,7 @@ using System.Linq;
 
 namespace roaster_core.FileFormats
 {
-    public class Beijer1xBurnerRecipe : NORVIDORLegacyRecipeFiles
+    public class Beijer1xBurnerRecipe : LSRLegacyRecipeFiles
     {
         public Beijer1xBurnerRecipe(     Stream Stream2Open = null,
                                          String Path2Stream = null)
@@ -50,7 +50,7 @@ namespace roaster_core.FileFormats
                 && HeaderRow[0] == "V5000"
                 && HeaderRow[3] == "206")  //test for 216 splits UW version field... keep to minimal word count test.
             {
-                _format = NORVIDORFilesBase.NORVIDORFormatTypes.Beijer1xBurnerRecipe;
+                _format = LSRFilesBase.LSRFormatTypes.Beijer1xBurnerRecipe;
 
 
                 Int32 WordCount = Int32.Parse(HeaderRow[3]);
@@ -94,10 +94,10 @@ namespace roaster_core.FileFormats
             return _fileTypeCorrect;
         }
 
-        public override NORVIDORRoastRecipe Convert()
+        public override LSRRoastRecipe Convert()
         {
 
-            NORVIDORBeijeriXCFLib.NORVIDORRoastRecipe Recipe = null;
+            LSRBeijeriXCFLib.LSRRoastRecipe Recipe = null;
             // The 416-word layout has baseline words 216–415 (×10), burner 102–149 and
             // temperatures 2–49 (×10). Each schedule is padded to 50 entries, followed by 200
             // spare words.
@@ -123,7 +123,7 @@ namespace roaster_core.FileFormats
                 lcurve.AddRange(new UInt16[200]);
 
 
-                Recipe = new NORVIDORBeijeriXCFLib.NORVIDORRoastRecipe(lcurve.ToArray());
+                Recipe = new LSRBeijeriXCFLib.LSRRoastRecipe(lcurve.ToArray());
                 // Word 213 is first crack in minutes. For example, 9 gives 540 s. This value is
                 // overwritten below by the "00:00" assignment.
                 if (_recipeWords[213] > 0)
@@ -134,7 +134,7 @@ namespace roaster_core.FileFormats
             }
             else if (_recipeWords.Count == 206)
             {
-                Recipe = new NORVIDORRoastRecipe(true);
+                Recipe = new LSRRoastRecipe(true);
 
                 Recipe.RecipeBurnerSchedule = _recipeWords.GetRange(102, 48);
                 Recipe.RecipeBurnerSchedule.Add(0);
@@ -224,12 +224,12 @@ namespace roaster_core.FileFormats
                     Recipe.RecipeBurnerSchedule[i] = 0;
                 if (Recipe.TemperatureSchedule[i] < 0 || Recipe.TemperatureSchedule[i] > 5000)
                 {
-                    Recipe.TemperatureSchedule[i] = (UInt16)Math.Max(Math.Min(Recipe.TemperatureSchedule[i], 5000), 1);
+                    Recipe.TemperatureSchedule[i] = (UInt16)Math.Max(Math.Min((int)Recipe.TemperatureSchedule[i], 5000), 1);
                     if (Recipe.RecipeBurnerSchedule[i] < 20)
                         Recipe.RecipeBurnerSchedule[i] = 20;
                 }
                 else if (Recipe.TemperatureSchedule[i] > 0)
-                    Recipe.RecipeBurnerSchedule[i] = (UInt16)Math.Max(Math.Min(Recipe.RecipeBurnerSchedule[i], 100), 20);
+                    Recipe.RecipeBurnerSchedule[i] = (UInt16)Math.Max(Math.Min((int)Recipe.RecipeBurnerSchedule[i], 100), 20);
             }
             return Recipe;
         }

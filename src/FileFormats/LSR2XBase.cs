@@ -16,7 +16,7 @@ namespace roaster_core.FileFormats
         {
         }
 
-        public LSR2XBase():base(null)
+        public LSR2XBase():base((Stream)null)
         {
             
         }

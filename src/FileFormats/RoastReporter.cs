@@ -261,6 +261,14 @@ namespace roaster_core.FileFormats
         }
 
         /// <summary>
+        /// Roast reports are written by the recorder, not saved from here.
+        /// </summary>
+        protected override void SaveFile(FileInfo FileNew)
+        {
+            throw new NotSupportedException("Roast reports cannot be saved.");
+        }
+
+        /// <summary>
         /// The sample count is taken from the first discrete signal, so it is 0 when there are no
         /// discrete signals, even if other tables hold data.
         /// </summary>
@@ -577,6 +585,11 @@ namespace roaster_core.FileFormats
             _ushortSignals = new Dictionary<string, ReportTag<int>>();
             _stringSignals = new Dictionary<string, ReportTag<string>>();
             _timeStamps = new List<DateTime>();
+        }
+
+        protected override bool FileTypeTestNLoad(StreamReader sr)
+        {
+            return _fileTypeCorrect;
         }
     }
 }

@@ -155,6 +155,14 @@ namespace roaster_core.Globals
             return Math.Abs(comparevar - baseVar) <= plusminus;
         }
 
+        /// <summary>
+        /// Degrees F to the controller's signed tenths of a degree F: 412.5 gives 4125, -1.0 gives 65526.
+        /// </summary>
+        public static ushort CovertToLSRTempFromDegF(double DegF)
+        {
+            return (ushort)(short)Math.Round(DegF * 10.0);
+        }
+
 
     }
 }

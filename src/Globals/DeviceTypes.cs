@@ -38,6 +38,14 @@ namespace roaster_core.Globals
         /// </summary>
         [Display(Name = "PLC v2.x Roaster")]
         [System.ComponentModel.Description("Ralrinor H2 or BRX PLC Roaster")]
-        HBROASTER = 7
+        HBROASTER = 7,
+
+        [Display(Name = "PLC v1.x Roaster")]
+        [System.ComponentModel.Description("Ralrinor H1 PLC Roaster")]
+        H1ROASTER = 8,
+
+        [Display(Name = "AB Micro PLC")]
+        [System.ComponentModel.Description("AB Micro PLC")]
+        ABMICRO = 9
     }
 }

@@ -1,4 +1,4 @@
-using NORVIDORBeijeriXCFLib.Globals;
+using LSRBeijeriXCFLib.Globals;
 using MathNet.Numerics.LinearAlgebra;
 using System.Security.Cryptography;
 

@@ -16,16 +16,26 @@ namespace roaster_core.Globals
         private string _tagDescription;
         private string _tagName;
         private bool _writable;
+        private bool _enableConfiguration;
 
         #endregion
 
         #region Constructor
 
         /// <summary>
+        /// Named form: the properties are set by name.
+        /// </summary>
+        public TagAttribute()
+        {
+            EnableConfiguration = true;
+        }
+
+        /// <summary>
         /// Arguments that are null or empty leave their property at null rather than set to "".
         /// </summary>
-        public TagAttribute(string txtAddres, string txtName, string txtDescrip, bool writable = false)
+        public TagAttribute(string txtAddres, string txtName, string txtDescrip, bool writable = false, bool EnableConfiguration = true)
         {
+            this.EnableConfiguration = EnableConfiguration;
             if (!string.IsNullOrEmpty(txtAddres))
             {
                 TagAddress = txtAddres;
@@ -81,6 +91,15 @@ namespace roaster_core.Globals
         {
             get { return _writable; }
             set { _writable = value; }
+        }
+
+        /// <summary>
+        /// False for tags that are shown but not offered for configuration.
+        /// </summary>
+        public bool EnableConfiguration
+        {
+            get { return _enableConfiguration; }
+            set { _enableConfiguration = value; }
         }
         #endregion
 

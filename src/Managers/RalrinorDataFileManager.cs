@@ -1,3 +1,4 @@
+using LSRBeijeriXCFLib;
 using roaster_core.FileFormats;
 using roaster_core.Globals;
 using roaster_core.Utils;

@@ -24,7 +24,12 @@ namespace roaster_core.Models
             return this.MemberwiseClone();
         }
 
-        public object Parse(string ObjectString)
+        /// <summary>
+        /// Parses a logged field into the tag's value type.
+        /// </summary>
+        public T Parse(string ObjectString) => (T)ParseObject(ObjectString);
+
+        private object ParseObject(string ObjectString)
         {
             Type type = typeof(T);
             if (type == typeof(bool))

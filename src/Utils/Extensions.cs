@@ -282,7 +282,7 @@ namespace roaster_core.Utils
             this IEnumerable<MetaValueAtTimePoint> searchList, AnnotationType type2Find)
         {
             if (searchList == null) return null;
-            if (type2Find == AnnotationType.None) return null;
+            if (type2Find == AnnotationType.NONE) return null;
             return searchList.Where((p) => p.PointType == type2Find).FirstOrDefault();
         }
         

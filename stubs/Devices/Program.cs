@@ -1,6 +1,8 @@
 // Stand-in for the H2 roaster controller (a Modbus slave): coils, discrete inputs, input and
 // holding registers held in memory; reads are answered, writes stored. Serves Modbus TCP and UDP
 // on <ip>:<port>, or Modbus RTU on a serial device (such as one end of a socat pty pair).
+// Also stands in for the HMI panel: identity registers over Modbus TCP on 503, an FTP server on
+// 21 over a folder in the model's layout, and the listeners that tell the models apart.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -8,6 +10,10 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text.Json;
 using System.Threading;
+using FubarDev.FtpServer;
+using FubarDev.FtpServer.AccountManagement.Anonymous;
+using FubarDev.FtpServer.FileSystem.DotNet;
+using Microsoft.Extensions.DependencyInjection;
 using NModbus.Device;
 
 namespace roaster_core.Stubs.Devices
@@ -20,13 +26,14 @@ namespace roaster_core.Stubs.Devices
         public readonly ushort[] InputRegisters = new ushort[4096];
         public readonly ushort[] HoldingRegisters = new ushort[4096];
 
-        /// <summary> Text packed two ASCII characters a register, the first in the low byte. </summary>
-        public static void PutText(ushort[] regs, int start, int count, string text)
+        /// <summary> Text packed two ASCII characters a register, the first in the low byte (or the high one). </summary>
+        public static void PutText(ushort[] regs, int start, int count, string text, bool highFirst = false)
         {
             for (int i = 0; i < count * 2; i++)
             {
                 int c = i < text.Length ? text[i] : 0;
-                regs[start + i / 2] = (ushort)(i % 2 == 0 ? c : regs[start + i / 2] | c << 8);
+                int shift = (i % 2 == 0) != highFirst ? 0 : 8;
+                regs[start + i / 2] = (ushort)(i % 2 == 0 ? c << shift : regs[start + i / 2] | c << shift);
             }
         }
 
@@ -130,15 +137,18 @@ namespace roaster_core.Stubs.Devices
 
         public static int Main(string[] args)
         {
-            if (args.Length < 2 || (args[0] != "controller" && args[0] != "rtu"))
+            if (args.Length < 2 || (args[0] != "controller" && args[0] != "rtu" && args[0] != "panel"))
             {
                 Console.Error.WriteLine("usage: standin controller <ip> [--id ROASTERID] [--version 2.10] [--port 502] [--unit any|N] [--data file.json]");
                 Console.Error.WriteLine("       standin rtu <serial-device> [same options but --port]");
+                Console.Error.WriteLine("       standin panel <ip> --model 2.0|2.1|2.4|T100 [--id ROASTERID] [--root DIR] [--unit any|N] [--data file.json]");
                 return 2;
             }
             Dictionary<string, string> opt = new Dictionary<string, string>();
             for (int i = 2; i + 1 < args.Length; i += 2)
                 opt[args[i].TrimStart('-')] = args[i + 1];
+            if (args[0] == "panel")
+                return ServePanel(IPAddress.Parse(args[1]), opt);
 
             // Identity and state at the Modbus offsets the library reads (controller address - 1):
             // MIR2034 roaster ID, MIR2038 version, MIR2040 part number, MIR2044/2045 revision/build,
@@ -167,10 +177,106 @@ namespace roaster_core.Stubs.Devices
             UdpClient udp = new UdpClient(ep);
             new Thread(() => ServeUdp(udp)) { IsBackground = true }.Start();
             Console.WriteLine($"listening {ep}");
+            AcceptModbus(listener);
+            return 0;
+        }
+
+        private static void AcceptModbus(TcpListener listener)
+        {
             while (true)
             {
                 TcpClient client = listener.AcceptTcpClient();
                 new Thread(() => ServeTcp(client)) { IsBackground = true }.Start();
+            }
+        }
+
+        /// <summary>
+        /// The panel of a model: FTP on 21 always; Modbus on 503 (unit 2) for 2.1 and 2.4; 4841 and
+        /// 5900 for 2.4; 6001 for the T100. Those ports are what tells the models apart.
+        /// </summary>
+        private static int ServePanel(IPAddress ip, Dictionary<string, string> opt)
+        {
+            string model = opt.GetValueOrDefault("model", "");
+            if (Array.IndexOf(new[] { "2.0", "2.1", "2.4", "T100" }, model) < 0)
+            {
+                Console.Error.WriteLine("panel: --model must be 2.0, 2.1, 2.4 or T100");
+                return 2;
+            }
+            string[] dirs = model == "2.4" ? new[] { "RECIPES", "PRODUCTS", "SETUPDIR" }
+                : new[] { "BASELINE", "BURNER", "ROASTP", "PRODUCTS", "SETUPDIR" };
+            if (model == "T100")
+                dirs = [.. dirs, "DEFAULT"];
+            string root = opt.GetValueOrDefault("root") ?? Directory.CreateTempSubdirectory("panel").FullName;
+            foreach (string dir in dirs)
+            {
+                string path = Path.Combine(root, "RECIPE", dir);
+                if (Directory.Exists(path))
+                    continue;
+                Directory.CreateDirectory(path);
+                for (int i = 1; i <= 2; i++)
+                    File.WriteAllText(Path.Combine(path, $"SAMPLE_{i}.txt"), $"{dir} sample {i} of a {model} panel\n");
+            }
+
+            ServiceCollection services = new ServiceCollection();
+            services.Configure<FtpServerOptions>(o => { o.ServerAddress = ip.ToString(); o.Port = 21; });
+            services.Configure<DotNetFileSystemOptions>(o => o.RootPath = root);
+            services.AddFtpServer(b => b.UseDotNetFileSystem().EnableAnonymousAuthentication());
+            services.AddSingleton<IAnonymousPasswordValidator, NoValidation>();
+            ServiceProvider provider = services.BuildServiceProvider();
+            provider.GetRequiredService<IFtpServerHost>().StartAsync(CancellationToken.None).Wait();
+
+            if (model == "2.1" || model == "2.4")
+            {
+                // Panel identity: input registers at the 3xxxx addresses of the panel's info tags,
+                // text with its first character in the high byte.
+                ushort[] ir = _controller.InputRegisters;
+                Controller.PutText(ir, 1970, 10, "1.4.0", true);
+                Controller.PutText(ir, 1990, 10, "3.2.0", true);
+                Controller.PutText(ir, 2000, 10, model + ".0", true);
+                Controller.PutText(ir, 2010, 10, model + "0", true);
+                Controller.PutText(ir, 2030, 4, "20040001", true);
+                Controller.PutText(ir, 2034, 4, opt.GetValueOrDefault("id", "TEST0001"), true);
+                Controller.PutText(ir, 2040, 4, "10020001", true);
+                if (opt.ContainsKey("data"))
+                    _controller.Load(opt["data"]);
+                string unit = opt.GetValueOrDefault("unit", "2");
+                _unit = unit == "any" ? -1 : byte.Parse(unit);
+                TcpListener modbus = new TcpListener(ip, 503);
+                modbus.Start();
+                new Thread(() => AcceptModbus(modbus)) { IsBackground = true }.Start();
+            }
+            foreach (int port in model == "2.4" ? new[] { 4841, 5900 } : model == "T100" ? new[] { 6001 } : new int[0])
+            {
+                TcpListener hold = new TcpListener(ip, port);
+                hold.Start();
+                new Thread(() => Hold(hold)) { IsBackground = true }.Start();
+            }
+            Console.WriteLine($"{model} panel files in {root}");
+            Console.WriteLine($"listening {ip}");
+            Thread.Sleep(Timeout.Infinite);
+            return 0;
+        }
+
+        /// <summary> Accepts and keeps each connection open until the other side closes it. </summary>
+        private static void Hold(TcpListener listener)
+        {
+            while (true)
+            {
+                TcpClient client = listener.AcceptTcpClient();
+                new Thread(() =>
+                {
+                    using (client)
+                    {
+                        try
+                        {
+                            client.GetStream().CopyTo(Stream.Null);
+                        }
+                        catch (IOException)
+                        {
+                            // Closed by the other side.
+                        }
+                    }
+                }) { IsBackground = true }.Start();
             }
         }
 

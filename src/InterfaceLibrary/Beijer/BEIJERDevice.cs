@@ -35,7 +35,7 @@ namespace roaster_core.InterfaceLibrary.Beijer
                 return;
             }
             DeviceIP = ip;
-            _norvidorConn = new LSRTCP(DeviceIP, Port);
+            _lsrConn = new LSRTCP(DeviceIP, Port);
         }
         #endregion C O N S T R U C T O R S
 
@@ -141,7 +141,7 @@ namespace roaster_core.InterfaceLibrary.Beijer
         /// This throws an InvalidCastException if the connection is not an LSRTCP, and an NRE if it
         /// is null.
         /// </summary>
-        public TcpClient Client { get => (_norvidorConn as LSRTCP).Client; set => throw new NotSupportedException(); }
+        public TcpClient Client { get => (_lsrConn as LSRTCP).Client; set => throw new NotSupportedException(); }
         public override string ToString()
         {
             return ((ILSR_IP)Connection).DeviceIP.ToString();

@@ -13,7 +13,7 @@ namespace roaster_core.InterfaceLibrary.Beijer
         {
             // Shown in the debugger through GetDebuggerDisplay, so keep it cheap and free of side
             // effects.
-            return $"{Name} at {_ip}";
+            return $"{Name} at {DeviceIP}";
         }
 
         private string GetDebuggerDisplay()
@@ -31,6 +31,11 @@ namespace roaster_core.InterfaceLibrary.Beijer
             // unset, so callers must handle a panel with no file connection.
             if (NORVIDORConnections.IpTools.IsTCPServerUp(ip, 6001, 200))
                 FTPConn = new T100FTP(ip);
-        }        
+        }
+
+        /// <summary>
+        /// The panel's register link, which Connect and Disconnect open and close.
+        /// </summary>
+        public override bool IsConnected => _lsrConn != null && _lsrConn.IsConnected;
     }
 }

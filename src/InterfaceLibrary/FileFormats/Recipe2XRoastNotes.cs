@@ -11,8 +11,10 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using roaster_core.Globals;
 using JsonSerializer = Newtonsoft.Json.JsonSerializer;
+// Its time and temperature helpers come from the recipe library (LCE); the project's own CoreCommon is named in full.
+using CoreCommon = LSRBeijeriXCFLib.Globals.LCE;
 
-namespace roaster_core.InterfaceLibrary.FileFormats
+namespace roaster_core.FileFormats
 {
     [Serializable()]
     public class Recipe2XRoastNotes
@@ -211,7 +213,6 @@ namespace roaster_core.InterfaceLibrary.FileFormats
             if (RoastBegin == null)
             {
                 RoastBegin = new RoastAnnotation();
-                RoastBegin.AnnotationCoordinate = new ValueAtTimePoint(0, 0);
                 RoastBegin.Visible = true;
             }
 
@@ -224,7 +225,6 @@ namespace roaster_core.InterfaceLibrary.FileFormats
             if (RoastEnd == null)
             {
                 RoastEnd = new RoastAnnotation();
-                RoastEnd.AnnotationCoordinate = new ValueAtTimePoint(0, 0);
                 RoastEnd.Visible = true;
             }
 
@@ -367,7 +367,7 @@ namespace roaster_core.InterfaceLibrary.FileFormats
             foreach (var lsrPoint in RecipeSelf.RecipeBaselineCurve)
                 if (lsrPoint > 0)
                 {
-                    FiducialAddTimeandTemp(x, CoreCommon.FormatLSRTemp2DegF(lsrPoint));
+                    FiducialAddTimeandTemp(x, CoreCommon.ConvertLSRTemp(lsrPoint));
                     x += interval;
                 }
 
@@ -386,7 +386,7 @@ namespace roaster_core.InterfaceLibrary.FileFormats
             if (RecipeSelf != (LSRRoastRecipe) null)
             {
                 RecipeSelf.EORTime = CoreCommon.ToTimeStringmmss(RoastEnd.Fiducial.Time);
-                RecipeSelf.EORTemp = CoreCommon.CovertToLSRTempFromDegF(RoastEnd.Fiducial.ResultValue);
+                RecipeSelf.EORTemp = roaster_core.Globals.CoreCommon.CovertToLSRTempFromDegF(RoastEnd.Fiducial.ResultValue);
 
                 RecipeSelf.TapTime = CoreCommon.ToTimeStringmmss(RoastTAP.Fiducial.Time);
                 if (ColorChangeAnnotation.Visible)
@@ -426,10 +426,10 @@ namespace roaster_core.InterfaceLibrary.FileFormats
                         RoastEnd = new RoastAnnotation();
                         RoastEnd.Text = "EoR";
                         var roastDuration = CoreCommon.ToTimeMinutes(RecipeSelf.EORTime);
-                        var tmpResult = CoreCommon.FormatLSRTemp2DegF(RecipeSelf.EORTemp);
+                        var tmpResult = CoreCommon.ConvertLSRTemp(RecipeSelf.EORTemp);
                         // In anchor mode the stored end time is used as is, with no search along
                         // the curve.
-                        RoastEnd.Fiducial = new ValueAtTimePoint(roastDuration, tmpResult);
+                        RoastEnd.Fiducial = new MetaValueAtTimePoint(roastDuration, tmpResult);
                         RoastEnd.Visible = true;
 
                         if (RecipeSelf.ColorChangeTime != "00:00")
@@ -439,7 +439,7 @@ namespace roaster_core.InterfaceLibrary.FileFormats
 
                             var ccTime = CoreCommon.ToTimeMinutes(RecipeSelf.ColorChangeTime);
                             var ccResult = AnchorInterpolate(ccTime);
-                            ColorChangeAnnotation.Fiducial = new ValueAtTimePoint(ccTime, ccResult);
+                            ColorChangeAnnotation.Fiducial = new MetaValueAtTimePoint(ccTime, ccResult);
                             ColorChangeAnnotation.Visible = true;
                         }
 
@@ -450,7 +450,7 @@ namespace roaster_core.InterfaceLibrary.FileFormats
 
                             var fcTime = CoreCommon.ToTimeMinutes(RecipeSelf.FirstCrackTime);
                             var fcResult = AnchorInterpolate(fcTime);
-                            FirstCrackAnnotation.Fiducial = new ValueAtTimePoint(fcTime, fcResult);
+                            FirstCrackAnnotation.Fiducial = new MetaValueAtTimePoint(fcTime, fcResult);
                             FirstCrackAnnotation.Visible = true;
                         }
 
@@ -462,7 +462,7 @@ namespace roaster_core.InterfaceLibrary.FileFormats
                             var secondCrackTime = CoreCommon.ToTimeMinutes(RecipeSelf.SecondCrackTime);
                             var secondCrackResult = AnchorInterpolate(secondCrackTime);
                             SecondCrackAnnotation.Fiducial =
-                                new ValueAtTimePoint(secondCrackTime, secondCrackResult);
+                                new MetaValueAtTimePoint(secondCrackTime, secondCrackResult);
                             SecondCrackAnnotation.Visible = true;
                         }
                     }
@@ -476,7 +476,7 @@ namespace roaster_core.InterfaceLibrary.FileFormats
                     RoastEnd = new RoastAnnotation();
                     RoastEnd.Text = "EoR";
                     var roastDuration = CoreCommon.ToTimeMinutes(RecipeSelf.EORTime);
-                    var tmpResult = CoreCommon.FormatLSRTemp2DegF(RecipeSelf.EORTemp);
+                    var tmpResult = CoreCommon.ConvertLSRTemp(RecipeSelf.EORTemp);
                     // Finds where the curve reaches the end temperature, searching from the
                     // turning point.
                     var tmpResult2 = PointsFindTimeFromTemp(tmpResult);
@@ -484,9 +484,9 @@ namespace roaster_core.InterfaceLibrary.FileFormats
                     // duration. Otherwise the stored duration is used, which also covers a search
                     // that returned 0.
                     if (tmpResult2 > 1.5 && tmpResult2 < roastDuration)
-                        RoastEnd.Fiducial = new ValueAtTimePoint(tmpResult2, tmpResult);
+                        RoastEnd.Fiducial = new MetaValueAtTimePoint(tmpResult2, tmpResult);
                     else
-                        RoastEnd.Fiducial = new ValueAtTimePoint(roastDuration, tmpResult);
+                        RoastEnd.Fiducial = new MetaValueAtTimePoint(roastDuration, tmpResult);
 
                     RoastEnd.Visible = true;
 
@@ -497,7 +497,7 @@ namespace roaster_core.InterfaceLibrary.FileFormats
 
                         var ccTime = CoreCommon.ToTimeMinutes(RecipeSelf.ColorChangeTime);
                         var ccResult = PointsInterpolate(ccTime);
-                        ColorChangeAnnotation.Fiducial = new ValueAtTimePoint(ccTime, ccResult);
+                        ColorChangeAnnotation.Fiducial = new MetaValueAtTimePoint(ccTime, ccResult);
                         ColorChangeAnnotation.Visible = true;
                     }
 
@@ -508,7 +508,7 @@ namespace roaster_core.InterfaceLibrary.FileFormats
 
                         var fcTime = CoreCommon.ToTimeMinutes(RecipeSelf.FirstCrackTime);
                         var fcResult = PointsInterpolate(fcTime);
-                        FirstCrackAnnotation.Fiducial = new ValueAtTimePoint(fcTime, fcResult);
+                        FirstCrackAnnotation.Fiducial = new MetaValueAtTimePoint(fcTime, fcResult);
                         FirstCrackAnnotation.Visible = true;
                     }
 
@@ -520,7 +520,7 @@ namespace roaster_core.InterfaceLibrary.FileFormats
                         var secondCrackTime = CoreCommon.ToTimeMinutes(RecipeSelf.SecondCrackTime);
                         var secondCrackResult = PointsInterpolate(secondCrackTime);
                         SecondCrackAnnotation.Fiducial =
-                            new ValueAtTimePoint(secondCrackTime, secondCrackResult);
+                            new MetaValueAtTimePoint(secondCrackTime, secondCrackResult);
                         SecondCrackAnnotation.Visible = true;
                     }
                 }
@@ -715,7 +715,7 @@ namespace roaster_core.InterfaceLibrary.FileFormats
             MarkerPoints.Add(new ValueAtTimePoint(_pointsCurve[0].Time, _pointsCurve[0].ResultValue));
             // The last curve point is added only when it is more than 0.03 away from the end of
             // roast, so two anchors never share nearly the same time.
-            if (!CoreCommon.InRange(RoastEnd.Fiducial.Time, _pointsCurve[_pointsCurve.Count - 1].Time, 0.03))
+            if (!roaster_core.Globals.CoreCommon.InRange(RoastEnd.Fiducial.Time, _pointsCurve[_pointsCurve.Count - 1].Time, 0.03))
                 MarkerPoints.Add(new ValueAtTimePoint(_pointsCurve[_pointsCurve.Count - 1].Time,
                     _pointsCurve[_pointsCurve.Count - 1].ResultValue));
             MarkerPoints.Add(new ValueAtTimePoint(RoastEnd.Fiducial.Time, RoastEnd.Fiducial.ResultValue));

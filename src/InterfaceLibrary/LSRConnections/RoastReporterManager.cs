@@ -297,8 +297,8 @@ namespace roaster_core.InterfaceLibrary.LSRConnections
                         Devices[i].Connect();
                     }
                 }
-                InternetStatus = LSRConnections.IpTools.InternetIsConnected(null);
-                SendMailServerStatus = LSRConnections.IpTools.CheckLSRSendMailServer();
+                InternetStatus = NORVIDORConnections.IpTools.InternetIsConnected(null);
+                SendMailServerStatus = LSRUDP.CheckLSRSendMailServer();
                 _performanceSW.Start();
                 if (this.Record)
                 {

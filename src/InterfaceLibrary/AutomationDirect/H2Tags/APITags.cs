@@ -226,7 +226,7 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.H2Tags
                 Store?.Refresh();
         }
 
-        public override List<TagElement> SetConnection(NORVIDORModbus.Connections.MB_Connection newConnection)
+        public override List<TagElement> SetConnection(LSRModbus.Connections.MB_Connection newConnection)
         {
             // The store is given the connection before any tag is added to it, so every added tag
             // belongs to a store that is already bound.

@@ -122,7 +122,7 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.H2Tags
                 Store?.Refresh();
         }
 
-        public override List<TagElement> SetConnection(NORVIDORModbus.Connections.MB_Connection newConnection)
+        public override List<TagElement> SetConnection(LSRModbus.Connections.MB_Connection newConnection)
         {
             Connection = newConnection;
             Store.SetConnection(newConnection);

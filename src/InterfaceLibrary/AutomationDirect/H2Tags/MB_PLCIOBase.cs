@@ -19,95 +19,95 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.H2Tags
             // Each branch sets the connection and turns the tag's Modbus address into the offset
             // used on the wire; the true argument is passed to MBAddress the same way in every
             // branch.
-            if (typeOfInterest == typeof(NORVIDORModbus.MB_Types.MB_InputTag))
+            if (typeOfInterest == typeof(MB_InputTag))
             {
-                (objectOfinterest as NORVIDORModbus.MB_Types.MB_InputTag).MB_Conn = newConnection;
-                (objectOfinterest as NORVIDORModbus.MB_Types.MB_InputTag).OffsetAddress = MB_Connection.MBAddress((objectOfinterest as NORVIDORModbus.MB_Types.MB_InputTag).ModbusAddress, true);
+                (objectOfinterest as MB_InputTag).MB_Conn = newConnection;
+                (objectOfinterest as MB_InputTag).OffsetAddress = MB_Connection.MBAddress((objectOfinterest as MB_InputTag).ModbusAddress, true);
             }
-            else if (typeOfInterest == typeof(NORVIDORModbus.MB_Types.MB_CoilTag))
+            else if (typeOfInterest == typeof(MB_CoilTag))
             {
-                (objectOfinterest as NORVIDORModbus.MB_Types.MB_CoilTag).MB_Conn = newConnection;
-                (objectOfinterest as NORVIDORModbus.MB_Types.MB_CoilTag).OffsetAddress = MB_Connection.MBAddress((objectOfinterest as NORVIDORModbus.MB_Types.MB_CoilTag).ModbusAddress, true);
+                (objectOfinterest as MB_CoilTag).MB_Conn = newConnection;
+                (objectOfinterest as MB_CoilTag).OffsetAddress = MB_Connection.MBAddress((objectOfinterest as MB_CoilTag).ModbusAddress, true);
             }
-            else if (typeOfInterest == typeof(NORVIDORModbus.MB_Types.MB_InputRegisterTag))
+            else if (typeOfInterest == typeof(MB_InputRegisterTag))
             {
-                (objectOfinterest as NORVIDORModbus.MB_Types.MB_InputRegisterTag).MB_Conn = newConnection;
-                (objectOfinterest as NORVIDORModbus.MB_Types.MB_InputRegisterTag).OffsetAddress = MB_Connection.MBAddress((objectOfinterest as NORVIDORModbus.MB_Types.MB_InputRegisterTag).ModbusAddress, true);
+                (objectOfinterest as MB_InputRegisterTag).MB_Conn = newConnection;
+                (objectOfinterest as MB_InputRegisterTag).OffsetAddress = MB_Connection.MBAddress((objectOfinterest as MB_InputRegisterTag).ModbusAddress, true);
             }
-            else if (typeOfInterest == typeof(NORVIDORModbus.MB_Types.MB_HoldingRegisterTag))
+            else if (typeOfInterest == typeof(MB_HoldingRegisterTag))
             {
-                (objectOfinterest as NORVIDORModbus.MB_Types.MB_HoldingRegisterTag).MB_Conn = newConnection;
-                (objectOfinterest as NORVIDORModbus.MB_Types.MB_HoldingRegisterTag).OffsetAddress = MB_Connection.MBAddress((objectOfinterest as NORVIDORModbus.MB_Types.MB_HoldingRegisterTag).ModbusAddress, true);
+                (objectOfinterest as MB_HoldingRegisterTag).MB_Conn = newConnection;
+                (objectOfinterest as MB_HoldingRegisterTag).OffsetAddress = MB_Connection.MBAddress((objectOfinterest as MB_HoldingRegisterTag).ModbusAddress, true);
             }
-            else if (typeOfInterest == typeof(NORVIDORModbus.MB_Types.MB_StringIR))
+            else if (typeOfInterest == typeof(MB_StringIR))
             {
-                (objectOfinterest as NORVIDORModbus.MB_Types.MB_StringIR).MB_Conn = newConnection;
-                (objectOfinterest as NORVIDORModbus.MB_Types.MB_StringIR).OffsetAddress = MB_Connection.MBAddress((objectOfinterest as NORVIDORModbus.MB_Types.MB_StringIR).ModbusAddress, true);
+                (objectOfinterest as MB_StringIR).MB_Conn = newConnection;
+                (objectOfinterest as MB_StringIR).OffsetAddress = MB_Connection.MBAddress((objectOfinterest as MB_StringIR).ModbusAddress, true);
             }
-            else if (typeOfInterest == typeof(NORVIDORModbus.MB_Types.MB_StringHR))
+            else if (typeOfInterest == typeof(MB_StringHR))
             {
-                (objectOfinterest as NORVIDORModbus.MB_Types.MB_StringHR).MB_Conn = newConnection;
-                (objectOfinterest as NORVIDORModbus.MB_Types.MB_StringHR).OffsetAddress = MB_Connection.MBAddress((objectOfinterest as NORVIDORModbus.MB_Types.MB_StringHR).ModbusAddress, true);
+                (objectOfinterest as MB_StringHR).MB_Conn = newConnection;
+                (objectOfinterest as MB_StringHR).OffsetAddress = MB_Connection.MBAddress((objectOfinterest as MB_StringHR).ModbusAddress, true);
             }
-            else if (typeOfInterest == typeof(NORVIDORModbus.MB_Types.MB_TemperatureArrayIR))
+            else if (typeOfInterest == typeof(MB_TemperatureArrayIR))
             {
-                (objectOfinterest as NORVIDORModbus.MB_Types.MB_TemperatureArrayIR).MB_Conn = newConnection;
-                (objectOfinterest as NORVIDORModbus.MB_Types.MB_TemperatureArrayIR).OffsetAddress = MB_Connection.MBAddress((objectOfinterest as NORVIDORModbus.MB_Types.MB_TemperatureArrayIR).ModbusAddress, true);
+                (objectOfinterest as MB_TemperatureArrayIR).MB_Conn = newConnection;
+                (objectOfinterest as MB_TemperatureArrayIR).OffsetAddress = MB_Connection.MBAddress((objectOfinterest as MB_TemperatureArrayIR).ModbusAddress, true);
             }
-            else if (typeOfInterest == typeof(NORVIDORModbus.MB_Types.MB_RoasterState))
+            else if (typeOfInterest == typeof(MB_RoasterState))
             {
-                (objectOfinterest as NORVIDORModbus.MB_Types.MB_RoasterState).MB_Conn = newConnection;
-                (objectOfinterest as NORVIDORModbus.MB_Types.MB_RoasterState).OffsetAddress = MB_Connection.MBAddress((objectOfinterest as NORVIDORModbus.MB_Types.MB_RoasterState).ModbusAddress, true);
+                (objectOfinterest as MB_RoasterState).MB_Conn = newConnection;
+                (objectOfinterest as MB_RoasterState).OffsetAddress = MB_Connection.MBAddress((objectOfinterest as MB_RoasterState).ModbusAddress, true);
             }
-            else if (typeOfInterest == typeof(NORVIDORModbus.MB_Types.NORVIDORModbusSignedShort))
+            else if (typeOfInterest == typeof(LSRModbusSignedShort))
             {
-                (objectOfinterest as NORVIDORModbus.MB_Types.NORVIDORModbusSignedShort).MB_Conn = newConnection;
-                (objectOfinterest as NORVIDORModbus.MB_Types.NORVIDORModbusSignedShort).OffsetAddress = MB_Connection.MBAddress((objectOfinterest as NORVIDORModbus.MB_Types.NORVIDORModbusSignedShort).ModbusAddress, true);
+                (objectOfinterest as LSRModbusSignedShort).MB_Conn = newConnection;
+                (objectOfinterest as LSRModbusSignedShort).OffsetAddress = MB_Connection.MBAddress((objectOfinterest as LSRModbusSignedShort).ModbusAddress, true);
             }
-            else if (typeOfInterest == typeof(NORVIDORModbus.MB_Types.MB_ScreenState))
+            else if (typeOfInterest == typeof(MB_ScreenState))
             {
-                (objectOfinterest as NORVIDORModbus.MB_Types.MB_ScreenState).MB_Conn = newConnection;
-                (objectOfinterest as NORVIDORModbus.MB_Types.MB_ScreenState).OffsetAddress = MB_Connection.MBAddress((objectOfinterest as NORVIDORModbus.MB_Types.MB_ScreenState).ModbusAddress, true);
+                (objectOfinterest as MB_ScreenState).MB_Conn = newConnection;
+                (objectOfinterest as MB_ScreenState).OffsetAddress = MB_Connection.MBAddress((objectOfinterest as MB_ScreenState).ModbusAddress, true);
             }
-            else if (typeOfInterest == typeof(NORVIDORModbus.MB_Types.MB_ScreenStateRW))
+            else if (typeOfInterest == typeof(MB_ScreenStateRW))
             {
-                (objectOfinterest as NORVIDORModbus.MB_Types.MB_ScreenStateRW).MB_Conn = newConnection;
-                (objectOfinterest as NORVIDORModbus.MB_Types.MB_ScreenStateRW).OffsetAddress = MB_Connection.MBAddress((objectOfinterest as NORVIDORModbus.MB_Types.MB_ScreenStateRW).ModbusAddress, true);
+                (objectOfinterest as MB_ScreenStateRW).MB_Conn = newConnection;
+                (objectOfinterest as MB_ScreenStateRW).OffsetAddress = MB_Connection.MBAddress((objectOfinterest as MB_ScreenStateRW).ModbusAddress, true);
             }
-            else if (typeOfInterest == typeof(NORVIDORModbus.MB_Types.MB_TemperatureArrayHR))
+            else if (typeOfInterest == typeof(MB_TemperatureArrayHR))
             {
-                (objectOfinterest as NORVIDORModbus.MB_Types.MB_TemperatureArrayHR).MB_Conn = newConnection;
-                (objectOfinterest as NORVIDORModbus.MB_Types.MB_TemperatureArrayHR).OffsetAddress = MB_Connection.MBAddress((objectOfinterest as NORVIDORModbus.MB_Types.MB_TemperatureArrayHR).ModbusAddress, true);
+                (objectOfinterest as MB_TemperatureArrayHR).MB_Conn = newConnection;
+                (objectOfinterest as MB_TemperatureArrayHR).OffsetAddress = MB_Connection.MBAddress((objectOfinterest as MB_TemperatureArrayHR).ModbusAddress, true);
             }
-            else if (typeOfInterest == typeof(NORVIDORModbus.MB_Types.MB_UshortArrayHR))
+            else if (typeOfInterest == typeof(MB_UshortArrayHR))
             {
-                (objectOfinterest as NORVIDORModbus.MB_Types.MB_UshortArrayHR).MB_Conn = newConnection;
-                (objectOfinterest as NORVIDORModbus.MB_Types.MB_UshortArrayHR).OffsetAddress = MB_Connection.MBAddress((objectOfinterest as NORVIDORModbus.MB_Types.MB_UshortArrayHR).ModbusAddress, true);
+                (objectOfinterest as MB_UshortArrayHR).MB_Conn = newConnection;
+                (objectOfinterest as MB_UshortArrayHR).OffsetAddress = MB_Connection.MBAddress((objectOfinterest as MB_UshortArrayHR).ModbusAddress, true);
             }
-            else if (typeOfInterest == typeof(NORVIDORModbus.MB_Types.MB_UshortArrayIR))
+            else if (typeOfInterest == typeof(MB_UshortArrayIR))
             {
-                (objectOfinterest as NORVIDORModbus.MB_Types.MB_UshortArrayIR).MB_Conn = newConnection;
-                (objectOfinterest as NORVIDORModbus.MB_Types.MB_UshortArrayIR).OffsetAddress = MB_Connection.MBAddress((objectOfinterest as NORVIDORModbus.MB_Types.MB_UshortArrayIR).ModbusAddress, true);
+                (objectOfinterest as MB_UshortArrayIR).MB_Conn = newConnection;
+                (objectOfinterest as MB_UshortArrayIR).OffsetAddress = MB_Connection.MBAddress((objectOfinterest as MB_UshortArrayIR).ModbusAddress, true);
             }
-            else if (typeOfInterest == typeof(NORVIDORModbus.MB_Types.MB_DWBCDHR))
+            else if (typeOfInterest == typeof(MB_DWBCDHR))
             {
-                (objectOfinterest as NORVIDORModbus.MB_Types.MB_DWBCDHR).MB_Conn = newConnection;
-                (objectOfinterest as NORVIDORModbus.MB_Types.MB_DWBCDHR).OffsetAddress = MB_Connection.MBAddress((objectOfinterest as NORVIDORModbus.MB_Types.MB_DWBCDHR).ModbusAddress, true);
+                (objectOfinterest as MB_DWBCDHR).MB_Conn = newConnection;
+                (objectOfinterest as MB_DWBCDHR).OffsetAddress = MB_Connection.MBAddress((objectOfinterest as MB_DWBCDHR).ModbusAddress, true);
             }
-            else if (typeOfInterest == typeof(NORVIDORModbus.MB_Types.MB_BCDHR))
+            else if (typeOfInterest == typeof(MB_BCDHR))
             {
-                (objectOfinterest as NORVIDORModbus.MB_Types.MB_BCDHR).MB_Conn = newConnection;
-                (objectOfinterest as NORVIDORModbus.MB_Types.MB_BCDHR).OffsetAddress = MB_Connection.MBAddress((objectOfinterest as NORVIDORModbus.MB_Types.MB_BCDHR).ModbusAddress, true);
+                (objectOfinterest as MB_BCDHR).MB_Conn = newConnection;
+                (objectOfinterest as MB_BCDHR).OffsetAddress = MB_Connection.MBAddress((objectOfinterest as MB_BCDHR).ModbusAddress, true);
             }
-            else if (typeOfInterest == typeof(NORVIDORModbus.MB_Types.MB_TemperatureTagHR))
+            else if (typeOfInterest == typeof(MB_TemperatureTagHR))
             {
-                (objectOfinterest as NORVIDORModbus.MB_Types.MB_TemperatureTagHR).MB_Conn = newConnection;
-                (objectOfinterest as NORVIDORModbus.MB_Types.MB_TemperatureTagHR).OffsetAddress = MB_Connection.MBAddress((objectOfinterest as NORVIDORModbus.MB_Types.MB_TemperatureTagHR).ModbusAddress, true);
+                (objectOfinterest as MB_TemperatureTagHR).MB_Conn = newConnection;
+                (objectOfinterest as MB_TemperatureTagHR).OffsetAddress = MB_Connection.MBAddress((objectOfinterest as MB_TemperatureTagHR).ModbusAddress, true);
             }
-            else if (typeOfInterest == typeof(NORVIDORModbus.MB_Types.MB_TemperatureTagIR))
+            else if (typeOfInterest == typeof(MB_TemperatureTagIR))
             {
-                (objectOfinterest as NORVIDORModbus.MB_Types.MB_TemperatureTagIR).MB_Conn = newConnection;
-                (objectOfinterest as NORVIDORModbus.MB_Types.MB_TemperatureTagIR).OffsetAddress = MB_Connection.MBAddress((objectOfinterest as NORVIDORModbus.MB_Types.MB_TemperatureTagIR).ModbusAddress, true);
+                (objectOfinterest as MB_TemperatureTagIR).MB_Conn = newConnection;
+                (objectOfinterest as MB_TemperatureTagIR).OffsetAddress = MB_Connection.MBAddress((objectOfinterest as MB_TemperatureTagIR).ModbusAddress, true);
             }
             else
             {

@@ -47,5 +47,25 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.Koyo
         /// <returns></returns>
         protected abstract bool ConfirmPLCInfo();
 
+        /// <summary>
+        /// Adds a tag to the device store by its address: MC, MI, MIR, MHR, or the five-digit
+        /// 0xxxx, 1xxxx, 3xxxx, 4xxxx forms. Other addresses are ignored.
+        /// </summary>
+        public override void AddElement(string ElementName, string NewTagName = "", string NewCommonName = "")
+        {
+            ElementName = ElementName.ToUpper();
+            char kind = ElementName.Length == 5 && char.IsDigit(ElementName[0]) ? ElementName[0] : ' ';
+            TagElement element =
+                ElementName.StartsWith("MC") || kind == '0' ? new MB_CoilTag(ElementName, NewTagName, NewCommonName)
+                : ElementName.StartsWith("MIR") || kind == '3' ? new MB_InputRegisterTag(ElementName, NewTagName, NewCommonName)
+                : ElementName.StartsWith("MI") || kind == '1' ? new MB_InputTag(ElementName, NewTagName, NewCommonName)
+                : ElementName.StartsWith("MHR") || kind == '4' ? new MB_HoldingRegisterTag(ElementName, NewTagName, NewCommonName)
+                : null;
+            if (element != null)
+            {
+                _tagStore.AddElement(element);
+            }
+        }
+
     }
 }

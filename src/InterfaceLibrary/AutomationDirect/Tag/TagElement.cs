@@ -24,6 +24,13 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.Tag
             BOOL_ARRAY,
             BCD,
             DWBCD,
+            BOOL,
+            INT16,
+            UINT16,
+            STRING,
+            FLOAT,
+            COIL,
+            INPUT_STATUS,
         }
 
         #endregion Fields

@@ -120,7 +120,7 @@ namespace roaster_core.InterfaceLibrary.Beijer.OPCInterface
                                 TagByName[this[i].CommonName].OValue = values[i];
                                 if (TagHistory.Columns.Contains(this[i].CommonName)== false)
                                 {
-                                  TagHistory.Columns.Add(new DataColumn(this[i].CommonName, AutomationDirect.NORVIDORModbus.Connections.OPC_Connection.TypeLookup(values[i].DataType)));
+                                  TagHistory.Columns.Add(new DataColumn(this[i].CommonName, AutomationDirect.LSRModbus.Connections.OPC_Connection.TypeLookup(values[i].DataType)));
                                 }
                             }
                             else

@@ -46,7 +46,7 @@ namespace roaster_core.InterfaceLibrary.Beijer.Tags
             // it.
             _opcClient = new OPC_Connection(ip);
             //Linking Connection object...
-            _norvidorConn = _opcClient;
+            _lsrConn = _opcClient;
 
             List<TagElement> tags = new List<TagElement>();
             var w = new Stopwatch();

@@ -120,7 +120,7 @@ namespace roaster_core.InterfaceLibrary.Beijer.Tags
         /// </summary>
         public BeijerTagInterface(IPAddress ip)
         {
-            _norvidorConn = new MB_TCPConnection(ip, 503, 2);
+            _lsrConn = new MB_TCPConnection(ip, 503, 2);
             List<TagElement> newTags = new List<TagElement>();
             var s = new Stopwatch();
             s.Start();                                       
@@ -139,7 +139,7 @@ namespace roaster_core.InterfaceLibrary.Beijer.Tags
 
         public MB_TCPConnection MBIpInterface
         {
-            get { return (MB_TCPConnection)_norvidorConn; }
+            get { return (MB_TCPConnection)_lsrConn; }
         }
 
         protected string _PLCCodePartNumber = " ";
@@ -271,7 +271,7 @@ namespace roaster_core.InterfaceLibrary.Beijer.Tags
         public string PLCCodeChangeList { get { return _PLCCodeChangeList; } }
         public string PLCCodeRevNumber { get { return _PLCCodeRevNumber; } }
 
-        public override bool IsConnected {  get { return _norvidorConn.IsConnected;} }
+        public override bool IsConnected {  get { return _lsrConn.IsConnected;} }
 
     }
 }

@@ -19,7 +19,7 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.LSRModbus.MB_Types
 			
 
 			ModbusType = MBTypes.COILS;
-			TagType = TagElement.TagTypes.BOOLEAN;
+			TagType = TagElement.TagTypes.COIL;
 		}
 
 		#endregion Constructors

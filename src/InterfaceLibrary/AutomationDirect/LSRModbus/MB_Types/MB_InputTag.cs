@@ -21,7 +21,7 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.LSRModbus.MB_Types
 		private void CommonInit()
 		{
 			ModbusType = MBTypes.INPUTS;
-			TagType = TagElement.TagTypes.BOOLEAN;
+			TagType = TagElement.TagTypes.INPUT_STATUS;
 		}
 
 		#endregion Constructors

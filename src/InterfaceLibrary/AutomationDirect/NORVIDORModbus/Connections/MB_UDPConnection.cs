@@ -63,6 +63,29 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.NORVIDORModbus.Connecti
                 RalrinorLoggingStatic.LLog.AppLog.Error($"RTUClient_DisconnectProcedure failed {e.Message}");
             }
         }
+        public override bool IsConnected => MBClient != null && ClientPortal != null;
+
+        public override bool Connect(bool DisconnectFirst = false)
+        {
+            if (DisconnectFirst)
+            {
+                Disconnect();
+            }
+            if (!IsConnected && TCPClient_ConnectProcedure())
+            {
+                ConnectMBMaster();
+            }
+            ConnectionChanged?.Invoke(IsConnected);
+            return IsConnected;
+        }
+
+        public override void Disconnect()
+        {
+            RTUClient_DisconnectProcedure();
+            ClientPortal = null;
+            MBClient = null;
+            ConnectionChanged?.Invoke(IsConnected);
+        }
         #endregion
 
         #region Propert_Fields

@@ -2,7 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Globalization;
 
-using NORVIDORBeijeriXCFLib.Globals;
+using LSRBeijeriXCFLib.Globals;
 
 using roaster_core.InterfaceLibrary.AutomationDirect.Tag;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Globalization;
 
-using NORVIDORBeijeriXCFLib.Globals;
+using LSRBeijeriXCFLib.Globals;
 
 
 namespace roaster_core.InterfaceLibrary.AutomationDirect.NORVIDORModbus.MB_Types;

@@ -37,7 +37,7 @@ public class MB_UshortArrayHR : MB_MetaTag<ushort[]>
     {
         ushort[] rawArray = new ushort[_metaUShortTags.Length];
         int idx = 0;
-        Debug.Assert(UshortTags != null, "UshortTags != null");
+        Debug.Assert(_metaUShortTags != null, "_metaUShortTags != null");
         // The index is captured by the lambda, so ForEach must visit the tags in array order.
         _metaUShortTags.ForEach(tag => rawArray[idx++] = tag.Value);
         UpdateValue(rawArray);
