@@ -26,11 +26,13 @@ public class MB_RTUClient : MB_Connection
 
     public MB_RTUClient(string COM, int DeviceAddress = 0, SerialPort serialPort = null) : base(DeviceAddress)
     {
-        // A supplied SerialPort leaves NORVIDORConn unset, so COM_Port and IsConnected then
-        // dereference null.
         if(serialPort == null)
         {
             NORVIDORConn = new NORVIDORSerial(COM);
+        }
+        else
+        {
+            NORVIDORConn = new NORVIDORSerial(serialPort);
         }
         // Throws OverflowException for addresses outside 0 to 255.
         _deviceAddress = Convert.ToByte(DeviceAddress, CultureInfo.InvariantCulture);
