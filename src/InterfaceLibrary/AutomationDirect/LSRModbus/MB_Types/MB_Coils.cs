@@ -29,9 +29,8 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.LSRModbus.MB_Types
                 LLog.AppLog.Error("MB_Coils-BlockPollDevice: Comms Connection is null.");
                 return false;
             }
-            MB_TCPConnection lsrmbConn = (MB_TCPConnection)_lconn;
-            // The cast throws rather than returning null if the connection is not an
-            // MB_TCPConnection. The null test only guards an unconnected state.
+            MB_Connection lsrmbConn = _lconn;
+            // The null test only guards an unconnected state.
             if (lsrmbConn == null || !lsrmbConn.IsConnected)
             {
                 LLog.AppLog.Error("MB_Coils-BlockPollDevice read Coils is not connected.");

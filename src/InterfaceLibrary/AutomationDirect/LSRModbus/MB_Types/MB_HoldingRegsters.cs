@@ -26,15 +26,14 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.LSRModbus.MB_Types
 				LLog.AppLog.Error("MB_HoldingRegsters-BlockPollDevice: Comms Connection is null.");
 				return false;
 			}
-			MB_TCPConnection lsrmbConn = (MB_TCPConnection)_lconn;
+			MB_Connection lsrmbConn = _lconn;
 			if (lsrmbConn == null || !lsrmbConn.IsConnected)
 			{
 				LLog.AppLog.Error("MB_HoldingRegsters-BlockPollDevice read holding registers is not connected.");
 				return false;
 			}
 			
-			// The cast throws if the connection is not an MB_TCPConnection. The block result
-			// follows the connection's error flag.
+			// The block result follows the connection's error flag.
 			_elementArray = lsrmbConn.ReadHoldingRegisters(_blockStartAddr, BlockAddressSpan);
 
 			return !lsrmbConn.CommunicationError;

@@ -27,15 +27,14 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.LSRModbus.MB_Types
 				LLog.AppLog.Error("MB_InputRegisters-BlockPollDevice: Comms Connection is null.");
 				return false;
 			}
-			MB_TCPConnection lsrmbConn = (MB_TCPConnection)_lconn;
+			MB_Connection lsrmbConn = _lconn;
 			if (lsrmbConn == null || !lsrmbConn.IsConnected)
 			{
 				LLog.AppLog.Error("MB_InputRegisters-BlockPollDevice read input registers is not connected.");
 				return false;
 			}
 			
-			// The cast throws if the connection is not an MB_TCPConnection. The block result
-			// follows the connection's error flag.
+			// The block result follows the connection's error flag.
 			_elementArray = lsrmbConn.ReadInputRegisters(_blockStartAddr, BlockAddressSpan);
 
 			return !lsrmbConn.CommunicationError;

@@ -28,15 +28,14 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.LSRModbus.MB_Types
                 LLog.AppLog.Error("MB_Inputs-BlockPollDevice: Comms Connection is null.");
                 return false;
             }
-            MB_TCPConnection lsrmbConn = (MB_TCPConnection)_lconn;
+            MB_Connection lsrmbConn = _lconn;
             if (lsrmbConn == null || !lsrmbConn.IsConnected)
             {
                 LLog.AppLog.Error("MB_Inputs-BlockPollDevice read inputs is not connected.");
                 return false;
             }
 			
-			// The cast throws if the connection is not an MB_TCPConnection. The block result
-			// follows the connection's error flag.
+			// The block result follows the connection's error flag.
 			_elementArray = lsrmbConn.ReadInputs(_blockStartAddr, BlockAddressSpan);
 
 			return !lsrmbConn.CommunicationError;

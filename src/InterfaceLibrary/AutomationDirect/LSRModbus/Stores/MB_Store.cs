@@ -434,6 +434,7 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.LSRModbus.Stores
             stopper.Stop();
 
             TotalBlockPollTime = stopper.ElapsedMilliseconds;
+            Timestamp = DateTime.UtcNow;
 
             // Reconcile runs only after every block has been read, and each call takes its own
             // UtcNow, so timestamps may differ slightly between blocks.

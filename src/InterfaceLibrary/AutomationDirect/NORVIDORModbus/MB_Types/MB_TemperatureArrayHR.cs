@@ -37,7 +37,7 @@ public class MB_TemperatureArrayHR : MB_UshortArrayHR
             {
                 Debug.Assert(_metaUShortTags[idx] != null, "_metaUShortTags[idx] != null");
                 // Divides by 10 to turn tenths into degrees: 3500 becomes 350.0.
-                TagsToFill[idx] = Convert.ToDouble(_metaUShortTags[idx], CultureInfo.InvariantCulture) / 10;
+                TagsToFill[idx] = Convert.ToDouble(_metaUShortTags[idx].Value, CultureInfo.InvariantCulture) / 10;
             }
 
             return TagsToFill;

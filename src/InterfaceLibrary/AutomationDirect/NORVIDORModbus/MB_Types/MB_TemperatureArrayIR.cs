@@ -40,7 +40,7 @@ public class MB_TemperatureArrayIR : MB_UshortArrayIR
             {
                 Debug.Assert(_metaUShortTags[idx] != null, "_metaUShortTags[idx] != null");
                 // 2123 raw becomes 212.3 F.
-                TagsToFill[idx] = Convert.ToDouble(_metaUShortTags[idx], CultureInfo.InvariantCulture) / 10;
+                TagsToFill[idx] = Convert.ToDouble(_metaUShortTags[idx].Value, CultureInfo.InvariantCulture) / 10;
             }
 
             return TagsToFill;
