@@ -313,9 +313,9 @@ namespace roaster_core.InterfaceLibrary.LSRConnections
 		/// <returns></returns>
 		public static bool InternetIsConnected()
 		{
-			string _corp_HQServer = "8.8.8.8";
-			string _corp_HQServer2 = "8.8.4.4";
-			string _corp_HQServer3 = "1.1.1.1";
+			string _corp_HQServer = IpTools.InternetCheckHosts[0];
+			string _corp_HQServer2 = IpTools.InternetCheckHosts[1];
+			string _corp_HQServer3 = IpTools.InternetCheckHosts[2];
 			bool returnvalue = false;
 			try
 			{
@@ -387,7 +387,7 @@ namespace roaster_core.InterfaceLibrary.LSRConnections
 		{
 			try
 			{
-				IPHostEntry serverIPs = Dns.GetHostEntry("mail.sonic.net");
+				IPHostEntry serverIPs = Dns.GetHostEntry(IpTools.MailServerHost);
 				if (serverIPs != null && serverIPs.AddressList.Length != 0)
 				{
 					// Only the first resolved address is pinged, so a host that drops ICMP reports

@@ -19,6 +19,13 @@ namespace roaster_core.InterfaceLibrary.NORVIDORConnections
         public const int PINGTIMOUT = 1000;
 
         /// <summary>
+        /// The outside hosts the internet check pings, in turn, and the mail host the mail-server
+        /// check resolves (here and in LSRUDP); point them at this machine to keep the checks local.
+        /// </summary>
+        public static string[] InternetCheckHosts { get; set; } = new string[] { "8.8.8.8", "8.8.4.4", "1.1.1.1" };
+        public static string MailServerHost { get; set; } = "mail.sonic.net";
+
+        /// <summary>
         /// Interface type value compared as a VPN indicator alongside Tunnel; it has no named
         /// NetworkInterfaceType member here.
         /// </summary>
@@ -98,7 +105,7 @@ namespace roaster_core.InterfaceLibrary.NORVIDORConnections
         {
             try
             {
-                IPHostEntry hostEntry = Dns.GetHostEntry("mail.sonic.net");
+                IPHostEntry hostEntry = Dns.GetHostEntry(MailServerHost);
                 if (hostEntry != null && hostEntry.AddressList.Length != 0)
                     return PingHost(hostEntry.AddressList[0], PINGTIMOUT, 1);
                 return false;
@@ -327,9 +334,9 @@ namespace roaster_core.InterfaceLibrary.NORVIDORConnections
 
         public static bool InternetIsConnected(string otherIP = null)
         {
-            string googleDns = "8.8.8.8";
-            string googleDnsSecondary = "8.8.4.4";
-            string cloudflareDns = "1.1.1.1";
+            string googleDns = InternetCheckHosts[0];
+            string googleDnsSecondary = InternetCheckHosts[1];
+            string cloudflareDns = InternetCheckHosts[2];
             bool connected = false;
             try
             {
