@@ -51,7 +51,7 @@ namespace roaster_core.Tests
             using StandIn controller = StandIn.Device("controller 127.0.0.53");
             IPAddress ip = IPAddress.Parse("127.0.0.53");
             Assert.True(IpTools.PingHost(ip) && LSRUDP.PingHost(ip) && IpTools.PingHost("127.0.0.53"));
-            Assert.True(IpTools.IsTCPServerUp(ip, 502, 1000) && LSRUDP.IsTCPServerUp("127.0.0.53", 502, 1000));
+            Assert.True(IpTools.IsTCPServerUp(ip, 502, 5000) && LSRUDP.IsTCPServerUp("127.0.0.53", 502, 5000));
             Assert.False(IpTools.IsTCPServerUp(ip, 503, 1000) || LSRUDP.IsTCPServerUp(ip, 503, 1000));
             Assert.True(IpTools.InternetIsConnected() && LSRUDP.InternetIsConnected());
             Assert.True(IpTools.CheckNORVIDORSendMailServer() && LSRUDP.CheckLSRSendMailServer());

@@ -40,6 +40,8 @@ namespace roaster_core.Tests
             Assert.False(group.IsBkgndPolling);
             Assert.Equal(725, roaster.TCs.TCBeanTCx10.Value);
             Assert.True(group.Timestamp > DateTime.UtcNow.AddSeconds(-10));
+            roaster.Disconnect();
+            Assert.False(group.PollGroup());
         }
 
         [Fact]
