@@ -1,5 +1,5 @@
 // Stand-in for the maker's config/recipe file library (LSRBeijeriXCFLib), which no registry serves:
-// its unit and time conversions. Controller values are tenths (degrees F, pounds).
+// its unit and time conversions. Controller values are tenths (degrees F, pounds); results stay in F and lbs.
 using System;
 using System.Globalization;
 
@@ -7,12 +7,6 @@ namespace LSRBeijeriXCFLib.Globals
 {
     public static class LCE
     {
-        /// <summary>
-        /// Units the Convert* and Format* results are given in; by default the controller's own (F, lbs).
-        /// </summary>
-        public static bool DegC = false;
-        public static bool MassKg = false;
-
         public static double Celsius(this double degF)
         {
             return (degF - 32.0) * 5.0 / 9.0;
@@ -28,8 +22,7 @@ namespace LSRBeijeriXCFLib.Globals
         /// </summary>
         public static double ConvertLSRTemp(ushort tenthsF)
         {
-            double degF = (short)tenthsF / 10.0;
-            return DegC ? degF.Celsius() : degF;
+            return (short)tenthsF / 10.0;
         }
 
         /// <summary>
@@ -42,20 +35,17 @@ namespace LSRBeijeriXCFLib.Globals
 
         public static double ConvertDeltaTemp(double deltaF)
         {
-            return DegC ? deltaF * 5.0 / 9.0 : deltaF;
+            return deltaF;
         }
 
         public static double ConvertLSRMass(ushort tenthsLbs)
         {
-            double lbs = tenthsLbs / 10.0;
-            return MassKg ? lbs * 0.453592 : lbs;
+            return tenthsLbs / 10.0;
         }
 
         public static string FormatTempWUnits(double degF)
         {
-            return DegC
-                ? degF.Celsius().ToString("0.0", CultureInfo.InvariantCulture) + " °C"
-                : degF.ToString("0.0", CultureInfo.InvariantCulture) + " °F";
+            return degF.ToString("0.0", CultureInfo.InvariantCulture) + " °F";
         }
 
         /// <summary>
