@@ -785,10 +785,8 @@ namespace roaster_core.FileFormats
 			// return null and this line throws NullReferenceException. Keep the strings in the
 			// lists above in step with the property names when renaming.
 			BrowsableAttribute attr = (BrowsableAttribute)TypeDescriptor.GetProperties(typeof(ConfigWrapper2_0))[FieldName].Attributes[typeof(BrowsableAttribute)];
-			// "browsable" is a private field of the framework's BrowsableAttribute. If a runtime
-			// names it differently, GetField returns null and SetValue throws. Nothing here
-			// catches that.
-			FieldInfo fld = attr.GetType().GetField("browsable", BindingFlags.Instance | BindingFlags.NonPublic);
+			// On .NET the flag lives in the backing field of BrowsableAttribute.Browsable.
+			FieldInfo fld = attr.GetType().GetField("<Browsable>k__BackingField", BindingFlags.Instance | BindingFlags.NonPublic);
 			fld.SetValue(attr, true);
 		}
 
@@ -801,9 +799,8 @@ namespace roaster_core.FileFormats
 			// Fails with NullReferenceException when FieldName matches no property, the same as
 			// the lookup in MakeBrowsable.
 			ReadOnlyAttribute attr = (ReadOnlyAttribute)TypeDescriptor.GetProperties(typeof(ConfigWrapper2_0))[FieldName].Attributes[typeof(ReadOnlyAttribute)];
-			// "isReadOnly" is a private field of ReadOnlyAttribute. A null result here makes
-			// SetValue throw.
-			FieldInfo fld = attr.GetType().GetField("isReadOnly", BindingFlags.Instance | BindingFlags.NonPublic);
+			// On .NET the flag lives in the backing field of ReadOnlyAttribute.IsReadOnly.
+			FieldInfo fld = attr.GetType().GetField("<IsReadOnly>k__BackingField", BindingFlags.Instance | BindingFlags.NonPublic);
 			fld.SetValue(attr, false);
 		}
 
@@ -817,7 +814,7 @@ namespace roaster_core.FileFormats
 			// Fails with NullReferenceException when FieldName matches no property, the same as
 			// the lookup in MakeBrowsable.
 			ReadOnlyAttribute attr = (ReadOnlyAttribute)TypeDescriptor.GetProperties(typeof(ConfigWrapper2_0))[FieldName].Attributes[typeof(ReadOnlyAttribute)];
-			FieldInfo fld = attr.GetType().GetField("isReadOnly", BindingFlags.Instance | BindingFlags.NonPublic);
+			FieldInfo fld = attr.GetType().GetField("<IsReadOnly>k__BackingField", BindingFlags.Instance | BindingFlags.NonPublic);
 			fld.SetValue(attr, true);
 		}
 	}

@@ -1566,10 +1566,9 @@ namespace roaster_core.FileFormats
             // gives a null PropertyDescriptor and this line throws NullReferenceException;
             // property names must be kept in step with the string lists above.
             BrowsableAttribute attribute = (BrowsableAttribute)TypeDescriptor.GetProperties(typeof(ConfigWrapper2_1))[FieldName].Attributes[typeof(BrowsableAttribute)];
-            // Reaches the private "browsable" field of BrowsableAttribute by reflection because
-            // the attribute exposes no setter. If the runtime's BrowsableAttribute stores the flag
-            // under another field name, GetField returns null and the next line throws.
-            FieldInfo fieldToChange = attribute.GetType().GetField("browsable", BindingFlags.NonPublic | BindingFlags.Instance);
+            // Reaches the backing field of BrowsableAttribute.Browsable by reflection because the
+            // attribute exposes no setter.
+            FieldInfo fieldToChange = attribute.GetType().GetField("<Browsable>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance);
             // There is no matching method that hides a property again, so once made browsable a
             // setting stays visible for the life of the cached descriptors.
             fieldToChange.SetValue(attribute, true);
@@ -1579,9 +1578,8 @@ namespace roaster_core.FileFormats
             // Same shared cached attribute as in MakeBrowsable: making one wrapper editable makes
             // every wrapper editable. A misspelt property name throws NullReferenceException here.
             ReadOnlyAttribute attribute = (ReadOnlyAttribute)TypeDescriptor.GetProperties(typeof(ConfigWrapper2_1))[FieldName].Attributes[typeof(ReadOnlyAttribute)];
-            // "isReadOnly" is the private backing field of ReadOnlyAttribute; a null FieldInfo
-            // from a renamed field would make SetValue throw.
-            FieldInfo fieldToChange = attribute.GetType().GetField("isReadOnly", BindingFlags.NonPublic | BindingFlags.Instance);
+            // The backing field of ReadOnlyAttribute.IsReadOnly holds the flag.
+            FieldInfo fieldToChange = attribute.GetType().GetField("<IsReadOnly>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance);
             // false clears read-only, letting the grid write through the property setter straight
             // into the wrapped record.
             fieldToChange.SetValue(attribute, false);
@@ -1591,7 +1589,7 @@ namespace roaster_core.FileFormats
             // Reverses MakeEditable on the same shared attribute, so locking affects all wrappers
             // at once.
             ReadOnlyAttribute attribute = (ReadOnlyAttribute)TypeDescriptor.GetProperties(typeof(ConfigWrapper2_1))[FieldName].Attributes[typeof(ReadOnlyAttribute)];
-            FieldInfo fieldToChange = attribute.GetType().GetField("isReadOnly", BindingFlags.NonPublic | BindingFlags.Instance);
+            FieldInfo fieldToChange = attribute.GetType().GetField("<IsReadOnly>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance);
             // true restores the read-only state every property is declared with.
             fieldToChange.SetValue(attribute, true);
         }

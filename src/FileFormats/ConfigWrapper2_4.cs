@@ -1445,11 +1445,11 @@ namespace roaster_core.FileFormats
         {
             get
             {
-                return _lsrConfigFile2_4._IdlCIRMxCnt;
+                return _lsrConfigFile2_4._IdlCABMxCnt;
             }
             set
             {
-                _lsrConfigFile2_4._IdlCIRMxCnt = value;
+                _lsrConfigFile2_4._IdlCABMxCnt = value;
             }
 
         }
@@ -1782,11 +1782,10 @@ namespace roaster_core.FileFormats
             // changed here is the one every ConfigWrapper2_4 reports. Making a field browsable on
             // one wrapper makes it browsable on all of them until it is set back.
             BrowsableAttribute attrib = TypeDescriptor.GetProperties(typeof(ConfigWrapper2_4))[FieldName].Attributes[typeof(BrowsableAttribute)] as BrowsableAttribute;
-            // BrowsableAttribute has no public setter, so its private "browsable" field is written
-            // through reflection. If the field name is not found, GetField returns null and
-            // SetValue throws a NullReferenceException. An unknown FieldName makes the indexer
-            // above return null and throws in the same way.
-            attrib.GetType().GetField("browsable", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(attrib, true);
+            // BrowsableAttribute has no public setter, so the backing field of its Browsable
+            // property is written through reflection. An unknown FieldName makes the indexer above
+            // return null and throws a NullReferenceException.
+            attrib.GetType().GetField("<Browsable>k__BackingField", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(attrib, true);
         }
 
         /// <summary>
@@ -1799,10 +1798,9 @@ namespace roaster_core.FileFormats
             // wrapper instance becomes editable at once. Each listed property declares [ReadOnly],
             // so the "as" cast is not null for the names passed in.
             ReadOnlyAttribute res = TypeDescriptor.GetProperties(typeof(ConfigWrapper2_4))[FieldName].Attributes[typeof(ReadOnlyAttribute)] as ReadOnlyAttribute;
-            // ReadOnlyAttribute is immutable through its public API, so the private "isReadOnly"
-            // field is flipped by reflection. A missing field gives a null FieldInfo, and SetValue
-            // then throws.
-            res.GetType().GetField("isReadOnly", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(res, false);
+            // ReadOnlyAttribute is immutable through its public API, so the backing field of its
+            // IsReadOnly property is flipped by reflection.
+            res.GetType().GetField("<IsReadOnly>k__BackingField", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(res, false);
         }
 
         /// <summary>
@@ -1815,7 +1813,7 @@ namespace roaster_core.FileFormats
             // instance, not only this one.
             ReadOnlyAttribute res = TypeDescriptor.GetProperties(typeof(ConfigWrapper2_4))[FieldName].Attributes[typeof(ReadOnlyAttribute)] as ReadOnlyAttribute;
             // Writing true restores the state the [ReadOnly(true)] declarations start with.
-            res.GetType().GetField("isReadOnly", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(res, true);
+            res.GetType().GetField("<IsReadOnly>k__BackingField", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(res, true);
         }
 
     }

@@ -86,7 +86,7 @@ namespace roaster_core.FileFormats
         }
         /// <summary>
         /// Copies only the fields a 1.x file holds, leaving every other field as it is; ObjectRev
-        /// is copied too.
+        /// stays "2.0".
         /// </summary>
         private void Copy1XData(LSR2_0xConfigs ConfigtoMerge)
         {
@@ -107,7 +107,6 @@ namespace roaster_core.FileFormats
 
             CF_File.AACDeb4EOR = ConfigtoMerge.CF_File.AACDeb4EOR;
             CF_File.ACTirValue = ConfigtoMerge.CF_File.ACTirValue;
-            CF_File.ObjectRev = ConfigtoMerge.CF_File.ObjectRev;
             CF_File.RoasterID = ConfigtoMerge.CF_File.RoasterID;
 
             _issaved = false;

@@ -81,8 +81,8 @@ namespace roaster_core.FileFormats
             if (Config2Convert is LSR1_xConfigs_2xMasq)
             {
                 var tmpConfig = Config2Convert as LSR1_xConfigs_2xMasq;
-                // Temporary v2.0x holder built from no stream, used only as a conversion step.
-                LSR2_0xConfigs conv2l2pt0 = new LSR2_0xConfigs((Stream)null);
+                // Temporary empty v2.0x config, used only as a conversion step.
+                LSR2_0xConfigs conv2l2pt0 = new LSR2_0xConfigs((LSR2_0xConfigs)null);
 
                 conv2l2pt0.Merge(tmpConfig);
                 // Only the fields a v1.x file carries are copied; every other 2.4 setting keeps

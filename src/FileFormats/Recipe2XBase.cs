@@ -117,7 +117,9 @@ namespace roaster_core.FileFormats
 				return null;
 
 			// legacy converted roast -- note this roast was converted and
-			return new Recipe2XBase(projectRecipe) { FileHandle = LegacyRecipe.FileHandle, Converted = true, RecipeNotes = new Recipe2XRoastNotes(projectRecipe), IsSaved = false };
+			Recipe2XBase ret = new Recipe2XBase(projectRecipe) { FileHandle = LegacyRecipe.FileHandle, Converted = true, IsSaved = false };
+			ret.UnpackRecipeToNotesData(projectRecipe);
+			return ret;
 		}
         protected override void SaveFile(FileInfo fiNew = null)
 		{ 
@@ -145,7 +147,9 @@ namespace roaster_core.FileFormats
 			Recipe = lrp;
 
 			// extract out project notes
-			RecipeNotes = new Recipe2XRoastNotes(Recipe);
+			RecipeNotes = Recipe2XRoastNotes.Convert(Recipe.RecipeNotes) ?? new Recipe2XRoastNotes(Recipe);
+			RecipeNotes.RecipeSelf = Recipe;
+			RecipeNotes.ExtractMetrics();
 		}
 		public LSRRoastRecipe PackRecipeWithNotesData()
 		{

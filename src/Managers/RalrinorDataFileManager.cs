@@ -368,9 +368,8 @@ namespace roaster_core.Managers
         {
             List<string> _returnString = new List<string>();
             List<string> SubDirs = new List<string>(Directory.GetDirectories(Dir2Convert.FullName));
-            // AllDirectories already finds CSVs in every subfolder, and the subfolder loop below
-            // visits them again.
-            List<string> Files2Convert = new List<string>(Directory.GetFiles(Dir2Convert.FullName, "*.csv", SearchOption.AllDirectories));
+            // Only this folder's CSVs: the subfolder loop below visits each subfolder.
+            List<string> Files2Convert = new List<string>(Directory.GetFiles(Dir2Convert.FullName, "*.csv", SearchOption.TopDirectoryOnly));
 
             LogUpdate("Reviewing directory " + Dir2Convert.Name + "...");
             foreach (string csv in Files2Convert)

@@ -657,8 +657,6 @@ namespace roaster_core.FileFormats
 
             {
                 ptsData = FiducialsToArray();
-                var MinusC = ptsData.Item2.Select(x => x - Temp2Find).ToArray();
-                _pointsRootSpline = CubicSpline.InterpolateAkimaSorted(ptsData.Item1, MinusC);
 
                 Func<double, double> poly = FiducialRootInterpolate;
                 Func<double, double> polyDifferentiate = FiducialRootDifferentiate;
@@ -666,6 +664,9 @@ namespace roaster_core.FileFormats
                 tmpResult = 0;
                 try
                 {
+                    // A curve of fewer than five points has no spline: the search gives 0.
+                    var MinusC = ptsData.Item2.Select(x => x - Temp2Find).ToArray();
+                    _pointsRootSpline = CubicSpline.InterpolateAkimaSorted(ptsData.Item1, MinusC);
                     RobustNewtonRaphson.TryFindRoot(poly, polyDifferentiate, RoastTAP.Fiducial.Time,
                         ptsData.Item1.Last(), 0.00167, 50, 20, out tmpResult);
                 }
