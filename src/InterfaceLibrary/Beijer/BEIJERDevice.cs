@@ -87,20 +87,20 @@ namespace roaster_core.InterfaceLibrary.Beijer
                     var profileList = FTPConn.DirProfile();
                     foreach (FileInfo file in baselineList)
                     {
-                        string from = string.Format("{0}{1}", "BASELINE", file);
+                        string from = string.Format("{0}/{1}", FTPConn.BaselineDirPath, file);
                         string to = string.Format("{0}{1}", "/RECIPE/", file);
                         FTPConn.Rename(from, to);
                     }
 
                     foreach (FileInfo file in burnerList)
                     {
-                        string from = string.Format("{0}{1}", "BURNER", file);
+                        string from = string.Format("{0}/{1}", FTPConn.BurnerRecipeDirPath, file);
                         string to = string.Format("{0}{1}", "/RECIPE/", file);
                         FTPConn.Rename(from, to);
                     }
                     foreach (FileInfo file in profileList)
                     {
-                        string from = string.Format("{0}{1}", "ROASTP", file);
+                        string from = string.Format("{0}/{1}", FTPConn.ProfileRecipeDirPath, file);
                         string to = string.Format("{0}{1}", "/RECIPE/", file);
                         FTPConn.Rename(from, to);
                     }

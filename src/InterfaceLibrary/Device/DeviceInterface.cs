@@ -187,6 +187,8 @@ namespace roaster_core.InterfaceLibrary.Device
 								}
 								BeijerIX2Dot4.Disconnect();
 								break;
+							case DeviceTypes.BEIJER_T100:
+								return new BeijerT100(outIP);
 							default:
 								// what else could it be but automationdirect
 								LLog.AppLog.Debug($"Trying IP {outIP} for H2Roaster");
@@ -233,6 +235,8 @@ namespace roaster_core.InterfaceLibrary.Device
 					return new BeijerIX2Dot1(iPAddress);
 				case DeviceTypes.BEIJER_IX_2_4:
 					return new BeijerIX2Dot4(iPAddress);
+				case DeviceTypes.BEIJER_T100:
+					return new BeijerT100(iPAddress);
 				case DeviceTypes.HBROASTER:
 					return new HBRoaster(iPAddress);
 				case DeviceTypes.H1ROASTER:

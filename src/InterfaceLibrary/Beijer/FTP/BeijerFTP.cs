@@ -42,7 +42,7 @@ namespace roaster_core.InterfaceLibrary.Beijer.FTP
         {
             // The sandbox lives under the system temp folder and is emptied on every construction,
             // so files copied there do not outlive the next instance.
-            _localEditdir = new DirectoryInfo(Path.GetTempPath() + "\\SandBox");
+            _localEditdir = new DirectoryInfo(Path.Combine(Path.GetTempPath(), "SandBox"));
             CreateOrClearLocalEditDirectory();
         }
 
@@ -314,12 +314,12 @@ namespace roaster_core.InterfaceLibrary.Beijer.FTP
             }
             DirectoryInfo subDir = null;
             // Products and setup are uploaded whole first, each only if its local folder exists.
-            subDir = new DirectoryInfo(LocalDir.FullName + "\\" + PRODUCTSDIR);
+            subDir = new DirectoryInfo(Path.Join(LocalDir.FullName, PRODUCTSDIR));
             if (subDir.Exists)
             {
                 success &= this.UploadAllProducts(subDir);
             }
-            subDir = new DirectoryInfo(LocalDir.FullName + "\\" + SETUPDIR);
+            subDir = new DirectoryInfo(Path.Join(LocalDir.FullName, SETUPDIR));
             if (subDir.Exists)
             {
                 success &= UploadAllSetup(subDir);
@@ -327,7 +327,7 @@ namespace roaster_core.InterfaceLibrary.Beijer.FTP
             // Recipe files from every candidate folder are gathered and then routed by the type
             // read from each file, not by the folder they came from.
             List<FileInfo> allFiles = new List<FileInfo>();
-            subDir = new DirectoryInfo(LocalDir.FullName + "\\" + BaselineDirPath);
+            subDir = new DirectoryInfo(Path.Join(LocalDir.FullName, BaselineDirPath));
             if (subDir.Exists)
             {
                 FileInfo[] files = subDir.GetFiles();
@@ -336,7 +336,7 @@ namespace roaster_core.InterfaceLibrary.Beijer.FTP
                     allFiles.AddRange(files);
                 }
             }
-            subDir = new DirectoryInfo(LocalDir.FullName + "\\" + BurnerRecipeDirPath);
+            subDir = new DirectoryInfo(Path.Join(LocalDir.FullName, BurnerRecipeDirPath));
             if (subDir.Exists)
             {
                 FileInfo[] files = subDir.GetFiles();
@@ -345,7 +345,7 @@ namespace roaster_core.InterfaceLibrary.Beijer.FTP
                     allFiles.AddRange(files);
                 }
             }
-            subDir = new DirectoryInfo(LocalDir.FullName + "\\" + ProfileRecipeDirPath);
+            subDir = new DirectoryInfo(Path.Join(LocalDir.FullName, ProfileRecipeDirPath));
             if (subDir.Exists)
             {
                 FileInfo[] files = subDir.GetFiles();
@@ -356,7 +356,7 @@ namespace roaster_core.InterfaceLibrary.Beijer.FTP
             }
             // SETUPDIR files join the list too, so setup files are parsed as recipes and uploaded
             // again only if they pass the file type check.
-            subDir = new DirectoryInfo(LocalDir.FullName + "\\" + SETUPDIR);
+            subDir = new DirectoryInfo(Path.Join(LocalDir.FullName, SETUPDIR));
             if (subDir.Exists)
             {
                 FileInfo[] files = subDir.GetFiles();
@@ -367,7 +367,7 @@ namespace roaster_core.InterfaceLibrary.Beijer.FTP
             }
             // On iX 2.4 the baseline, burner and profile paths already equal RECIPES, so the same
             // folder is read more than once and its files appear repeatedly.
-            subDir = new DirectoryInfo(LocalDir.FullName + "\\" + RECIPES2_4);
+            subDir = new DirectoryInfo(Path.Join(LocalDir.FullName, RECIPES2_4));
             if (subDir.Exists)
             {
                 FileInfo[] files = subDir.GetFiles();
@@ -384,7 +384,7 @@ namespace roaster_core.InterfaceLibrary.Beijer.FTP
                 {
                     using (var stream = new StreamReader(f.FullName))
                     {
-                        Recipe2XBase PotentialFile = new Recipe2XBase(stream.BaseStream);
+                        Recipe2XBase PotentialFile = new Recipe2XBase(stream.BaseStream) { FileHandle = f };
                         stream.Close();
                         // Files that do not parse as a recipe are skipped without changing the
                         // success flag.
@@ -530,7 +530,7 @@ namespace roaster_core.InterfaceLibrary.Beijer.FTP
         public bool DownloadRecipes2_4(string fileName)
         {
             bool success = true;
-            var local = new DirectoryInfo(LocalDir.FullName + "\\" + RECIPES2_4);
+            var local = new DirectoryInfo(Path.Join(LocalDir.FullName, RECIPES2_4));
             success = success
                         && this.Download(local, RECIPES2_4, fileName);
             if (success)
@@ -714,7 +714,7 @@ namespace roaster_core.InterfaceLibrary.Beijer.FTP
         public bool DownloadProfile(string fileName)
         {
             bool success = true;
-            var local = new DirectoryInfo(LocalDir.FullName + "\\" + ProfileRecipeDirPath);
+            var local = new DirectoryInfo(Path.Join(LocalDir.FullName, ProfileRecipeDirPath));
             success = success
                         && this.Download(local, ProfileRecipeDirPath, fileName);
             if (success)
@@ -766,7 +766,7 @@ namespace roaster_core.InterfaceLibrary.Beijer.FTP
         public bool DownloadSetup(string fileName)
         {
             bool success = true;
-            var local = new DirectoryInfo(LocalDir.FullName + "\\" + SETUPDIR);
+            var local = new DirectoryInfo(Path.Join(LocalDir.FullName, SETUPDIR));
             success = success
                         && this.Download(local, SETUPDIR, fileName);
             if (success)
@@ -831,7 +831,7 @@ namespace roaster_core.InterfaceLibrary.Beijer.FTP
         public bool DownloadProducts(string fileName)
         {
             bool success = true;
-            var local = new DirectoryInfo(LocalDir.FullName + "\\" + PRODUCTSDIR);
+            var local = new DirectoryInfo(Path.Join(LocalDir.FullName, PRODUCTSDIR));
             success = success
                         && this.Download(local, PRODUCTSDIR, fileName);
             if (success)
