@@ -9,6 +9,7 @@ using roaster_core.InterfaceLibrary.AutomationDirect.Roasters;
 using roaster_core.InterfaceLibrary.Beijer;
 using roaster_core.InterfaceLibrary.Beijer.FTP;
 using roaster_core.InterfaceLibrary.Beijer.Tags;
+using roaster_core.InterfaceLibrary.Common;
 using roaster_core.InterfaceLibrary.Device;
 using roaster_core.Managers;
 using Xunit;
@@ -113,14 +114,16 @@ namespace roaster_core.Tests
         [Theory]
         [InlineData("2.1")]
         [InlineData("2.4")]
+        [InlineData("T100")]
         public void DownloadsAFileAFolderAndTheWholePanel(string model)
         {
             using Panel panel = new Panel("127.0.0.38", model);
             DirectoryInfo local = Directory.CreateTempSubdirectory("backup");
             try
             {
-                BeijerFTP ftp = model == "2.4" ? new iXFTP2Dot4(panel.IP) : new BeijerIX2Dot1(panel.IP).FTPConn;
+                BeijerFTP ftp = model == "2.4" ? new iXFTP2Dot4(panel.IP) : model == "T100" ? new BeijerT100(panel.IP).FTPConn : new BeijerIX2Dot1(panel.IP).FTPConn;
                 ftp.LocalDir = local;
+                Assert.Throws<FtpException>(() => ftp.DownloadBaseline("MISSING.txt"));
                 Assert.True(ftp.DownloadBaseline("SAMPLE_1.txt"));
                 Assert.True(File.Exists(Path.Join(local.FullName, ftp.BaselineDirPath, "SAMPLE_1.txt")));
                 Assert.True(ftp.DownloadAllProfile());
