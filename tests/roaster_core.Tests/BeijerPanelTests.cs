@@ -21,8 +21,8 @@ namespace roaster_core.Tests
     {
         static BeijerPanelTests()
         {
-            // Each live stand-in holds two pool threads draining its output; the panel probes wait
-            // 200 ms for a pool callback, which a starved pool misses.
+            // The panel probes wait 200 ms for a pool callback, which a pool busy with the other
+            // test classes can miss.
             ThreadPool.SetMinThreads(32, 32);
         }
 

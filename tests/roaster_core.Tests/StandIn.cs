@@ -22,7 +22,9 @@ namespace roaster_core.Tests
                 UseShellExecute = false,
             });
             StreamReader reader = readyOnStderr ? _process.StandardError : _process.StandardOutput;
-            Task<bool> ready = Task.Run(() =>
+            // Output is read on dedicated threads so that many running stand-ins never starve the
+            // thread pool the library's own probes answer on.
+            Task<bool> ready = Task.Factory.StartNew(() =>
             {
                 string line;
                 while ((line = reader.ReadLine()) != null)
@@ -30,15 +32,15 @@ namespace roaster_core.Tests
                     if (line.Contains(readyText)) return true;
                 }
                 return false;
-            });
+            }, TaskCreationOptions.LongRunning);
             if (!ready.Wait(TimeSpan.FromSeconds(30)) || !ready.Result)
             {
                 Dispose();
                 throw new InvalidOperationException($"{fileName} {arguments} did not get ready");
             }
             // Keep draining so the process never blocks on a full pipe.
-            Task.Run(() => reader.ReadToEnd());
-            Task.Run(() => (readyOnStderr ? _process.StandardOutput : _process.StandardError).ReadToEnd());
+            Task.Factory.StartNew(() => reader.ReadToEnd(), TaskCreationOptions.LongRunning);
+            Task.Factory.StartNew(() => (readyOnStderr ? _process.StandardOutput : _process.StandardError).ReadToEnd(), TaskCreationOptions.LongRunning);
         }
 
         /// <summary> A device stand-in: "controller 127.0.0.x", "rtu /tmp/tty", "panel 127.0.0.x --model 2.1" ... </summary>
