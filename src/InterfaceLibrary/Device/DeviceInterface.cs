@@ -1,5 +1,6 @@
 using LoringLoggingStatic;
 using roaster_core.Globals;
+using roaster_core.InterfaceLibrary.AutomationDirect.Legacy;
 using roaster_core.InterfaceLibrary.AutomationDirect.Roasters;
 using roaster_core.InterfaceLibrary.Beijer;
 using roaster_core.InterfaceLibrary.LSRConnections;
@@ -187,6 +188,8 @@ namespace roaster_core.InterfaceLibrary.Device
 								}
 								BeijerIX2Dot4.Disconnect();
 								break;
+							case DeviceTypes.BEIJER_T100:
+								return new BeijerT100(outIP);
 							default:
 								// what else could it be but automationdirect
 								LLog.AppLog.Debug($"Trying IP {outIP} for H2Roaster");
@@ -235,6 +238,10 @@ namespace roaster_core.InterfaceLibrary.Device
 					return new BeijerIX2Dot4(iPAddress);
 				case DeviceTypes.HBROASTER:
 					return new HBRoaster(iPAddress);
+				case DeviceTypes.BEIJER_T100:
+					return new BeijerT100(iPAddress);
+				case DeviceTypes.DLPLC_1dotX:
+					return new NORVIDORLegacyRoaster(iPAddress);
 				case DeviceTypes.H1ROASTER:
 				// H1ROASTER has no concrete class here and falls through to DeviceUnknown.
 				default:

@@ -40,8 +40,8 @@ namespace roaster_core.InterfaceLibrary.Device
 
 		public DeviceUnknown(IPAddress ipAddr)
 		{
-			// Port 1 is passed to LSRTCP; DeviceIP is not set here, so Connect and IsConnected
-			// ping with DeviceIP as it stands.
+			// Port 1 is passed to LSRTCP; Connect and IsConnected ping DeviceIP.
+			DeviceIP = ipAddr;
 			_lsrConn = new LSRTCP(ipAddr, 1);
 			ContrustorCommon();
 		}
