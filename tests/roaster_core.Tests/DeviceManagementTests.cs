@@ -16,7 +16,6 @@ using Xunit;
 namespace roaster_core.Tests
 {
     /// <summary> The device list and its stored layout: no device is reached. </summary>
-    [Collection("IpTools")]
     public class DeviceManagerTests
     {
         private static IPAddress Ip(int last) => IPAddress.Parse($"127.0.0.{last}");
@@ -83,17 +82,10 @@ namespace roaster_core.Tests
     }
 
     /// <summary>
-    /// Detection and the devices' own jobs against the stand-ins. IpTools.IsTCPServerUp shares one
-    /// result between callers and waits 200 ms for a thread-pool callback, so the classes that
-    /// probe ports run one at a time and the pool starts wide enough to answer in time.
+    /// Detection and the devices' own jobs against the stand-ins.
     /// </summary>
-    [Collection("IpTools")]
     public class DeviceTests
     {
-        static DeviceTests()
-        {
-            ThreadPool.SetMinThreads(32, 32);
-        }
 
         [Fact]
         public void DetermineDeviceFindsRoasterPanelOrUnknown()

@@ -240,8 +240,6 @@ namespace roaster_core.InterfaceLibrary.Device
 					return new BeijerT100(iPAddress);
 				case DeviceTypes.HBROASTER:
 					return new HBRoaster(iPAddress);
-				case DeviceTypes.BEIJER_T100:
-					return new BeijerT100(iPAddress);
 				case DeviceTypes.DLPLC_1dotX:
 					return new NORVIDORLegacyRoaster(iPAddress);
 				case DeviceTypes.H1ROASTER:
