@@ -388,6 +388,7 @@ namespace roaster_core.FileFormats
                                 // the row parse fails.
                                 _discreteSignals[_map[i]].UpdateValue(_discreteSignals[_map[i]].Parse(fields[i]), sampleTime);
                                 break;
+                            case "V":
                             case "4":
                             case "STR_HardDisk":
                                 if (_realSignals.ContainsKey(_map[i]))
@@ -451,8 +452,8 @@ namespace roaster_core.FileFormats
         }
 
         /// <summary>
-        /// The lookup order is config integer, then integer, then string. String values are stored
-        /// as raw text with no parsing.
+        /// The lookup order is config integer, then integer, string, real, then discrete. String
+        /// values are stored as raw text with no parsing.
         /// </summary>
         private void FindAndAddUshort(string mapname,  string fields, DateTime sampleTimeMark)
         {
@@ -473,6 +474,13 @@ namespace roaster_core.FileFormats
                     _stringSignals[mapname].UpdateValue(fields, sampleTimeMark);
                     return;
                 }
+                else if (_realSignals.ContainsKey(mapname))
+                {
+                    _realSignals[mapname].UpdateValue(_realSignals[mapname].Parse(fields), sampleTimeMark);
+                    return;
+                }
+                // A register filed with the discrete signals, such as MHR783.
+                FindAndAddDiscrete(mapname, fields, sampleTimeMark);
             }
             catch (Exception e)
             {
@@ -489,7 +497,7 @@ namespace roaster_core.FileFormats
         protected bool ParseRowData(string[] fields)
         {
             // Parse TimeMark from Col 2
-            bool goodDate = DateTime.TryParse(fields[0], CultureInfo.InvariantCulture, DateTimeStyles.AssumeLocal, out DateTime datePart);
+            bool goodDate = DateTime.TryParse(fields[0], CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal, out DateTime datePart);
             bool goodTime = DateTime.TryParse(fields[1], CultureInfo.InvariantCulture, DateTimeStyles.AssumeLocal, out DateTime timePart);
             double percent = 0;
             // The third column is added as milliseconds, and only when the time parsed. For
@@ -505,8 +513,8 @@ namespace roaster_core.FileFormats
 
 
             // Only the time of day from the time column is kept, and it is added to the date from
-            // the first column.
-            DateTime sampleTime = datePart.Add(timePart.TimeOfDay);
+            // the first column (which the recorder writes as a full UTC timestamp).
+            DateTime sampleTime = datePart.Date.Add(timePart.TimeOfDay);
 
             if (sampleTime < StartDateTime)
             {
@@ -561,6 +569,56 @@ namespace roaster_core.FileFormats
             return true;
         }
 
+        /// <summary>
+        /// Reads a report: header lines up to the address row (first field "Date" in the 2.x
+        /// layout, "Time" in the 1.x one), then one sample per row until a row does not parse.
+        /// The 1.x rows carry no date: it comes from the "Report Timestamp:" header line.
+        /// </summary>
+        protected bool LoadReport(StreamReader sr, bool v2)
+        {
+            try
+            {
+                BuildTagTable();
+                DateTime dataStart = DateTime.Today;
+                bool inRows = false;
+                using (CsvParser parser = new CsvParser(sr, CultureInfo.InvariantCulture, true))
+                {
+                    while (parser.Read())
+                    {
+                        string[] fields = parser.Record;
+                        Match stamp = Regex.Match(fields[0], "Report Timestamp: (.+)");
+                        if (inRows)
+                        {
+                            if (!(v2 ? ParseRowData(fields) : ParseRow1xData(dataStart, fields)))
+                            {
+                                break;
+                            }
+                        }
+                        else if (fields[0] == (v2 ? "Date" : "Time"))
+                        {
+                            ParseAddressData(v2 ? 4 : 3, fields);
+                            inRows = true;
+                        }
+                        else if (stamp.Success)
+                        {
+                            DateTime.TryParse(stamp.Groups[1].Value, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal, out dataStart);
+                        }
+                        else
+                        {
+                            ParseRRParameters(fields[0]);
+                        }
+                    }
+                }
+                _fileTypeCorrect = inRows;
+                _format = v2 ? LSRFormatTypes.RoastReporter2xFormat : LSRFormatTypes.RoastReporter1xFormat;
+            }
+            catch (Exception ex)
+            {
+                LLog.AppLog.Error("Roast report could not be read", ex);
+                _fileTypeCorrect = false;
+            }
+            return _fileTypeCorrect;
+        }
     }
 
   
@@ -589,6 +647,7 @@ namespace roaster_core.FileFormats
 
         protected override bool FileTypeTestNLoad(StreamReader sr)
         {
+            LoadReport(sr, false);
             return _fileTypeCorrect;
         }
     }

@@ -10,7 +10,7 @@ namespace roaster_core.FileFormats
 {
     /// <summary>
     /// Reporter for the older 1.x log format; it reuses the 2.x base and only replaces the signal
-    /// table, and FileTypeTestNLoad just returns the inherited flag.
+    /// table and reads the 1.x row layout.
     /// </summary>
     public class RoastReporter1xBase : RoastReporter2xBase
     {
@@ -128,12 +128,11 @@ namespace roaster_core.FileFormats
         }
 
         /// <summary>
-        /// Type detection for this format does not read from sr; the result is whatever
-        /// _fileTypeCorrect already holds.
+        /// Loads the 1.x layout; the file is taken once its address row is found.
         /// </summary>
         protected override bool FileTypeTestNLoad(StreamReader sr)
         {
-
+            LoadReport(sr, false);
 
             return _fileTypeCorrect;
         }

@@ -37,8 +37,8 @@ namespace roaster_core.FileFormats
             _ushortSignals.Clear();
             _realSignals.Clear();
             _stringSignals.Clear();
-            // _realSignals and _timeStamps are cleared but not filled below. Whatever they held
-            // before this call does not survive it.
+            // _timeStamps is cleared but not filled below. Whatever it held before this call does
+            // not survive it.
             _timeStamps.Clear();
             _boolConfigSignals.Clear();
             _ushortConfigSignals.Clear();
@@ -410,20 +410,20 @@ namespace roaster_core.FileFormats
             _faults.Add("MI477", new ReportTag<bool>("MI477", "FLT_RTNAIR_HI",
                 "F577 Return air temperature is too high fault", SignalArrayType.Double)
             { LineColor = Color.Red });
-            // Analog channels use the int generic argument because the stated range goes negative.
-            // Values are Deg F x 10: -2380 is -238.0 F, and 25020 is 2502.0 F.
-            _ushortSignals.Add("MIR1", new ReportTag<int>("MIR1", "TCBeanTCx10",
+            // Analog channels are read as the recorder writes them: degrees, as doubles (the
+            // registers hold Deg F x 10: -2380 is -238.0 F, and 25020 is 2502.0 F).
+            _realSignals.Add("MIR1", new ReportTag<double>("MIR1", "TCBeanTCx10",
                 "WX0 - Physical Type K Thermocouple Bean Temperature DEG F X 10  (-2380 to 25020)",
                 SignalArrayType.Double) { LineColor = Color.FromArgb(0, 213, 0) });
-            _ushortSignals.Add("MIR2", new ReportTag<int>("MIR2", "TCInletTCx10",
+            _realSignals.Add("MIR2", new ReportTag<double>("MIR2", "TCInletTCx10",
                 "WX1 - Physical Type K Thermocouple Inlet Air Temperature DEG F X 10  (-2380 to 25020)",
                 SignalArrayType.Double) { LineColor = Color.FromArgb(255, 128, 64) });
             // The description text matches MIR2 apart from the WX number, while the label and key
             // identify the stack channel.
-            _ushortSignals.Add("MIR3", new ReportTag<int>("MIR3", "TCStackTCx10",
+            _realSignals.Add("MIR3", new ReportTag<double>("MIR3", "TCStackTCx10",
                 "WX2 - Physical Type K Thermocouple Inlet Air Temperature DEG F X 10  (-2380 to 25020)",
                 SignalArrayType.Double) { LineColor = Color.FromArgb(255, 0, 0) });
-            _ushortSignals.Add("MIR4", new ReportTag<int>("MIR4", "TCReturnTCx10",
+            _realSignals.Add("MIR4", new ReportTag<double>("MIR4", "TCReturnTCx10",
                 "WX3 - Physical Type K Thermocouple Return Air Temperature DEG F X 10  (-2380 to 25020)",
                 SignalArrayType.Double)
             { LineColor = Color.Yellow });
@@ -718,10 +718,11 @@ namespace roaster_core.FileFormats
         }
 
         /// <summary>
-        /// Returns the _fileTypeCorrect field without reading from sr.
+        /// Loads the 2.x layout the recorder writes; taken once its address row is found.
         /// </summary>
         protected override bool FileTypeTestNLoad(StreamReader sr)
         {
+            LoadReport(sr, true);
             return _fileTypeCorrect;
         }
     }

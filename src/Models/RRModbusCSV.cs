@@ -83,8 +83,10 @@ namespace roaster_core.Models
                         if (attr.AttributeType.Name == "TagAttribute")
                         {
                             var propAttr = (TagAttribute)prop.GetCustomAttribute(typeof(TagAttribute), false);
-                            string TagName = propAttr.TagName;
-                            string TagAddress = propAttr.TagAddress;
+                            // Named here the other way round from the H2 tags' [Tag(address, name, ...)]:
+                            // TagName holds the address ("MI1") and TagAddress the tag name.
+                            string TagName = propAttr.TagAddress;
+                            string TagAddress = propAttr.TagName;
                             string TagDesc = propAttr.TagDescription;
 
                             if (!string.IsNullOrEmpty(TagName))
@@ -130,7 +132,7 @@ namespace roaster_core.Models
         }
         /// <summary>
         /// Copies one controller read into the typed properties. Keys are controller tag names such
-        /// as "MI1" or "MHR116". Entries are applied in dictionary order, and each one is applied
+        /// as "SWPlantAirOk". Entries are applied in dictionary order, and each one is applied
         /// on its own. An exception from a cast or SetValue stops the loop and leaves earlier
         /// entries already applied. Keys not in PropNames are logged and skipped, and an empty
         /// dictionary changes nothing except RawData.
@@ -353,8 +355,8 @@ namespace roaster_core.Models
         #region Roast Props
         #region Digital Inputs
         /// <summary>
-        /// Digital inputs. TagName is the controller tag that UpdateValues matches, and TagAddress
-        /// is the symbolic controller name.
+        /// Digital inputs. TagName is the controller address and TagAddress the symbolic name that
+        /// UpdateValues matches (read swapped in BuildTagStatics).
         /// </summary>
         [Tag(TagName = "MI1", TagAddress = "SWPlantAirOk", TagDescription = "X0 - Switch input confirming that plant air pressure is on and ready for operation")]
         public bool SWPlantAirOk { get; set; }

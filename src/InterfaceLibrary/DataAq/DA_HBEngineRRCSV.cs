@@ -606,7 +606,7 @@ namespace roaster_core.InterfaceLibrary.DataAq
 			// name chosen in the constructor is reused and the file rewritten.
 			if (this._UseRRNameFormat)
 			{
-				this._outputCSV = DA_EngineBase.CheckAndIndexedFilename(this.CreateFIWithDirectory(DA_EngineBase.BuildFileName()));
+				this._outputCSV = DA_EngineBase.CheckAndIndexedFilename(this.CreateFIWithDirectory(DA_EngineBase.BuildFileName(this._roaster)));
 			}
 			string header = string.Format("Ralrinor Smart Roast Log File - Report Timestamp: {0:u}", System.DateTime.UtcNow);//Header timestamp format: UTC.
 			Version version = Assembly.GetExecutingAssembly().GetName().Version;

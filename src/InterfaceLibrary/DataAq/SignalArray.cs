@@ -36,6 +36,15 @@ namespace roaster_core.InterfaceLibrary.DataAq
         }
 
         /// <summary>
+        /// Each update is also kept as the next sample.
+        /// </summary>
+        public override void UpdateValue(T NewValue, DateTime timestamp)
+        {
+            base.UpdateValue(NewValue, timestamp);
+            AllSamples.Add(NewValue);
+        }
+
+        /// <summary>
         /// Index range is that of AllSamples; out-of-range values throw
         /// ArgumentOutOfRangeException.
         /// </summary>

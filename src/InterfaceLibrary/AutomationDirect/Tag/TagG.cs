@@ -100,7 +100,7 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.Tag
         /// The caller's timestamp is stored as given; the one-argument overload supplies
         /// DateTime.UtcNow.
         /// </summary>
-        public void UpdateValue(T NewValue, DateTime timestamp)
+        public virtual void UpdateValue(T NewValue, DateTime timestamp)
         {
             if (ObjectValue != null)
             {

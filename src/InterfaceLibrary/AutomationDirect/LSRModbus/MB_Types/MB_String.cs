@@ -87,10 +87,10 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.LSRModbus.MB_Types
 					{ break; }
 
 					DateTime update = DateTime.UtcNow;
-					// WriteValues sends to the device and returns early for non-holding types, so
-					// read values are not stored in the backing tags here.
-					// UpdateStringFromMetaTags then decodes the backing tags as they were.
-					WriteValues(_vals);
+					for (int index = 0; index < _vals.Length; index++)
+					{
+						_metaUShortTags[i - 1 + index].UpdateValue(_vals[index], update);
+					}
 
 					LastUpdate = update;
 				}
