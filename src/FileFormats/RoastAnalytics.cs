@@ -61,6 +61,9 @@ namespace roaster_core.FileFormats
             _rorOutputTempCurve = rors.TempCurve;
             _rorRawTimeCurve = rors.RawTimeCurve;
             _rorRawTempCurve = rors.RawTempCurve;
+            // The RoR over the whole roast, for the tap search below (the processed curve starts at
+            // the tap, and a spline extrapolated before it can find a false root).
+            _derivitiveApprox = CubicSpline.InterpolateNatural(_rorRawTimeCurve, _rorRawTempCurve);
         }
 
         public static List<double> MakeTimeArray(int SizeOf)
@@ -213,8 +216,7 @@ namespace roaster_core.FileFormats
         }
 
         /// <summary>
-        /// _derivitiveApprox is never assigned in this class, so these three methods always return
-        /// 0 as written.
+        /// On the RoR curve; 0 when the constructor found too little data.
         /// </summary>
         public double PointsInterpolate(double TimeVar)
         {

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Net;
+using System.Text;
 using System.Threading;
 using roaster_core.FileFormats;
 using roaster_core.InterfaceLibrary.AutomationDirect.Roasters;
@@ -45,6 +46,81 @@ namespace roaster_core.Tests
             Assert.Equal(stamp, log.EndDateTime, TimeSpan.FromMilliseconds(1));
             stream.Close();
             dir.Delete(true);
+        }
+
+        private static MemoryStream Csv(params string[] lines)
+        {
+            return new MemoryStream(Encoding.UTF8.GetBytes(string.Join("\n", lines) + "\n"));
+        }
+
+        private static MemoryStream Log1x(string columns, string row1, string row2)
+        {
+            return Csv("Roast Log - Report Timestamp: 2015-03-01 00:00:00Z", "Roaster ID: R1X", "Roaster SW Changelist: 1234",
+                "Time,,ms" + columns, "10:00:01,,500" + row1, "10:00:02,,500" + row2);
+        }
+
+        [Fact]
+        public void Reader2xTakesDateTimeAndRoutesTheRoastingFlag()
+        {
+            RoastReporter2_0xFormat log = new RoastReporter2_0xFormat(Csv(
+                "\"Roast Log - Report Timestamp: 2024-01-05 14:03:09Z\"", "Roaster ID: A12", "RA/RR Version: 1.0.0.0",
+                ",,,Tag Name,SWPlantAirOk,TCBeanTCx10,APIRoasting,SGR_State",
+                "Date,Time,ms,Runtime,MI1,MIR1,MHR783,MIR340",
+                "2024-01-05T14:03:10.2500000Z,14:03:10,250,50590.25,True,72.5,1,READY",
+                "2024-01-05T14:03:11.2500000Z,14:03:11,250,50591.25,False,73,0,ROASTING"), null);
+            Assert.True(log.FileTypeOk);
+            Assert.Equal("A12", log.RoasterID);
+            Assert.Equal("1.0.0.0", log.RRVersion);
+            Assert.Equal(2, log.Length);
+            Assert.Equal(new DateTime(2024, 1, 5, 14, 3, 10, 250), log.StartDateTime);
+            Assert.Equal(new DateTime(2024, 1, 5, 14, 3, 11, 250), log.EndDateTime);
+            Assert.True(log.SignalByName_bool("MHR783", 0));
+            Assert.False(log.SignalByName_bool("MHR783", 1));
+            Assert.Equal(73, log.SignalByName_real("MIR1", 1));
+            Assert.Equal("ROASTING", log.SignalByName_str("MIR340", 1));
+        }
+
+        [Theory]
+        [InlineData("Roaster ID: A12")]
+        [InlineData("Date,Time,ms,Runtime,ZZ1\n2024-01-05T14:03:10Z,14:03:10,0,0,1")]
+        public void Reader2xRejectsFilesWithoutRowsItKnows(string text)
+        {
+            Assert.False(new RoastReporter2_0xFormat(Csv(text), null).FileTypeOk);
+        }
+
+        [Fact]
+        public void Reader1xReadsHeaderAndSignals()
+        {
+            RoastReporter1xBase log = new RoastReporter1xBase(Log1x(",X0,V1400", ",1,350.5", ",0,352"), null);
+            Assert.True(log.FileTypeOk);
+            Assert.Equal("1234", log.RoasterSWChangelist);
+            Assert.Equal(new DateTime(2015, 3, 1, 10, 0, 1, 500), log.StartDateTime);
+            Assert.Equal(new DateTime(2015, 3, 1, 10, 0, 2, 500), log.EndDateTime);
+            Assert.True(log.SignalByName_bool("X0", 0));
+            Assert.Equal(352, log.SignalByName_real("V1400", 1));
+            RoastReporter_v1_04 header = new RoastReporter_v1_04(Log1x("", "", ""), null);
+            Assert.True(header.FileTypeOk);
+            Assert.Equal("R1X", header.RoasterID);
+            Assert.Equal(2, header.TimeStamps.Count);
+        }
+
+        [Fact]
+        public void SignalArraysAndTrendsHoldTheReadersSignals()
+        {
+            RoastReporter1xBase log = new RoastReporter1xBase(Log1x(",X0,V1400", ",1,350.5", ",0,352"), null);
+            SignalArrays arrays = new SignalArrays();
+            arrays.Add("Bean", log.SignalByName_real("V1400"));
+            arrays.Add("Switch", log.SignalByName_bool("X0"));
+            Assert.Equal(2, arrays.Count);
+            Assert.Equal(350.5, arrays.Analogs(0)[0]);
+            Assert.False(arrays.Digitals(1)[1]);
+            Assert.Equal("INPUT_X0", arrays.SeriesName(1));
+            ReportTag<ValueAtDateTimePoint> bean = new ReportTag<ValueAtDateTimePoint>("G", "Bean Temp", "Bean temperature");
+            bean.UpdateValue(new ValueAtDateTimePoint(log.StartDateTime, 350.5), log.StartDateTime);
+            SignalTrends trends = new SignalTrends();
+            trends.Add(bean.TagName, bean);
+            Assert.Equal(350.5, trends.AnalogTrends["Bean Temp"][0].ResultValue);
+            Assert.Equal("Bean Temp", trends.SeriesName(0));
         }
     }
 }
