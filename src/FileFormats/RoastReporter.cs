@@ -586,7 +586,7 @@ namespace roaster_core.FileFormats
                     while (parser.Read())
                     {
                         string[] fields = parser.Record;
-                        Match stamp = Regex.Match(fields[0], "Report Timestamp: (.+)");
+                        Match stamp = inRows ? Match.Empty : Regex.Match(fields[0], "Report Timestamp: (.+)");
                         if (inRows)
                         {
                             if (!(v2 ? ParseRowData(fields) : ParseRow1xData(dataStart, fields)))

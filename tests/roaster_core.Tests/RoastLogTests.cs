@@ -29,9 +29,8 @@ namespace roaster_core.Tests
             DateTime stamp = default;
             engine.DataReady += data => { rows++; last = data; stamp = data.Timestamp; };
             engine.StartRecording();
-            Thread.Sleep(3500);
+            Assert.True(SpinWait.SpinUntil(() => rows >= 3, 15000));
             engine.StopRecording();
-            Assert.True(rows >= 2);
             Assert.Equal(72.5, last.TCBeanTCx10);
             Assert.StartsWith("R2ABC123_", engine.OutputCSV.Name);
             using FileStream stream = engine.OutputCSV.OpenRead();
@@ -41,10 +40,19 @@ namespace roaster_core.Tests
             Assert.Equal("2.10.7.3", log.RoasterSWRev);
             Assert.Equal(rows, log.Length);
             Assert.Equal(72.5, log.SignalByName_real("MIR1", rows - 1));
-            Assert.Equal("READY", log.SignalByName_str("MIR340", 0));
+            Assert.Equal("READY", log.SignalByName_str("MIR340", rows - 1));
             Assert.True(log.SignalByName_bool("MI1", 0));
             Assert.Equal(stamp, log.EndDateTime, TimeSpan.FromMilliseconds(1));
             stream.Close();
+            FileInfo named = new FileInfo(Path.Combine(dir.FullName, "named.csv"));
+            engine.SetOutputFile(named);
+            int before = rows;
+            engine.StartRecording();
+            Assert.True(SpinWait.SpinUntil(() => rows > before, 15000));
+            engine.StopRecording();
+            using FileStream second = named.OpenRead();
+            Assert.Equal(rows - before, new RoastReporter2_0xFormat(second, null).Length);
+            second.Close();
             dir.Delete(true);
         }
 
