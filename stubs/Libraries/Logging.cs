@@ -8,14 +8,11 @@ namespace Ralrinor.Logging
     public sealed class LogWriter : LoringLogging.ILoringLogger
     {
         public static readonly LogWriter Instance = new LogWriter();
-        public static Loring.Logging.LogLevel Level = Loring.Logging.LogLevel.Debug;
-        public static System.IO.TextWriter Output = Console.Error;
 
         private static void Write(Loring.Logging.LogLevel level, string message, Exception ex = null)
         {
-            if (level < Level) return;
             lock (Instance)
-                Output.WriteLine($"{level.ToString().ToUpperInvariant()} {DateTime.Now:yyyy-MM-dd HH:mm:ss.fff} {message}{(ex == null ? "" : " " + ex.Message)}");
+                Console.Error.WriteLine($"{level.ToString().ToUpperInvariant()} {DateTime.Now:yyyy-MM-dd HH:mm:ss.fff} {message}{(ex == null ? "" : " " + ex.Message)}");
         }
 
         public void Debug(string message) => Write(Loring.Logging.LogLevel.Debug, message);
