@@ -25,7 +25,7 @@ namespace roaster_core.FileFormats
         /// <summary>
         /// Fills every tag collection from scratch. The order of the Add calls does not decide
         /// which collection a tag lands in; only the collection each call targets does. The key
-        /// prefix does not decide it either: MHR783 and MC42 go to _discreteSignals, and MHR232
+        /// prefix does not decide it either: MHR783 and MC43 go to _discreteSignals, and MHR232
         /// goes to _ushortSignals.
         /// </summary>
         protected override void ConstructTags()
@@ -411,7 +411,8 @@ namespace roaster_core.FileFormats
                 "F577 Return air temperature is too high fault", SignalArrayType.Double)
             { LineColor = Color.Red });
             // Analog channels are read as the recorder writes them: degrees, as doubles (the
-            // registers hold Deg F x 10: -2380 is -238.0 F, and 25020 is 2502.0 F).
+            // registers hold Deg F x 10: -2380 is -238.0 F, and 25020 is 2502.0 F). So are the
+            // other registers the recorder scales (percent, x 100, x 10), below.
             _realSignals.Add("MIR1", new ReportTag<double>("MIR1", "TCBeanTCx10",
                 "WX0 - Physical Type K Thermocouple Bean Temperature DEG F X 10  (-2380 to 25020)",
                 SignalArrayType.Double) { LineColor = Color.FromArgb(0, 213, 0) });
@@ -429,14 +430,14 @@ namespace roaster_core.FileFormats
             { LineColor = Color.Yellow });
             // MIR384 to MIR381 set no LineColor, so they take whatever colour ReportTag defaults
             // to. Scaled outputs run 0 to 10000; for example, 5000 is 50.00 percent.
-            _ushortSignals.Add("MIR384", new ReportTag<int>("MIR384", "CABPcntScaled",
+            _realSignals.Add("MIR384", new ReportTag<double>("MIR384", "CABPcntScaled",
                 "CAB Counts Converted Raw Output (0-10000)", SignalArrayType.Double));
-            _ushortSignals.Add("MIR385", new ReportTag<int>("MIR385", "CIRCPcntScaled",
+            _realSignals.Add("MIR385", new ReportTag<double>("MIR385", "CIRCPcntScaled",
                 "CIRC Counts Converted Raw Output (0-10000)", SignalArrayType.Double));
-            _ushortSignals.Add("MIR386", new ReportTag<int>("MIR386", "BurnerCommand",
+            _realSignals.Add("MIR386", new ReportTag<double>("MIR386", "BurnerCommand",
                 "_CABUsrCvt Tap (0-10000) Control Variable", SignalArrayType.Double));
             // Rate of rise is in Deg F x 10 per minute. For example, 185 is 18.5 F per minute.
-            _ushortSignals.Add("MIR378", new ReportTag<int>("MIR378", "LIVEBEANROC",
+            _realSignals.Add("MIR378", new ReportTag<double>("MIR378", "LIVEBEANROC",
                 "Beans RoR Live on screen (Deg F x 10 / min)", SignalArrayType.Double));
             // Remaining roast time is split across two tags and must be read as a pair. MIR381 = 3
             // with MIR380 = 25 means 3:25 remaining.
@@ -446,9 +447,9 @@ namespace roaster_core.FileFormats
                 "EOR Remaining Roast Time Seconds Portion for Display", SignalArrayType.Double));
             // These are reset commands rather than inputs, but they are stored as discrete signals
             // so they plot alongside the I/O.
-            _discreteSignals.Add("MC42", new ReportTag<bool>("MC42", "SCRstWarnings",
+            _discreteSignals.Add("MC43", new ReportTag<bool>("MC43", "SCRstWarnings",
                 "Resets all current warnings", SignalArrayType.Double));
-            _discreteSignals.Add("MC43", new ReportTag<bool>("MC43", "SCRstFaults",
+            _discreteSignals.Add("MC44", new ReportTag<bool>("MC44", "SCRstFaults",
                 "Resets all current faults", SignalArrayType.Double));
             // Boolean configuration flags are kept apart from live signals in _boolConfigSignals.
             // All except MI299 are drawn in Lavender.
@@ -508,10 +509,10 @@ namespace roaster_core.FileFormats
             // Numeric configuration settings, all drawn in Lavender except MHR110. IsRoR is set
             // only on certain timer, IBS and percent tags; the property's effect lives in
             // ReportTag.
-            _ushortConfigSignals.Add("MHR64", new ReportTag<int>("MHR64", "CABUserPcntMn",
+            _realSignals.Add("MHR64", new ReportTag<double>("MHR64", "CABUserPcntMn",
                     "HMI User Combustion Air Blower Pcnt (0-10000) Min Scale",
                     SignalArrayType.Double) { LineColor = Color.Lavender });
-            _ushortConfigSignals.Add("MHR65", new ReportTag<int>("MHR65", "CABUserPcntMx",
+            _realSignals.Add("MHR65", new ReportTag<double>("MHR65", "CABUserPcntMx",
                     "HMI User Combustion Air Blower Pcnt (0-10000) Max Scale",
                     SignalArrayType.Double) { LineColor = Color.Lavender });
             // Units differ between neighbouring timers. MHR66 to MHR68 and MHR71 are in
@@ -549,47 +550,47 @@ namespace roaster_core.FileFormats
                     "Circ 20Pcnt Min Motor Counts Setting", SignalArrayType.Double)
             { LineColor = Color.Lavender });
             // Thermal standby thresholds are in Deg F x 10. For example, 4000 is 400.0 F.
-            _ushortConfigSignals.Add("MHR76", new ReportTag<int>("MHR76", "cfgTSBMaxTmp",
+            _realSignals.Add("MHR76", new ReportTag<double>("MHR76", "cfgTSBMaxTmp",
                     "Thermal Standby Max Trigger Point (Start Cooling) Deg F x 10 F",
                     SignalArrayType.Double) { LineColor = Color.Lavender });
-            _ushortConfigSignals.Add("MHR77", new ReportTag<int>("MHR77", "cfgTSBMinTmp",
+            _realSignals.Add("MHR77", new ReportTag<double>("MHR77", "cfgTSBMinTmp",
                     "Thermal Standby Min Trigger Point (Start Heating) Deg F x 10 F",
                     SignalArrayType.Double) { LineColor = Color.Lavender });
             _ushortConfigSignals.Add("MHR78", new ReportTag<int>("MHR78", "cfgACTirValue",
                     "Auto Air Cool Time Value in Seconds", SignalArrayType.Double)
             { LineColor = Color.Lavender, IsRoR = true });
-            _ushortConfigSignals.Add("MHR79", new ReportTag<int>("MHR79", "cfgAACDeb4EOR",
+            _realSignals.Add("MHR79", new ReportTag<double>("MHR79", "cfgAACDeb4EOR",
                     "Auto Air Cool Deg F x 10 before EOR", SignalArrayType.Double)
             { LineColor = Color.Lavender });
             _ushortConfigSignals.Add("MHR80", new ReportTag<int>("MHR80", "cfgAHTimeSec",
                     "Auto Hopper Turn Off Timer Value Seconds",
                 SignalArrayType.Double) { LineColor = Color.Lavender, IsRoR = true });
             // PID gains are stored x 100. For example, 150 is a gain of 1.50.
-            _ushortConfigSignals.Add("MHR81", new ReportTag<int>("MHR81", "cfgPID_P",
+            _realSignals.Add("MHR81", new ReportTag<double>("MHR81", "cfgPID_P",
                     "Profile PID - Proportional Gain  x 100", SignalArrayType.Double)
             { LineColor = Color.Lavender });
-            _ushortConfigSignals.Add("MHR82", new ReportTag<int>("MHR82", "cfgPID_I",
+            _realSignals.Add("MHR82", new ReportTag<double>("MHR82", "cfgPID_I",
                     "Profile PID - Integral Gain x 100", SignalArrayType.Double)
             { LineColor = Color.Lavender });
-            _ushortConfigSignals.Add("MHR83", new ReportTag<int>("MHR83", "cfgPID_D",
+            _realSignals.Add("MHR83", new ReportTag<double>("MHR83", "cfgPID_D",
                     "Profile PID - Derivative Gain x 100", SignalArrayType.Double)
             { LineColor = Color.Lavender });
-            _ushortConfigSignals.Add("MHR84", new ReportTag<int>("MHR84", "HMIInletWarn",
+            _realSignals.Add("MHR84", new ReportTag<double>("MHR84", "HMIInletWarn",
                     "Inlet Air Temperature Warning Threshold Deg F x 10",
                     SignalArrayType.Double) { LineColor = Color.Lavender });
-            _ushortConfigSignals.Add("MHR85", new ReportTag<int>("MHR85", "HMIRetAWarn",
+            _realSignals.Add("MHR85", new ReportTag<double>("MHR85", "HMIRetAWarn",
                     "Return Air Temperature Warning Threshold Deg F x 10",
                     SignalArrayType.Double) { LineColor = Color.Lavender });
-            _ushortConfigSignals.Add("MHR86", new ReportTag<int>("MHR86", "HMIBeanWarn",
+            _realSignals.Add("MHR86", new ReportTag<double>("MHR86", "HMIBeanWarn",
                     "Bean Warning Temperature Threshold Deg F x 10",
                     SignalArrayType.Double) { LineColor = Color.Lavender });
-            _ushortConfigSignals.Add("MHR87", new ReportTag<int>("MHR87", "_InletHighFlt",
+            _realSignals.Add("MHR87", new ReportTag<double>("MHR87", "_InletHighFlt",
                     "Inlet Air Fault Threshold Deg F x 10", SignalArrayType.Double)
             { LineColor = Color.Lavender });
-            _ushortConfigSignals.Add("MHR88", new ReportTag<int>("MHR88", "_RetHighFlt",
+            _realSignals.Add("MHR88", new ReportTag<double>("MHR88", "_RetHighFlt",
                     "Return Air Temperature Fault Threshold Deg F x 10",
                     SignalArrayType.Double) { LineColor = Color.Lavender });
-            _ushortConfigSignals.Add("MHR89", new ReportTag<int>("MHR89", "_beanHiFlt",
+            _realSignals.Add("MHR89", new ReportTag<double>("MHR89", "_beanHiFlt",
                     "Bean Fault Temperature Threshold Deg F x 10",
                     SignalArrayType.Double) { LineColor = Color.Lavender });
             // Ignite speeds are in counts from 500 to 4095, not in the 0 to 10000 percent scale
@@ -600,16 +601,16 @@ namespace roaster_core.FileFormats
             _ushortConfigSignals.Add("MHR91", new ReportTag<int>("MHR91", "_IgntCIRCSpeed",
                     "Ignite CIRC Speed in Counts - 500-4095", SignalArrayType.Double)
             { LineColor = Color.Lavender });
-            _ushortConfigSignals.Add("MHR92", new ReportTag<int>("MHR92", "_stkHighFlt",
+            _realSignals.Add("MHR92", new ReportTag<double>("MHR92", "_stkHighFlt",
                     "Stack Temperature Fault Threshold Deg F x 10",
                     SignalArrayType.Double) { LineColor = Color.Lavender });
-            _ushortConfigSignals.Add("MHR93", new ReportTag<int>("MHR93", "HMIStkWarn",
+            _realSignals.Add("MHR93", new ReportTag<double>("MHR93", "HMIStkWarn",
                     "Stack Temperature Warning Threshold Deg F x 10",
                     SignalArrayType.Double) { LineColor = Color.Lavender });
             _ushortConfigSignals.Add("MHR94", new ReportTag<int>("MHR94", "cfgShutOffCnt",
                     "Auto Thermal Standby Shutoff Count", SignalArrayType.Double)
             { LineColor = Color.Lavender });
-            _ushortConfigSignals.Add("MHR95", new ReportTag<int>("MHR95", "cfgCooFanTrig",
+            _realSignals.Add("MHR95", new ReportTag<double>("MHR95", "cfgCooFanTrig",
                     "Cooling Fan auto trigger deg before EOR Deg F x 10",
                     SignalArrayType.Double) { LineColor = Color.Lavender });
             // Batch correction settings come in five steps from 20 to 100 percent. The IBS steps
@@ -630,23 +631,23 @@ namespace roaster_core.FileFormats
             _ushortConfigSignals.Add("MHR100", new ReportTag<int>("MHR100", "cfgBCIBS100",
                 "Batch Correction IBS Setting 100%", SignalArrayType.Double)
             { LineColor = Color.Lavender, IsRoR = true });
-            _ushortConfigSignals.Add("MHR101", new ReportTag<int>("MHR101", "cfgBCCT20",
+            _realSignals.Add("MHR101", new ReportTag<double>("MHR101", "cfgBCCT20",
                     "Batch Correction Charge Temp Deg F x 10 Setting 20%",
                     SignalArrayType.Double) { LineColor = Color.Lavender });
-            _ushortConfigSignals.Add("MHR102", new ReportTag<int>("MHR102", "cfgBCCT40",
+            _realSignals.Add("MHR102", new ReportTag<double>("MHR102", "cfgBCCT40",
                     "Batch Correction Charge Temp Deg F x 10 Setting 40%",
                     SignalArrayType.Double) { LineColor = Color.Lavender });
-            _ushortConfigSignals.Add("MHR103", new ReportTag<int>("MHR103", "cfgBCCT60",
+            _realSignals.Add("MHR103", new ReportTag<double>("MHR103", "cfgBCCT60",
                     "Batch Correction Charge Temp Deg F x 10 Setting 60%",
                     SignalArrayType.Double) { LineColor = Color.Lavender });
-            _ushortConfigSignals.Add("MHR104", new ReportTag<int>("MHR104", "cfgBCCT80",
+            _realSignals.Add("MHR104", new ReportTag<double>("MHR104", "cfgBCCT80",
                     "Batch Correction Charge Temp Deg F x 10 Setting 80%",
                     SignalArrayType.Double) { LineColor = Color.Lavender });
-            _ushortConfigSignals.Add("MHR105", new ReportTag<int>("MHR105", "cfgBCCT100",
+            _realSignals.Add("MHR105", new ReportTag<double>("MHR105", "cfgBCCT100",
                     "Batch Correction Charge Temp Deg F x 10 Setting 100%",
                     SignalArrayType.Double) { LineColor = Color.Lavender });
             // Batch size is stored in lbs x 10. For example, 150 is 15.0 lbs.
-            _ushortConfigSignals.Add("MHR106", new ReportTag<int>("MHR106", "cfgMaxBatchSz",
+            _realSignals.Add("MHR106", new ReportTag<double>("MHR106", "cfgMaxBatchSz",
                     "Roaster Maximum Batch Size in Lbs x 10", SignalArrayType.Double)
             { LineColor = Color.Lavender });
             _ushortConfigSignals.Add("MHR107", new ReportTag<int>("MHR107", "cfgAGStayOPNTm",
@@ -655,17 +656,17 @@ namespace roaster_core.FileFormats
             _ushortConfigSignals.Add("MHR108", new ReportTag<int>("MHR108", "cfgDSStayONTm",
                     "Auto Destoner Remain DetectAndRequestFileOpen Timer (Seconds)",
                     SignalArrayType.Double) { LineColor = Color.Lavender, IsRoR = true });
-            _ushortConfigSignals.Add("MHR109", new ReportTag<int>("MHR109", "cfgCSIDB4EOR",
+            _realSignals.Add("MHR109", new ReportTag<double>("MHR109", "cfgCSIDB4EOR",
                     "CSI System Start Trigger before EOR (Deg F x 10)",
                     SignalArrayType.Double) { LineColor = Color.Lavender });
             // No LineColor is set here, unlike the surrounding config tags.
             _ushortConfigSignals.Add("MHR110", new ReportTag<int>("MHR110", "cfgCSIDuration",
                     "CSI System Incineration Duration (Seconds)",
                     SignalArrayType.Double));
-            _ushortConfigSignals.Add("MHR111", new ReportTag<int>("MHR111", "cfgCoolTrgSP",
+            _realSignals.Add("MHR111", new ReportTag<double>("MHR111", "cfgCoolTrgSP",
                     "Auto Drop Cooling Temperature Offset (Delta Def F x 10)",
                     SignalArrayType.Double) { LineColor = Color.Lavender });
-            _ushortConfigSignals.Add("MHR112", new ReportTag<int>("MHR112", "cfgACMaxTemp",
+            _realSignals.Add("MHR112", new ReportTag<double>("MHR112", "cfgACMaxTemp",
                     "Air Cool Maximum Threshold (Deg F x 10)",
                     SignalArrayType.Double) { LineColor = Color.Lavender });
             _ushortConfigSignals.Add("MHR113", new ReportTag<int>("MHR113", "cfgACCIRCMax",
@@ -681,7 +682,7 @@ namespace roaster_core.FileFormats
                     SignalArrayType.Double) { LineColor = Color.Lavender, IsRoR = true });
             // Drawn at LineThickness 3 in the bean trace colour, so the end-of-roast temperature
             // stands out against MIR1.
-            _ushortSignals.Add("MHR233", new ReportTag<int>("MHR233", "EORTemp",
+            _realSignals.Add("MHR233", new ReportTag<double>("MHR233", "EORTemp",
                 "End of Roast Temperature Deg F x 10", SignalArrayType.Double)
             { LineColor = Color.FromArgb(0, 213, 0), LineThickness = 3 });
             // Email report values. IBS is in percent from 20 to 100, drop temperature is Deg F x
@@ -689,10 +690,10 @@ namespace roaster_core.FileFormats
             _ushortSignals.Add("MIR821", new ReportTag<int>("MIR821", "EmIBS",
                     "Email IBS in 20-100%", SignalArrayType.Double)
             { LineColor = Color.DarkCyan, IsRoR = true });
-            _ushortSignals.Add("MIR813", new ReportTag<int>("MIR813", "EmCT",
+            _realSignals.Add("MIR813", new ReportTag<double>("MIR813", "EmCT",
                     "Email Bean Drop Temperature - Deg F x 10", SignalArrayType.Double)
             { LineColor = Color.DarkOrange });
-            _ushortSignals.Add("MIR822", new ReportTag<int>("MIR822", "EmBtchSize",
+            _realSignals.Add("MIR822", new ReportTag<double>("MIR822", "EmBtchSize",
                     "Email Batch Size in Lbs", SignalArrayType.Double)
             { LineColor = Color.DarkOrange });
             // This roasting on/off flag lives in a holding register but is stored with the
@@ -700,7 +701,7 @@ namespace roaster_core.FileFormats
             _discreteSignals.Add("MHR783", new ReportTag<bool>("MHR783", "APIRoasting",
                     "Roasting On/Off", SignalArrayType.Double) { LineColor = Color.Tan });
             // The curve temperature uses the same colour and thickness as MHR233.
-            _ushortSignals.Add("MHR792", new ReportTag<int>("MHR792", "APICurveTemp",
+            _realSignals.Add("MHR792", new ReportTag<double>("MHR792", "APICurveTemp",
                 "Curve Temp (Baseline or Profile)", SignalArrayType.Double)
             { LineColor = Color.FromArgb(0, 213, 0), LineThickness = 3 });
             // Text fields go in _stringSignals with a string type argument, yet they still pass

@@ -294,7 +294,7 @@ namespace roaster_core.Models
                     }
                     // A null may only be written to a string property. For any other property a
                     // null result is logged and the previous value is kept.
-                    if (AllProperties[propName].PropertyType.Name == "String" && newvalue == null)
+                    if (AllProperties[propName].PropertyType.Name == "String")
                     {
                         AllProperties[propName].SetValue(this, newvalue); 
                     }

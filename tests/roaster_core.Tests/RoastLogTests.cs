@@ -18,7 +18,8 @@ namespace roaster_core.Tests
         {
             DirectoryInfo dir = Directory.CreateTempSubdirectory();
             string seed = Path.Combine(dir.FullName, "seed.json");
-            File.WriteAllText(seed, "{\"inputs\":{\"0\":true}}");
+            // A warning bit (MI283), a reset coil (MC43), a scaled register (MIR386 2555 = 25.55 %) and a text.
+            File.WriteAllText(seed, "{\"inputs\":{\"0\":true,\"282\":true},\"coils\":{\"42\":true},\"ir\":{\"385\":2555},\"hr\":{\"808\":\"HOUSE BLEND\"}}");
             using StandIn controller = StandIn.Device($"controller 127.0.0.40 --id R2ABC123 --data {seed}");
             HBRoaster roaster = new HBRoaster(IPAddress.Parse("127.0.0.40"));
             Assert.True(roaster.Connect());
@@ -29,7 +30,7 @@ namespace roaster_core.Tests
             DateTime stamp = default;
             engine.DataReady += data => { rows++; last = data; stamp = data.Timestamp; };
             engine.StartRecording();
-            Assert.True(SpinWait.SpinUntil(() => rows >= 3, 15000));
+            Assert.True(SpinWait.SpinUntil(() => rows >= 5, 15000));
             engine.StopRecording();
             Assert.Equal(72.5, last.TCBeanTCx10);
             Assert.StartsWith("R2ABC123_", engine.OutputCSV.Name);
@@ -42,6 +43,11 @@ namespace roaster_core.Tests
             Assert.Equal(72.5, log.SignalByName_real("MIR1", rows - 1));
             Assert.Equal("READY", log.SignalByName_str("MIR340", rows - 1));
             Assert.True(log.SignalByName_bool("MI1", 0));
+            Assert.All(log.TimeStamps, t => Assert.Equal(DateTime.UtcNow.Date, t.Date));
+            Assert.Equal("HOUSE BLEND", log.SignalByName_str("MHR809", rows - 1));
+            Assert.Equal(25.55, log.SignalByName_real("MIR386", rows - 1));
+            Assert.True(log.SignalByName_bool("MC43", rows - 1));
+            Assert.False(log.SignalByName_bool("MC44", rows - 1));
             Assert.Equal(stamp, log.EndDateTime, TimeSpan.FromMilliseconds(1));
             stream.Close();
             FileInfo named = new FileInfo(Path.Combine(dir.FullName, "named.csv"));

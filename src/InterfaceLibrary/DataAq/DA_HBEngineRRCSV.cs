@@ -4,10 +4,12 @@ using roaster_core.InterfaceLibrary.AutomationDirect.Roasters;
 using roaster_core.InterfaceLibrary.AutomationDirect.Tag;
 using roaster_core.InterfaceLibrary.Polling;
 using roaster_core.Models;
+using roaster_core.Utils;
 using CsvHelper;
 using System;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 
 namespace roaster_core.InterfaceLibrary.DataAq
@@ -136,8 +138,7 @@ namespace roaster_core.InterfaceLibrary.DataAq
 			_roasterData = this._previousData.DeepCopy();
 			//Call the Datagroup tag addresses.
 			PackData(DiagnosticTags, _roasterData);
-			// Overrides the timestamp PackData set, so the record carries the diagnostics group's
-			// time even when other groups packed into it since.
+			// The record carries the diagnostics group's time; other groups pack values only.
 			this._roasterData.Timestamp = this.DiagnosticsGroup.Timestamp;
 			//Warnings
 			if(this._roaster.Warnings.WARN_EXISTS.Value)
@@ -587,12 +588,13 @@ namespace roaster_core.InterfaceLibrary.DataAq
 			// updating the shared record at once.
 			lock (this._lockPackData)
 			{
+				// The groups read the blocks only, so the text tags are rebuilt from their registers here.
+				tagStore.AllTags.OfType<MB_String>().ForEach(text => text.UpdateStringFromMetaTags());
 				var dict = tagStore.CaptureValues();
 				rr.UpdateValues(dict);
-				// Device ID and timestamp are rewritten on every pack, so the record always shows
-				// the last group packed until diagnostics sets its own time.
+				// Device ID is rewritten on every pack; the time is the diagnostics poll's, which
+				// produces the row.
 				rr.DeviceID = this.Roaster.Info.RoasterID.Text;//Derived from info.roasterid which is a string read from the PLC.
-				rr.Timestamp = tagStore.Timestamp;
 			}
 		}
 
