@@ -237,7 +237,7 @@ namespace roaster_core.Managers
                 {
                     if (x.Connection is ILSR_IP ilsr_ip)
                     {
-                        return grp_config.DeviceAddress.Contains(ilsr_ip.DeviceIP.ToString());
+                        return grp_config.DeviceAddress.Contains(ilsr_ip.DeviceIP?.ToString() ?? string.Empty);
                     }
                     return false;
                 }));
@@ -402,7 +402,7 @@ namespace roaster_core.Managers
             {
                 if (x.Connection is ILSR_IP ilsr_ip)
                 {
-                    return ilsr_ip.DeviceIP.Equals(ipaddr);
+                    return ipaddr.Equals(ilsr_ip.DeviceIP);
                 }
                 return false;
             });
@@ -452,7 +452,7 @@ namespace roaster_core.Managers
                 DeviceConfig devconf = new DeviceConfig();
                 if (x.Connection is ILSR_IP ilsr_ip)
                 {
-                    devconf.DeviceIP = ilsr_ip.DeviceIP.ToString();
+                    devconf.DeviceIP = ilsr_ip.DeviceIP?.ToString() ?? string.Empty;
                 }
                 else
                 {
@@ -471,7 +471,7 @@ namespace roaster_core.Managers
                     {
                         if (y.Connection is ILSR_IP ilsr_ip)
                         {
-                            return ilsr_ip.DeviceIP.ToString();
+                            return ilsr_ip.DeviceIP?.ToString() ?? string.Empty;
                         }
                         else
                         {
@@ -864,7 +864,7 @@ namespace roaster_core.Managers
             {
                 if (x.Connection is ILSR_IP ilsr_ip)
                 {
-                    return ilsr_ip.DeviceIP.Equals(ipaddr);
+                    return ipaddr.Equals(ilsr_ip.DeviceIP);
                 }
                 return false;
             });

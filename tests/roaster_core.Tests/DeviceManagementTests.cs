@@ -5,6 +5,7 @@ using System.Threading;
 using roaster_core.Globals;
 using roaster_core.InterfaceLibrary.AutomationDirect.H2Tags;
 using roaster_core.InterfaceLibrary.AutomationDirect.Legacy;
+using roaster_core.InterfaceLibrary.AutomationDirect.LSRModbus.MB_Types;
 using roaster_core.InterfaceLibrary.AutomationDirect.Roasters;
 using roaster_core.InterfaceLibrary.AutomationDirect.Tag;
 using roaster_core.InterfaceLibrary.Beijer;
@@ -58,15 +59,17 @@ namespace roaster_core.Tests
             manager.SafeDeviceAdd(DeviceInterface.DeviceFactory(DeviceTypes.DLPLC_1dotX, Ip(23)));
             manager.SafeDeviceAdd(DeviceInterface.DeviceFactory(DeviceTypes.HBROASTER, Ip(24)));
             manager.SafeDeviceAdd(DeviceInterface.DeviceFactory(DeviceTypes.BEIJER_T100, Ip(25)));
+            manager.SafeDeviceAdd(DeviceInterface.DetermineDevice("not-an-address"));
             manager.MoveDeviceToGroup(manager.AddGroup("G"), manager.Devices[1]);
             string json = manager.ExportConfiguration();
+            Assert.Contains("\"DeviceIP\":\"\"", json);
 
             DeviceManager loaded = new DeviceManager(json);
             Assert.Equal(json, loaded.ExportConfiguration());
             Assert.IsType<NORVIDORLegacyRoaster>(loaded.SearchDevices("127.0.0.23"));
             Assert.IsType<BeijerT100>(loaded.SearchDevices("127.0.0.25"));
             Assert.Same(loaded.SearchDevices("127.0.0.24"), loaded.GetGroup("G").Single());
-            Assert.Equal(2, loaded.Ungrouped.Count);
+            Assert.Equal(3, loaded.Ungrouped.Count);
             loaded.LoadConfigurationString("{not json");
             Assert.Equal(json, loaded.ExportConfiguration());
         }
@@ -171,13 +174,22 @@ namespace roaster_core.Tests
         {
             using StandIn controller = StandIn.Device("controller 127.0.0.29");
             TagDevice legacy = (TagDevice)DeviceInterface.DeviceFactory(DeviceTypes.DLPLC_1dotX, IPAddress.Parse("127.0.0.29"));
-            legacy.AddElement("mir1", "Bean");
+            legacy.AddElement("mir1");
             legacy.AddElement("30339", "State");
             legacy.AddElement("MC45", "Burner");
             legacy.AddElement("V2000", "Ignored");
+            legacy.AddElement("MHR5");
             Assert.True(legacy.Connect());
             legacy.TagStore.Refresh();
-            Assert.Equal(new object[] { (ushort)725, (ushort)10, false }, legacy.TagStore.AllTags.Select(t => t.ObjectValue));
+            Assert.Equal(new object[] { (ushort)725, (ushort)10, false, (ushort)0 }, legacy.TagStore.AllTags.Select(t => t.ObjectValue));
+            ((MB_HoldingRegisterTag)legacy.TagStore.TagNameCatalog["MHR5"]).Value = 321;
+            ((MB_CoilTag)legacy.TagStore.TagNameCatalog["Burner"]).Value = true;
+            TagDevice second = (TagDevice)DeviceInterface.DeviceFactory(DeviceTypes.DLPLC_1dotX, IPAddress.Parse("127.0.0.29"));
+            second.AddElement("MHR5");
+            second.AddElement("MC45");
+            Assert.True(second.Connect());
+            second.TagStore.Refresh();
+            Assert.Equal(new object[] { (ushort)321, true }, second.TagStore.AllTags.Select(t => t.ObjectValue));
             legacy.Disconnect();
             Assert.False(legacy.IsConnected);
         }

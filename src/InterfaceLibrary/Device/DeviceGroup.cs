@@ -153,7 +153,7 @@ namespace roaster_core.InterfaceLibrary.Device
 		/// <returns></returns>
 		public bool Contains(IPAddress ipaddr)
 		{
-			return Devices.Any(dev => (dev.Connection is ILSR_IP) && (dev.Connection as ILSR_IP).DeviceIP.Equals(ipaddr));
+			return Devices.Any(dev => (dev.Connection is ILSR_IP) && (dev.Connection as ILSR_IP).DeviceIP?.Equals(ipaddr) == true);
 		}
 
 		/// <summary>

@@ -271,7 +271,7 @@ namespace roaster_core.InterfaceLibrary.Device
 			{
 				var tcpiface = Di2Compare.Connection as ILSR_IP;
 				var tcpobj = _lsrConn as ILSR_IP;
-				if (tcpiface.DeviceIP.Equals(tcpobj.DeviceIP))
+				if (object.Equals(tcpiface.DeviceIP, tcpobj.DeviceIP))
 				{
 					return true;                // in this case when the IP is equals both devices are equal
 				}

@@ -54,12 +54,13 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.Koyo
         public override void AddElement(string ElementName, string NewTagName = "", string NewCommonName = "")
         {
             ElementName = ElementName.ToUpper();
+            NewTagName = string.IsNullOrEmpty(NewTagName) ? ElementName : NewTagName;
             char kind = ElementName.Length == 5 && char.IsDigit(ElementName[0]) ? ElementName[0] : ' ';
             TagElement element =
-                ElementName.StartsWith("MC") || kind == '0' ? new MB_CoilTag(ElementName, NewTagName, NewCommonName)
-                : ElementName.StartsWith("MIR") || kind == '3' ? new MB_InputRegisterTag(ElementName, NewTagName, NewCommonName)
-                : ElementName.StartsWith("MI") || kind == '1' ? new MB_InputTag(ElementName, NewTagName, NewCommonName)
-                : ElementName.StartsWith("MHR") || kind == '4' ? new MB_HoldingRegisterTag(ElementName, NewTagName, NewCommonName)
+                ElementName.StartsWith("MC") || kind == '0' ? new MB_CoilTag(ElementName, NewTagName, NewCommonName) { MB_Conn = MBIpInterface }
+                : ElementName.StartsWith("MIR") || kind == '3' ? new MB_InputRegisterTag(ElementName, NewTagName, NewCommonName) { MB_Conn = MBIpInterface }
+                : ElementName.StartsWith("MI") || kind == '1' ? new MB_InputTag(ElementName, NewTagName, NewCommonName) { MB_Conn = MBIpInterface }
+                : ElementName.StartsWith("MHR") || kind == '4' ? new MB_HoldingRegisterTag(ElementName, NewTagName, NewCommonName) { MB_Conn = MBIpInterface }
                 : null;
             if (element != null)
             {
