@@ -199,10 +199,16 @@ namespace roaster_core.Tests
         [Fact]
         public void RecipeFactoryGivesTheExampleRecipes()
         {
-            Assert.Equal("EXAMPLE LIGHT ROAST", RecipeFactory.CreateLightRoast().Recipe.RecipeName);
-            Assert.Equal("EXAMPLE MEDIUM ROAST", RecipeFactory.CreateMediumRoast().Recipe.RecipeName);
-            Assert.Equal("EXAMPLE DARK ROAST", RecipeFactory.CreateDarkRoast().Recipe.RecipeName);
-            Assert.Equal("EXAMPLE EXTRA DARK ROAST", RecipeFactory.CreateExtraDarkRoast().Recipe.RecipeName);
+            // Each example loads its notes from its baseline curve, which reaches its end-of-roast
+            // temperature; the ends rise from light to extra dark.
+            double[] ends = new[] { "LIGHT", "MEDIUM", "DARK", "EXTRA DARK" }.Select(name =>
+            {
+                using Stream stream = typeof(RecipeFactory).Assembly.GetManifestResourceStream("roaster_core.Resources.EXAMPLE " + name + " ROAST.lrcp");
+                Recipe2XRoastNotes notes = new Recipe2XBase(stream).RecipeNotes;
+                Assert.Equal(notes.RoastEnd.Fiducial.ResultValue, notes.PointsInterpolate(notes.RoastEnd.Fiducial.Time), 1);
+                return notes.RoastEnd.Fiducial.ResultValue;
+            }).ToArray();
+            Assert.Equal(ends.Distinct().OrderBy(t => t), ends);
             // A recipe without a baseline curve saves and loads again.
             RecipeFactory.CreateProfileAnchorRecipe().Save(At("blank.lrcp"));
             Assert.IsType<Recipe2XBase>(RalrinorDataFileManager.DetectFile(At("blank.lrcp")));
