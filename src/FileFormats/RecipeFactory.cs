@@ -15,9 +15,8 @@ namespace roaster_core.FileFormats
         private const string LIGHT_ROAST = "roaster_core.Resources.EXAMPLE LIGHT ROAST.lrcp";
         private const string MEDIUM_ROAST = "roaster_core.Resources.EXAMPLE MEDIUM ROAST.lrcp";
 
-        private static Recipe2XBase ConditionNewRecipe(LSRRoastRecipe newRecipe)
+        private static Recipe2XBase ConditionNewRecipe(Recipe2XBase ret)
         {
-            Recipe2XBase ret = new Recipe2XBase(newRecipe);
             //make sure we don't carry old burner profiles, an empty CurveCount will indicate the Roaster should assume manual burner control
             ret.ClearBurnerData();
 
@@ -49,12 +48,9 @@ namespace roaster_core.FileFormats
 
                 try
                 {
-                    using (var reader = new System.IO.StreamReader(stream))
-                    {
-                        var recipe = LSRRoastRecipe.LoadRecipe(reader);
-                        return ConditionNewRecipe(recipe);
-                    }
-
+                    // Loaded as a recipe file, which unpacks its notes from its curve, so the
+                    // packing below keeps its end of roast.
+                    return ConditionNewRecipe(new Recipe2XBase(stream));
                 }
                 catch (Exception ex)
                 {
@@ -94,7 +90,7 @@ namespace roaster_core.FileFormats
             // A blank recipe run through the same conditioning, so it also has no burner curves
             // and packed notes.
             LSRRoastRecipe newRecipe = new LSRRoastRecipe(true);
-            return ConditionNewRecipe(newRecipe);
+            return ConditionNewRecipe(new Recipe2XBase(newRecipe));
         }
     }
 }

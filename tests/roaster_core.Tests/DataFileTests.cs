@@ -199,13 +199,14 @@ namespace roaster_core.Tests
         [Fact]
         public void RecipeFactoryGivesTheExampleRecipes()
         {
-            // Each example loads its notes from its baseline curve, which reaches its end-of-roast
-            // temperature; the ends rise from light to extra dark.
-            double[] ends = new[] { "LIGHT", "MEDIUM", "DARK", "EXTRA DARK" }.Select(name =>
+            // Each example keeps the end of roast its notes find on its baseline curve; the ends
+            // rise from light to extra dark.
+            double[] ends = new[] { RecipeFactory.CreateLightRoast(), RecipeFactory.CreateMediumRoast(),
+                RecipeFactory.CreateDarkRoast(), RecipeFactory.CreateExtraDarkRoast() }.Select(example =>
             {
-                using Stream stream = typeof(RecipeFactory).Assembly.GetManifestResourceStream("roaster_core.Resources.EXAMPLE " + name + " ROAST.lrcp");
-                Recipe2XRoastNotes notes = new Recipe2XBase(stream).RecipeNotes;
+                Recipe2XRoastNotes notes = example.RecipeNotes;
                 Assert.Equal(notes.RoastEnd.Fiducial.ResultValue, notes.PointsInterpolate(notes.RoastEnd.Fiducial.Time), 1);
+                Assert.Equal(example.Recipe.EORTemp / 10.0, notes.RoastEnd.Fiducial.ResultValue, 1);
                 return notes.RoastEnd.Fiducial.ResultValue;
             }).ToArray();
             Assert.Equal(ends.Distinct().OrderBy(t => t), ends);
