@@ -1,5 +1,6 @@
 using roaster_core.Globals;
 using roaster_core.InterfaceLibrary.AutomationDirect.Roasters;
+using roaster_core.InterfaceLibrary.DataAq;
 using roaster_core.InterfaceLibrary.Device;
 using roaster_core.InterfaceLibrary.LSRConnections;
 using roaster_core.InterfaceLibrary.Polling;
@@ -12,12 +13,13 @@ using System.Threading;
 namespace roaster_core.InterfaceLibrary.LSRConnections
 {
     /// <summary>
-    /// Owns the roaster devices and their polling sessions, and runs a background thread that
-    /// reconnects devices, checks network status and pauses recording on a schedule.
+    /// Owns the roaster devices and their roast-report recorders, whose sessions it polls, and
+    /// runs a background thread that reconnects devices, checks network status and pauses
+    /// recording on a schedule.
     /// </summary>
     public class RoastReporterManager
     {
-        private List<PollingSession> _sessions;
+        private List<DA_HBEngineRRCSV> _sessions;
 
         private List<DeviceInterface> _tagDevices = new List<DeviceInterface>();
         private Stopwatch _performanceSW = new Stopwatch();
@@ -35,13 +37,13 @@ namespace roaster_core.InterfaceLibrary.LSRConnections
 
         public RoastReporterManager(List<DeviceInterface> devices)
         {
-            _sessions = new List<PollingSession>();
+            _sessions = new List<DA_HBEngineRRCSV>();
             CaptureRoasterDevices(devices);
             CommonConstructor();
         }
         public RoastReporterManager()
         {
-            _sessions = new List<PollingSession>();
+            _sessions = new List<DA_HBEngineRRCSV>();
             CommonConstructor();
         }
 
@@ -92,6 +94,7 @@ namespace roaster_core.InterfaceLibrary.LSRConnections
         {
             this.StopAllSessions();
             _tagDevices.Clear();
+            _sessions.Clear();
             for (int i = 0; i < Devices.Count; i++)
             {
                 if (Devices[i] != null)
@@ -107,8 +110,7 @@ namespace roaster_core.InterfaceLibrary.LSRConnections
 
                                 Devices[i] = tempRoaster;
                                 _tagDevices.Add(tempRoaster);
-                                PollingSession pS = new PollingSession();
-                                _sessions.Add(pS);
+                                _sessions.Add(new DA_HBEngineRRCSV(tempRoaster));
                             }
                             break;
 
@@ -119,8 +121,7 @@ namespace roaster_core.InterfaceLibrary.LSRConnections
                                 HBRoaster tempRoaster = Devices[i] as HBRoaster;
                                 tempRoaster.Connect();
                                 _tagDevices.Add(tempRoaster);
-                                PollingSession pS = new PollingSession();
-                                _sessions.Add(pS);
+                                _sessions.Add(new DA_HBEngineRRCSV(tempRoaster));
                             }
                             break;
                     }
@@ -140,9 +141,9 @@ namespace roaster_core.InterfaceLibrary.LSRConnections
         }
 
         /// <summary>
-        /// Setting this records the start or stop time only when a connected HBRoaster without a
-        /// communication error exists; with none, the flag still changes but the timestamps stay as
-        /// they were.
+        /// Setting this starts a roast report in ReportWriteDirectory, or stops it, for each connected
+        /// HBRoaster without a communication error, and records the start or stop time; with none,
+        /// the flag still changes but the timestamps stay as they were.
         /// </summary>
         public bool Record
         {
@@ -157,13 +158,22 @@ namespace roaster_core.InterfaceLibrary.LSRConnections
                     {
                         if ((devicei.Connection.IsConnected == true) && (devicei.Connection.CommunicationError == false))
                         {
+                            DA_HBEngineRRCSV recorder = _sessions.Find(r => r.Roaster == devicei);
                             if (RememberRecordingStatus == false && _recordAllSessions == true)
                             {
                                 _startedRecording = DateTime.UtcNow;
+                                // Recording starts the recorder's own polling afresh.
+                                recorder.StopPolling();
+                                recorder.SetOutputDirectory(_reportWriteDir);
+                                recorder.StartRecording();
                             }
                             if (RememberRecordingStatus == true && _recordAllSessions == false)
                             {
                                 _stopRecording = DateTime.UtcNow;
+                                // Stopping the recording stops its polling, which goes on while
+                                // the manager polls.
+                                recorder.StopRecording();
+                                if (_isPolling) recorder.StartPolling();
                             }
                         }
                     }
@@ -217,8 +227,8 @@ namespace roaster_core.InterfaceLibrary.LSRConnections
             }
             foreach (var tagSession in _sessions)
             {
-                // Every session starts with the same fixed 1500 argument.
-                tagSession.StartSession(false, 1500);
+                // Each recorder starts its session with the same fixed 1500 argument.
+                tagSession.StartPolling();
             }
             _isPolling = true;
         }
@@ -229,9 +239,9 @@ namespace roaster_core.InterfaceLibrary.LSRConnections
             // connected.
             this.Record = false;
 
-            foreach (PollingSession sessioni in _sessions)
+            foreach (DA_HBEngineRRCSV sessioni in _sessions)
             {
-                sessioni.StopSession();
+                sessioni.StopPolling();
             }
             foreach (var tagDevice in Devices)
             {

@@ -102,11 +102,8 @@ public class MB_TCPConnection : MB_Connection, ILSR_IP, IDisposable
                 return false;
             }
 
-            // An existing master is reused, so it stays bound to the TcpClient it was made with.
-            if(MBClient == null)
-            {
-                MBClient = CreateMBTCPClient(Client);
-            }
+            // The master is bound to the TcpClient it was made with, so the new client gets a new one.
+            MBClient = CreateMBTCPClient(Client);
 
             ConnectionChanged?.Invoke(IsConnected);
         }
@@ -135,9 +132,9 @@ public class MB_TCPConnection : MB_Connection, ILSR_IP, IDisposable
             {
                 Client = CreateTCPClient();
             }
-            // A closed TcpClient has no inner socket and cannot reconnect, so a fresh one is
-            // created.
-            if(Client.Client == null)
+            // A closed TcpClient has no inner socket, and one dropped by the peer cannot connect
+            // again, so a fresh one is created.
+            if(Client.Client == null || !Client.Connected)
             {
                 Client.Dispose();
                 Client = CreateTCPClient();
