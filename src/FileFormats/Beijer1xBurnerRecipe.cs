@@ -124,12 +124,12 @@ namespace roaster_core.FileFormats
 
 
                 Recipe = new LSRBeijeriXCFLib.LSRRoastRecipe(lcurve.ToArray());
-                // Word 213 is first crack in minutes. For example, 9 gives 540 s. This value is
-                // overwritten below by the "00:00" assignment.
+                // Word 213 is first crack in minutes. For example, 9 gives 540 s. When it is zero,
+                // the "00:00" assignment below applies.
                 if (_recipeWords[213] > 0)
                 {
                     TimeSpan FirstCrackTime = new TimeSpan(0, 0, _recipeWords[213] * 60);
-                    Recipe.FirstCrackTime = FirstCrackTime.ToString("\"mm:ss\"", CultureInfo.InvariantCulture);
+                    Recipe.FirstCrackTime = FirstCrackTime.ToString("mm\\:ss", CultureInfo.InvariantCulture);
                 }
             }
             else if (_recipeWords.Count == 206)
@@ -153,7 +153,8 @@ namespace roaster_core.FileFormats
             Recipe.BatchSize = 300;
 
             Recipe.ColorChangeTime = "00:00";
-            Recipe.FirstCrackTime = "00:00";
+            if (_recipeWords.Count != 416 || _recipeWords[213] == 0)
+                Recipe.FirstCrackTime = "00:00";
             Recipe.SecondCrackTime = "00:00";
 
 
