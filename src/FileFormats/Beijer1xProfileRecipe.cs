@@ -152,7 +152,7 @@ namespace roaster_core.FileFormats
                 if (_recipeWords[213] > 0)
                 {
                     TimeSpan rotationTime = new TimeSpan(0, 0, _recipeWords[213] * 60);
-                    source.FirstCrackTime = rotationTime.ToString("\"mm:ss\"", CultureInfo.InvariantCulture);
+                    source.FirstCrackTime = rotationTime.ToString("mm\\:ss", CultureInfo.InvariantCulture);
                 }
 
                 //Take the lowest 16 byte average, and call that the start of cooling.
@@ -208,7 +208,7 @@ namespace roaster_core.FileFormats
                 source.BatchSize = (ushort)300; //Not sure what this is, so set it to 300, since the valid profile will have set the length to 1200 * burner_point_size (300)
 
                 source.ColorChangeTime = "00:00";
-                source.FirstCrackTime = "00:00";
+                if (_recipeWords[213] == 0) { source.FirstCrackTime = "00:00"; }
                 source.SecondCrackTime = "00:00";
 
                 source.RoasterID = "Roast Architect";
