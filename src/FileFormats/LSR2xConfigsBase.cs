@@ -129,22 +129,29 @@ namespace roaster_core.FileFormats
             // The order matters: every config text holding "LSRRoasterConfig2_4" or
             // "LSRRoasterConfig2_1" also holds "LSRRoasterConfig", so the more specific names must
             // be tested first.
-            if (configTextFile.Contains("LSRRoasterConfig2_4"))
+            try
             {
-                configClass = JsonConvert.DeserializeObject<LSRRoasterConfig2_4>(configTextFile);
-                return (configClass != null);
+                if (configTextFile.Contains("LSRRoasterConfig2_4"))
+                {
+                    configClass = JsonConvert.DeserializeObject<LSRRoasterConfig2_4>(configTextFile);
+                    return (configClass != null);
+                }
+                else if (configTextFile.Contains("LSRRoasterConfig2_1"))
+                {
+                    configClass = JsonConvert.DeserializeObject<LSRRoasterConfig2_1>(configTextFile);
+                    return (configClass != null);
+                }
+                else if (configTextFile.Contains("LSRRoasterConfig"))
+                {
+                    // Any text naming "LSRRoasterConfig" with no known suffix is read as a 2.0x
+                    // config.
+                    configClass = JsonConvert.DeserializeObject<LSRRoasterConfig2_0x>(configTextFile);
+                    return (configClass != null);
+                }
             }
-            else if (configTextFile.Contains("LSRRoasterConfig2_1"))
+            catch (JsonException)
             {
-                configClass = JsonConvert.DeserializeObject<LSRRoasterConfig2_1>(configTextFile);
-                return (configClass != null);
-            }
-            else if (configTextFile.Contains("LSRRoasterConfig"))
-            {
-                // Any text naming "LSRRoasterConfig" with no known suffix is read as a 2.0x
-                // config.
-                configClass = JsonConvert.DeserializeObject<LSRRoasterConfig2_0x>(configTextFile);
-                return (configClass != null);
+                // Malformed text is not a config.
             }
 
             configClass = null;
