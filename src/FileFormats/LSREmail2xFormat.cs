@@ -109,7 +109,7 @@ namespace roaster_core.FileFormats
                 double beanTempDouble = rd.BeanTemperature / 10.0; //  extract recorded temp
                 BeanTemps.DataInvalid |= !RangeIsValid(0.0, 900.0, beanTempDouble);
                 double beanTempRoRDouble = rd.BeanTemperatureRateOfRise / 10.0; //  extract recorded temp
-                RecordedBeanTempsRoR.DataInvalid |= !RangeIsValid(0.0, 900.0, beanTempRoRDouble);
+                RecordedBeanTempsRoR.DataInvalid |= !RangeIsValid(0.0, 900.0, Math.Abs(beanTempRoRDouble));
                 double baseLineDouble = rd.CurveTemperatureBaselineOrProfile / 10.0;
                 BaselineTemps.DataInvalid |= !RangeIsValid(0.0, 900.0, baseLineDouble);
                 double inletAirDouble = rd.InletAirTemperature / 10.0;
