@@ -304,12 +304,12 @@ namespace roaster_core.FileFormats
                     return;
                 }
 
+                // also record the value held before the first change (or the 1st value given) so we can detect a modified file in memory for handling naming
+                _original_updated = _original_updated ?? (_updated == DateTime.MinValue ? DateTime.SpecifyKind(value, DateTimeKind.Utc) : _updated);
+
                 // SpecifyKind relabels without converting, so a local time is stored as UTC with
                 // the same clock reading.
                 _updated = DateTime.SpecifyKind(value, DateTimeKind.Utc);
-
-                // also record the 1st value given so we can detect a modified file in memory for handling naming
-                _original_updated = _original_updated ?? DateTime.SpecifyKind(value, DateTimeKind.Utc);
 
                 PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("Updated"));
             }
