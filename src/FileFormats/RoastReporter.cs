@@ -393,9 +393,9 @@ namespace roaster_core.FileFormats
                             case "STR_HardDisk":
                                 if (_realSignals.ContainsKey(_map[i]))
                                 {
-                                    // double.Parse here uses the current culture, unlike the
-                                    // invariant-culture time fields.
-                                    _realSignals[_map[i]].UpdateValue(double.Parse(fields[i]), sampleTime);
+                                    // double.Parse here uses the invariant culture, like the
+                                    // time fields.
+                                    _realSignals[_map[i]].UpdateValue(double.Parse(fields[i], CultureInfo.InvariantCulture), sampleTime);
                                     break;
                                 }
                                 LLog.AppLog.Error("STR_HardDisk value do not exit in signal arrays " + _map[i] + " ");
@@ -443,11 +443,11 @@ namespace roaster_core.FileFormats
                     return;
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                // Rewrapping as Exception turns a FormatException into a plain Exception, so the
-                // caller's FormatException handler does not catch parse errors from here.
-                throw new Exception(e.Message);
+                // Rethrowing keeps the original exception type, so the caller's FormatException
+                // handler catches parse errors from here.
+                throw;
             }
         }
 
@@ -482,11 +482,11 @@ namespace roaster_core.FileFormats
                 // A register filed with the discrete signals, such as MHR783.
                 FindAndAddDiscrete(mapname, fields, sampleTimeMark);
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                // As above, this rewrap stops the caller's FormatException handler from catching
+                // As above, rethrowing lets the caller's FormatException handler catch
                 // the error.
-                throw new Exception(e.Message);
+                throw;
             }
          
         }
