@@ -58,7 +58,7 @@ namespace roaster_core.Globals
                 using (FileStream stream = new FileStream(path, FileMode.Open, FileAccess.Read))
                 { };
             }
-            catch (IOException)
+            catch (IOException ex) when (!(ex is FileNotFoundException) && !(ex is DirectoryNotFoundException))
             {
                 return true;
             }
