@@ -78,7 +78,10 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.H2Tags
                     // at 0.0 instead of producing a partial version.
                     if (this.RoasterBuild.Value != 0 && this.RoasterRev.Value != 0)
                     {
-                        Version.TryParse(string.Format("{0}.{1}.{2}", this.RoasterMjrMnr.Value, this.RoasterBuild.Value, this.RoasterRev.Value), out vers);
+                        if (!Version.TryParse(string.Format("{0}.{1}.{2}", this.RoasterMjrMnr.Value, this.RoasterBuild.Value, this.RoasterRev.Value), out vers))
+                        {
+                            vers = new Version();
+                        }
                     }
                 }
                 else
@@ -89,7 +92,10 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.H2Tags
                         // Older units take characters 0, 2 and 3 of the major/minor text as three
                         // digits plus the revision, e.g. "1.23" with revision 7 gives 1.2.3.7.
                         // Text shorter than four characters throws IndexOutOfRangeException.
-                        Version.TryParse(string.Format("{0}.{1}.{2}.{3}", this.RoasterMjrMnr.Text[0], this.RoasterMjrMnr.Text[2], this.RoasterMjrMnr.Text[3], this.RoasterRev.Value), out vers);
+                        if (!Version.TryParse(string.Format("{0}.{1}.{2}.{3}", this.RoasterMjrMnr.Text[0], this.RoasterMjrMnr.Text[2], this.RoasterMjrMnr.Text[3], this.RoasterRev.Value), out vers))
+                        {
+                            vers = new Version();
+                        }
                     }
                 }
             }
