@@ -129,12 +129,12 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.LSRModbus.Blocks
                 case TagElement.TagTypes.INPUT_STATUS:
                     {
                         ushort min = Math.Min(mMBTagToAdd.OffsetAddress, this._blockStartAddr);
-                        // The check compares end minus start with MaxBlockRange, not the span end
-                        // minus start plus one. For example, start 100, tag 200 and max 100 gives
-                        // 100 <= 100, so the tag is accepted with a span of 101.
+                        // The check keeps the span, end minus start plus one, within MaxBlockRange.
+                        // For example, start 100, tag 200 and max 100 gives 100 < 100, which is
+                        // false, so the tag is refused rather than giving a span of 101.
                         if (
                             (Math.Max(mMBTagToAdd.OffsetAddress, 
-                            this._blockEndAddr)- min) <= this.MaxBlockRange)
+                            this._blockEndAddr)- min) < this.MaxBlockRange)
                         {
                             return true;
                         }
@@ -144,7 +144,7 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.LSRModbus.Blocks
                 default:
                     int min0 = Math.Min(mMBTagToAdd.OffsetAddress, this._blockStartAddr);
                     if (
-                        (Math.Max(mMBTagToAdd.OffsetAddress + (mMBTagToAdd.TagCount - 1), this._blockEndAddr) - min0) <= this.MaxBlockRange)
+                        (Math.Max(mMBTagToAdd.OffsetAddress + (mMBTagToAdd.TagCount - 1), this._blockEndAddr) - min0) < this.MaxBlockRange)
                     {
                         return true;
                     }
