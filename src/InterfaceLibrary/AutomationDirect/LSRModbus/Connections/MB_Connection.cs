@@ -153,19 +153,19 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.LSRModbus.Connections
                     {
                         case "0":
                             if (ushort.TryParse(CurrentElementAddress.Substring(1), NumberStyles.Integer, CultureInfo.InvariantCulture, out _result))
-                                _newAddress = "0" +  string.Format(CultureInfo.InvariantCulture, "{0:D4}", MBAddress(CurrentElementAddress) + 1  + Count );
+                                _newAddress = "0" +  string.Format(CultureInfo.InvariantCulture, "{0:D4}", MBAddress(CurrentElementAddress) + Count );
                             break;
                         case "1":
                             if (ushort.TryParse(CurrentElementAddress.Substring(1), NumberStyles.Integer, CultureInfo.InvariantCulture, out _result))
-                                _newAddress = "1" +  string.Format(CultureInfo.InvariantCulture, "{0:D4}", MBAddress(CurrentElementAddress) + 1  + Count );
+                                _newAddress = "1" +  string.Format(CultureInfo.InvariantCulture, "{0:D4}", MBAddress(CurrentElementAddress) + Count );
                             break;
                         case "3":
                             if (ushort.TryParse(CurrentElementAddress.Substring(1), NumberStyles.Integer, CultureInfo.InvariantCulture, out _result))
-                                _newAddress = "3" +  string.Format(CultureInfo.InvariantCulture, "{0:D4}", MBAddress(CurrentElementAddress) + 1  + Count );
+                                _newAddress = "3" +  string.Format(CultureInfo.InvariantCulture, "{0:D4}", MBAddress(CurrentElementAddress) + Count );
                             break;
                         case "4":
                             if (ushort.TryParse(CurrentElementAddress.Substring(1), NumberStyles.Integer, CultureInfo.InvariantCulture, out _result))
-                                _newAddress = "4" +  string.Format(CultureInfo.InvariantCulture, "{0:D4}", MBAddress(CurrentElementAddress) + 1  + Count );
+                                _newAddress = "4" +  string.Format(CultureInfo.InvariantCulture, "{0:D4}", MBAddress(CurrentElementAddress) + Count );
                             break;
                     }
                 }
