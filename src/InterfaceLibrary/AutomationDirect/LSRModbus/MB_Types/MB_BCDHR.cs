@@ -11,10 +11,11 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.LSRModbus.MB_Types
 	{
 		public MB_BCDHR()
 			: base()
-		{ }
+		{
+			TagType = TagElement.TagTypes.BCD;
+		}
 		/// <summary>
-		/// Only this constructor marks the tag as BCD. The parameterless one keeps the plain ushort
-		/// type set by the base.
+		/// This constructor, like the parameterless one, marks the tag as BCD.
 		/// </summary>
 		public MB_BCDHR(string PLCAddres, string NewTagName = "", string NewCommonName = "")
 			: base(PLCAddres, NewTagName, NewCommonName)
