@@ -67,12 +67,13 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.LSRModbus.Stores
 			if (tagAdded is LSROPCTag)
 			{
 				_allBlockTags.Add(tagAdded as LSROPCTag);
+				Inited = false;
 			}
 		}
 
 		/// <summary>
-		/// Builds the name lookup and the node array from the tags added so far. Tags added after
-		/// this are not read until Init runs again.
+		/// Builds the name lookup and the node array from the tags added so far. Adding a tag
+		/// clears Inited, so the next Read or Write runs Init again.
 		/// </summary>
 		public void Init()
 		{
