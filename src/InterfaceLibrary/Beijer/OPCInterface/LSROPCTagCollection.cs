@@ -135,10 +135,13 @@ namespace roaster_core.InterfaceLibrary.Beijer.OPCInterface
                         newrow["TimeStamp"] = values[0].SourceTimestamp;
                         for (int i = 0; i < this.Count; i++)
                         {
-                            // Writes every tag, including ones whose status was not good; a column
-                            // missing because that tag never read good throws, is caught below,
-                            // and the row is dropped.
-                            newrow[this[i].CommonName] = values[i].Value;
+                            // Writes every tag that has a column, including ones whose status was
+                            // not good; a tag that never read good has no column and is skipped,
+                            // and a null value is stored as DBNull.
+                            if (TagHistory.Columns.Contains(this[i].CommonName))
+                            {
+                                newrow[this[i].CommonName] = values[i].Value ?? DBNull.Value;
+                            }
                         }
                         TagHistory.Rows.Add(newrow);
                     }
