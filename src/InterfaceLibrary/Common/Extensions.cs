@@ -154,13 +154,20 @@ namespace roaster_core.InterfaceLibrary.Common
             {
                 if (index < baseCollection.Count)
                 {
-                    // A mismatch removes the element and appends the new one at the end, so for
-                    // ordered collections the order is only right when mismatches come at the
-                    // tail.
+                    // A mismatch replaces the element in place for lists; other collections remove
+                    // it and append the new one at the end, so their order is only right when
+                    // mismatches come at the tail.
                     if (!baseCollection.ElementAt(index).Equals(i))
                     {
-                        baseCollection.Remove(baseCollection.ElementAt(index));
-                        baseCollection.Add(i);
+                        if (baseCollection is IList<T> list)
+                        {
+                            list[index] = i;
+                        }
+                        else
+                        {
+                            baseCollection.Remove(baseCollection.ElementAt(index));
+                            baseCollection.Add(i);
+                        }
                     }
                 }
                 else
