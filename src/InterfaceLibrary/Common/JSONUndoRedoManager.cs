@@ -82,6 +82,10 @@ namespace roaster_core.InterfaceLibrary.Common
                 _redoStack.Push(stateData);
                 return JsonConvert.DeserializeObject<T>(_undoStack.Peek());
             }
+            else if (_undoStack.Count == 1)
+            { // only the baseline remains, which is never popped
+                return JsonConvert.DeserializeObject<T>(_undoStack.Peek());
+            }
             else
             {
                 // The newest state goes to redo and the one below it is returned, so at least one
