@@ -64,11 +64,11 @@ namespace roaster_core.InterfaceLibrary.Common
         }
         public static void OpenVsCode(string filePath)
         {
-            Open("code", filePath);
+            Open("code", "\"" + filePath + "\"");
         }
         public static void OpenExcel(string filePath)
         {
-            Open("Excel", filePath);
+            Open("Excel", "\"" + filePath + "\"");
         }
 
     }
