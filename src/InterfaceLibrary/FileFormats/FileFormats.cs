@@ -218,6 +218,9 @@ namespace roaster_core.InterfaceLibrary.FileFormats
 				RoRCalc.TrapDerivative(_timeInMinutes, _tempsInDegrees, out rawTimesinMinutes, out rorRawTempsinDegress);
 				_rorRawTimeCurve = rawTimesinMinutes;
 				_rorRawTempCurve = rorRawTempsinDegress;
+				// The tap search runs on the RoR over the whole roast: the processed curve starts at
+				// the tap, and a spline extrapolated before it can find a false root.
+				_derivitiveApprox = CubicSpline.InterpolateNatural(_rorRawTimeCurve, _rorRawTempCurve);
 			}
 			catch (Exception error)
 			{
