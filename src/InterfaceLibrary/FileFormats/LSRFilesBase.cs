@@ -73,10 +73,12 @@ namespace roaster_core.InterfaceLibrary.FileFormats
             _issaved = true;
             _updated = DateTime.SpecifyKind(DateTime.MinValue, DateTimeKind.Utc); /* Set to 'a long time ago' - use DateTime.UtcNow() for current version */
             FileHandle = FileSpec;
-            // The stream opened here is never disposed in this class. An exception from the type
+            // The stream opened here is disposed once the type test has run. An exception from the type
             // test also escapes this constructor.
-            Stream fs = new FileStream(FileHandle.FullName, FileMode.Open, FileAccess.Read);
-            ProcessStreamForFileType(fs);
+            using (Stream fs = new FileStream(FileHandle.FullName, FileMode.Open, FileAccess.Read))
+            {
+                ProcessStreamForFileType(fs);
+            }
         }
 
         public LSRFilesBase(Stream Stream2Read = null)
