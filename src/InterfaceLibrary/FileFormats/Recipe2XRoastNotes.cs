@@ -766,7 +766,7 @@ namespace roaster_core.FileFormats
                     else
                     {
                         minX += APPROXIMATE_RESOLUTION;
-                        maxX = (LastIndex - minX) / 2;
+                        maxX = (LastIndex - minX) / 2 + minX;
                     }
                 }
                 else if (LastIndex - minX > APPROXIMATE_RESOLUTION)
