@@ -25,6 +25,7 @@ namespace roaster_core.InterfaceLibrary.LSRConnections
 		static private bool IsConnectionSuccessful = false;
 		static ManualResetEvent TimeoutObject = new ManualResetEvent(false);
 		static object _lockList = new object();
+		static TcpClient _pendingTcp;
 
 		public const int PINGTIMOUT = 1000; // Valid time such that you believe the connection is still valid (I99906 2021)
 
@@ -60,12 +61,12 @@ namespace roaster_core.InterfaceLibrary.LSRConnections
 				IPEndPoint anyIP = new IPEndPoint(IPAddress.Any, 0);
 				Byte[] receiveBytes = client.Receive(ref anyIP);
 				string returnData = Encoding.UTF8.GetString(receiveBytes);
+				return true;
 			}
 			catch (SocketException sx)
 			{
 				// Error 10060 is a receive timeout: the datagram went out without an ICMP refusal,
-				// so the host counts as up. A reply or any other socket error falls through to
-				// false.
+				// so the host counts as up. Any other socket error falls through to false.
 				if (sx.ErrorCode == 10060)
 				{
 					return true;
@@ -89,9 +90,13 @@ namespace roaster_core.InterfaceLibrary.LSRConnections
 		/// <returns></returns>
 		public static bool IsTCPServerUp(IPAddress ipaddr, int port, int timeout)
 		{
-			TimeoutObject.Reset();
-			socketexception = null;
 			TcpClient tcp = new TcpClient();
+			lock (_lockList)
+			{
+				TimeoutObject.Reset();
+				socketexception = null;
+				_pendingTcp = tcp;
+			}
 			IAsyncResult ar = tcp.BeginConnect(ipaddr, port, new AsyncCallback(CallBackMethod), tcp);
 
 			// WaitOne returns true only once CallBackMethod has set the event, and the callback's
@@ -236,29 +241,36 @@ namespace roaster_core.InterfaceLibrary.LSRConnections
 		/// <param name="asyncresult"></param>
 		private static void CallBackMethod(IAsyncResult asyncresult)
 		{
+			var tcp = asyncresult.AsyncState as TcpClient;
+			// The outcome is kept locally so that a throwing EndConnect leaves it false.
+			bool connected = false;
+			Exception error = null;
 			try
 			{
-				var tcp = asyncresult.AsyncState as TcpClient;
-				// The flag is reset before EndConnect so that a throwing EndConnect leaves it
-				// false.
-				IsConnectionSuccessful = false; // clear in case it's a retry
 				if (tcp.Client != null)			// be sure connection is still open
 				{
 					tcp.EndConnect(asyncresult);
-					IsConnectionSuccessful = true;
+					connected = true;
 				}
 			}
 			catch (Exception ex)
 			{
-				IsConnectionSuccessful = false;
-				socketexception = ex;
+				error = ex;
 				LLog.AppLog.Error("CallBackMethod " + ex.Message);
 			}
 			finally
 			{
 				// Set in finally so IsTCPServerUp's wait always ends, whether the connect worked
-				// or not.
-				TimeoutObject.Set();
+				// or not; only the connect of the check still pending publishes its outcome.
+				lock (_lockList)
+				{
+					if (tcp == _pendingTcp)
+					{
+						IsConnectionSuccessful = connected;
+						socketexception = error;
+						TimeoutObject.Set();
+					}
+				}
 			}
 		}
 
