@@ -93,8 +93,8 @@ namespace roaster_core.InterfaceLibrary.LSRConnections
         public void CaptureRoasterDevices(List<DeviceInterface> Devices)
         {
             this.StopAllSessions();
-            _tagDevices.Clear();
             _sessions.Clear();
+            lock (_tagDevices) _tagDevices.Clear();
             for (int i = 0; i < Devices.Count; i++)
             {
                 if (Devices[i] != null)
@@ -109,7 +109,7 @@ namespace roaster_core.InterfaceLibrary.LSRConnections
                                 HBRoaster tempRoaster = new HBRoaster(((ILSR_IP)Devices[i].Connection).DeviceIP);
 
                                 Devices[i] = tempRoaster;
-                                _tagDevices.Add(tempRoaster);
+                                lock (_tagDevices) _tagDevices.Add(tempRoaster);
                                 _sessions.Add(new DA_HBEngineRRCSV(tempRoaster));
                             }
                             break;
@@ -120,7 +120,7 @@ namespace roaster_core.InterfaceLibrary.LSRConnections
                                 // and Connect then throws.
                                 HBRoaster tempRoaster = Devices[i] as HBRoaster;
                                 tempRoaster.Connect();
-                                _tagDevices.Add(tempRoaster);
+                                lock (_tagDevices) _tagDevices.Add(tempRoaster);
                                 _sessions.Add(new DA_HBEngineRRCSV(tempRoaster));
                             }
                             break;
@@ -300,11 +300,13 @@ namespace roaster_core.InterfaceLibrary.LSRConnections
             {
                 this.IsWorking = true;
                 _performanceSW.Start();
-                for (int i = 0; i < this.Devices.Count; i++)
+                DeviceInterface[] devices;
+                lock (_tagDevices) devices = _tagDevices.ToArray();
+                for (int i = 0; i < devices.Length; i++)
                 {
-                    if (Devices[i] != null && Devices[i].DeviceType == DeviceTypes.HBROASTER && !Devices[i].Connection.IsConnected)
+                    if (devices[i] != null && devices[i].DeviceType == DeviceTypes.HBROASTER && !devices[i].Connection.IsConnected)
                     {
-                        Devices[i].Connect();
+                        devices[i].Connect();
                     }
                 }
                 InternetStatus = NORVIDORConnections.IpTools.InternetIsConnected(null);
