@@ -3,8 +3,8 @@ using System.Diagnostics;
 using System.IO;
 using System.Threading.Tasks;
 
-// The library's TCP probe (IpTools.IsTCPServerUp) keeps its result in static fields, so test
-// classes that probe at the same time could read each other's answers: they run one at a time.
+// The library keeps probe state in static fields (LSRUDP's TCP probe, IpTools' check hosts), so
+// test classes that probe at the same time could read each other's answers: they run one at a time.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
 namespace roaster_core.Tests

@@ -31,11 +31,6 @@ namespace roaster_core.InterfaceLibrary.NORVIDORConnections
         /// </summary>
         private const NetworkInterfaceType PropVirtualInterfaceType = (NetworkInterfaceType)53;
 
-        /// <summary>
-        /// Shared by all IsTCPServerUp calls through the callback, so concurrent checks can
-        /// overwrite each other's result and signal.
-        /// </summary>
-        private static bool IsConnectionSuccessful = false;
         private static ManualResetEvent TimeoutObject = new ManualResetEvent(false);
 
         [DllImport("Iphlpapi.dll", EntryPoint = "SendARP")]
@@ -43,33 +38,6 @@ namespace roaster_core.InterfaceLibrary.NORVIDORConnections
 
         public IpTools()
         {
-        }
-
-        /// <summary>
-        /// Completes a BeginConnect started by IsTCPServerUp; success is set only if EndConnect
-        /// does not throw, and the wait handle is signalled in every case.
-        /// </summary>
-        private static void CallBackMethod(IAsyncResult asyncresult)
-        {
-            try
-            {
-                TcpClient tcpClient = asyncresult.AsyncState as TcpClient;
-                IsConnectionSuccessful = false;
-                if (tcpClient.Client != null)
-                {
-                    tcpClient.EndConnect(asyncresult);
-                    IsConnectionSuccessful = true;
-                }
-            }
-            catch (Exception ex)
-            {
-                IsConnectionSuccessful = false;
-                RalrinorLoggingStatic.LLog.AppLog.Warn("CallBackMethod:", ex);
-            }
-            finally
-            {
-                TimeoutObject.Set();
-            }
         }
 
         private static int IpToInt(IPAddress IP)
@@ -393,14 +361,30 @@ namespace roaster_core.InterfaceLibrary.NORVIDORConnections
                 return false;
 
             RalrinorLoggingStatic.LLog.AppLog.Debug(string.Format("IsTCPServerUp {0}:{1}", ipaddr.ToString(), port));
-            // Reset before the connect starts, so a signal left by an earlier check does not end
+            // Each check has its own signal and result, so another check's callback cannot end
             // this wait.
-            TimeoutObject.Reset();
+            ManualResetEvent connectDone = new ManualResetEvent(false);
+            bool connected = false;
             TcpClient tcp = new TcpClient();
-            IAsyncResult ar = tcp.BeginConnect(ipaddr, port, new AsyncCallback(CallBackMethod), tcp);
-            if (TimeoutObject.WaitOne(timeout, false))
+            IAsyncResult ar = tcp.BeginConnect(ipaddr, port, result =>
             {
-                if (IsConnectionSuccessful)
+                try
+                {
+                    tcp.EndConnect(result);
+                    connected = true;
+                }
+                catch (Exception ex)
+                {
+                    RalrinorLoggingStatic.LLog.AppLog.Warn("CallBackMethod:", ex);
+                }
+                finally
+                {
+                    connectDone.Set();
+                }
+            }, tcp);
+            if (connectDone.WaitOne(timeout, false))
+            {
+                if (connected)
                 {
                     tcp.Close();
                     return true;
@@ -423,8 +407,8 @@ namespace roaster_core.InterfaceLibrary.NORVIDORConnections
         }
 
         /// <summary>
-        /// Sends a probe and treats a receive timeout (socket error 10060) as the port being up. A
-        /// reply returns false, and other socket errors return false as well.
+        /// Sends a probe and treats a reply or a receive timeout (socket error 10060) as the port
+        /// being up. Other socket errors return false.
         /// </summary>
         public static bool IsUDPServerUp(IPAddress ipaddr, int port, int timeout)
         {
@@ -440,6 +424,7 @@ namespace roaster_core.InterfaceLibrary.NORVIDORConnections
                 IPEndPoint remoteEndPoint = new IPEndPoint(IPAddress.Any, 0);
                 byte[] response = udpClient.Receive(ref remoteEndPoint);
                 Encoding.UTF8.GetString(response);
+                return true;
             }
             catch (SocketException ex)
             {
