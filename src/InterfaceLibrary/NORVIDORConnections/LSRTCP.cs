@@ -53,7 +53,9 @@ namespace roaster_core.InterfaceLibrary.NORVIDORConnections
 
             try
             {
-                if (disconnectFirst)
+                // A client left over from a dropped connection cannot connect again, so it is
+                // released and replaced below.
+                if (disconnectFirst || Client != null)
                     Disconnect();
                 // Disconnect sets Client to null after closing it, so a closed client must be
                 // replaced before reconnecting.
@@ -77,13 +79,15 @@ namespace roaster_core.InterfaceLibrary.NORVIDORConnections
         {
             try
             {
-                if (IsConnected)
+                if (Client != null)
                 {
+                    bool wasConnected = IsConnected;
                     Client?.Close();
                     // Dropping the reference after Close makes IsConnected false, so the event
                     // below reports false.
                     Client = null;
-                    ConnectionChanged?.Invoke(IsConnected);
+                    if (wasConnected)
+                        ConnectionChanged?.Invoke(IsConnected);
                 }
             }
             catch (Exception ex)
