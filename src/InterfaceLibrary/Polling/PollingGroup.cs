@@ -372,6 +372,8 @@ namespace roaster_core.InterfaceLibrary.Polling
                 lock (pulseOne)
                 {
                     hadALocalStrobe = false;
+                    if (!_keepGroupPolling)
+                        break;
                     if (_period > 0)
                     {
                         // For example a 500 ms period allows 1500 ms without a pulse before a
