@@ -88,6 +88,7 @@ namespace roaster_core.InterfaceLibrary.Polling
             // returns.
             while (areThereRunningSessions == false && _pollingGroups.Count > 0)
             {
+                areThereRunningSessions = true;
                 foreach (var pg in _pollingGroups)
                 {
                     if ( pg != null && !pg.IsSessionPolling(_sessionGuid))
@@ -97,7 +98,6 @@ namespace roaster_core.InterfaceLibrary.Polling
                         break;
                     }
                 }
-                areThereRunningSessions = true;
                 
             }
 
@@ -117,9 +117,8 @@ namespace roaster_core.InterfaceLibrary.Polling
 
             while (areThereSessionsStillRunning == false && _pollingGroups.Count > 0)
             {
-                // Any is true as soon as one group has stopped, so this can end before all have
-                // stopped.
-                bool allStopped = _pollingGroups.Any((c) => { return !c.IsSessionPolling(_sessionGuid); ; });
+                // All is true only once every group has stopped polling this session.
+                bool allStopped = _pollingGroups.All((c) => { return !c.IsSessionPolling(_sessionGuid); ; });
                 if(!allStopped)
                 {
                     Thread.Sleep(500);
