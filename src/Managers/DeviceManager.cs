@@ -200,6 +200,11 @@ namespace roaster_core.Managers
         /// </summary>
         void ClearAllManagerLists()
         {
+            foreach (DeviceInterface dev in Devices)
+            {
+                dev.Disconnect();
+                dev.Dispose();
+            }
             this.Ungrouped.Clear();
             this.Devices.Clear();
             this.Groups.Clear();
