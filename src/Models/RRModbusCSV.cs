@@ -197,7 +197,6 @@ namespace roaster_core.Models
                         // from the absolute thresholds below.
                         case "CSIDB4EOR":
                         case "CoolTrgSP":
-                        case "ACMaxTemp":
                         case "CooFanTrig":
                         case "AACDeb4EOR":
                         case "LIVEBEANROC":
@@ -252,6 +251,7 @@ namespace roaster_core.Models
                         case "_InletHighFlt":
                         case "TCReturnTCx10":
                         case "EmCT":
+                        case "ACMaxTemp":
                         case "EORTemperature":
                             {
                                 if (value.Value != null)
