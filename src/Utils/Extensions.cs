@@ -97,10 +97,11 @@ namespace roaster_core.Utils
             var sorted = collection.OrderBy(x => x).ToList();
             for (var i = 0; i < sorted.Count; i++)
             {
-                // IndexOf finds the first equal element, so with duplicate items the later copies
-                // are located by their first match; positions before i are already final, so each
+                // The search starts at i, since positions before i are already final, so each
                 // Move only pulls an item forward into place.
-                collection.Move(collection.IndexOf(sorted[i]), i);
+                var j = i;
+                while (!EqualityComparer<T>.Default.Equals(collection[j], sorted[i])) j++;
+                collection.Move(j, i);
             }
         }
 
