@@ -120,6 +120,7 @@ namespace roaster_core.Tests
             Assert.True(LSR2xConfigsBase.TryParse(File.ReadAllText(At("24.lcfg").FullName), out ILSRRoasterConfig parsed));
             Assert.IsType<LSRRoasterConfig2_4>(parsed);
             Assert.False(LSR2xConfigsBase.TryParse("{}", out parsed));
+            Assert.False(LSR2xConfigsBase.TryParse("{\"$type\":\"LSRRoasterConfig2_1\",", out parsed));
         }
 
         [Fact]
@@ -234,6 +235,8 @@ namespace roaster_core.Tests
             Assert.Equal("10:00", Load("base.lrcp").Recipe.EORTime);
             Assert.Equal((ushort)DataRecipe.RECIPE_TYPE.RECIPE_BURNER_VARIABLE, Load("burner.lrcp").Recipe.RecipeType);
             Assert.Equal(3, Load("profile.lrcp").Recipe.RecipeType);
+            // Word 213 is first crack in minutes: 30 in the burner file, 20 in the profile.
+            Assert.Equal(("30:00", "20:00"), (Load("burner.lrcp").Recipe.FirstCrackTime, Load("profile.lrcp").Recipe.FirstCrackTime));
             Assert.Equal(3900, Load("nested/deep.lrcp").Recipe.EORTemp);
 
             manager.ConvertDirectory(new DirectoryInfo(At("nested").FullName));
@@ -286,7 +289,7 @@ namespace roaster_core.Tests
                 DateTime t = start.AddSeconds(6 * i);
                 int bean = 300 + 3 * i;
                 v2.Append(string.Join(",", i + 1, t.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture), 1, 6 * i,
-                    4200, 5000, bean * 10, 300, 5000, 4000, 6000, 3500, 0, 2, 0, 0, i > 30 ? 1 : 0, 0)).Append('\n');
+                    4200, 5000, bean * 10, i == 0 ? -150 : 300, 5000, 4000, 6000, 3500, 0, 2, 0, 0, i > 30 ? 1 : 0, 0)).Append('\n');
                 v1.Append(string.Join(",", t.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture), t.ToString("HH:mm:ss", CultureInfo.InvariantCulture),
                     1, 6 * i, 420, 50, bean, 350, 500, 400, 350, 0, 0, 1, 0, 600)).Append('\n');
             }
@@ -298,6 +301,7 @@ namespace roaster_core.Tests
             Assert.NotEmpty(log2.BeanTempsRoR.AllSamples);
             Assert.Equal(30.0, log2.BeanTempsRawRoR.AllSamples[5].ResultValue, 3);
             Assert.True(log2.IsBurnerRecipeMode.AllSamples[0].ResultValue);
+            Assert.False(log2.RecordedBeanTempsRoR.DataInvalid);
 
             BeijerEmail1xFormat log1 = Assert.IsType<BeijerEmail1xFormat>(RalrinorDataFileManager.DetectFile(Write("roast1.csv", v1.ToString())));
             Assert.Equal(start.AddSeconds(6), log1.Times[1]);

@@ -97,6 +97,7 @@ namespace roaster_core.Tests
             Assert.Equal(0xffff, MB_Connection.MBAddress("50001"));
             Assert.Equal(0xffff, MB_Connection.MBAddress("4000X"));
             Assert.Equal("MIR7", MB_Connection.NextElementAddress("MIR5", 2));
+            Assert.Equal("40002", MB_Connection.NextElementAddress("40001"));
         }
 
         [Fact]
@@ -236,6 +237,9 @@ namespace roaster_core.Tests
             Assert.Equal(new ushort[] { 725, 0, 10, 16981 }, new[] { bean.Value, next.Value, state.Value, hr.Value });
             Assert.True(input.Value && coil.Value);
             Assert.InRange(store.Timestamp, before, DateTime.UtcNow);
+            // Coils 0 and 2000 are 2001 coils apart, more than one read takes: a block of their own.
+            store.AddElement(new MB_CoilTag("MC2001", "Far"));
+            Assert.Equal(6, store.TagBlocks.Count);
         }
     }
 }

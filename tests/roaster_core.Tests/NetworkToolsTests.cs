@@ -134,6 +134,7 @@ namespace roaster_core.Tests
             JSONUndoRedoManager<List<int>> history = new JSONUndoRedoManager<List<int>>();
             history.SaveInitialState(new List<int> { 1 });
             Assert.False(history.CanUndo);
+            Assert.Equal(new[] { 1 }, history.Undo());
             history.SaveState(new List<int> { 1, 2 });
             history.SaveState(new List<int> { 1, 2, 3 });
             Assert.Equal(new[] { 1, 2 }, history.Undo());
@@ -157,6 +158,12 @@ namespace roaster_core.Tests
             ObservableCollection<MetaValueAtTimePoint> points = new ObservableCollection<MetaValueAtTimePoint>(
                 Enumerable.Range(0, 11).Select(t => new MetaValueAtTimePoint(t, 100 + t)));
             Assert.Equal(new double[] { 0, 2, 4, 6, 8, 10 }, points.SubSample(6).Select(p => p.Time));
+            List<int> matched = new List<int> { 1, 2, 3 };
+            matched.MatchWith(new[] { 1, 9, 3 });
+            Assert.Equal(new[] { 1, 9, 3 }, matched);
+            ObservableCollection<int> sorted = new ObservableCollection<int> { 2, 2, 1, 1 };
+            roaster_core.Utils.Extensions.Sort(sorted);
+            Assert.Equal(new[] { 1, 1, 2, 2 }, sorted);
         }
     }
 }

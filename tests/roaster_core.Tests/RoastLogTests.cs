@@ -92,6 +92,10 @@ namespace roaster_core.Tests
             Assert.False(log.SignalByName_bool("MHR783", 1));
             Assert.Equal(73, log.SignalByName_real("MIR1", 1));
             Assert.Equal("ROASTING", log.SignalByName_str("MIR340", 1));
+            // A cell that does not parse is skipped, and its row and the rows after it still read.
+            RoastReporter2_0xFormat bad = new RoastReporter2_0xFormat(Csv("Date,Time,ms,Runtime,MI1,MIR1",
+                "2024-01-05T14:03:10Z,14:03:10,0,0,maybe,72.5", "2024-01-05T14:03:11Z,14:03:11,0,1,True,73"), null);
+            Assert.Equal((72.5, 73.0), (bad.SignalByName_real("MIR1", 0), bad.SignalByName_real("MIR1", 1)));
         }
 
         [Theory]
