@@ -27,7 +27,7 @@ namespace roaster_core.InterfaceLibrary.LSRConnections
 		static object _lockList = new object();
 		static TcpClient _pendingTcp;
 
-		public const int PINGTIMOUT = 1000; // Valid time such that you believe the connection is still valid (I99906 2021)
+		public const int PINGTIMOUT = 1000; // Valid time such that you believe the connection is still valid
 
 		[DllImport("Iphlpapi.dll", EntryPoint = "SendARP")]
 		internal static extern int SendArp(Int32 destIpAddress, Int32 srcIpAddress, byte[] macAddress, ref Int32 macAddressLength);
