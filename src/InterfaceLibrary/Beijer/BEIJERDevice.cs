@@ -53,7 +53,7 @@ namespace roaster_core.InterfaceLibrary.Beijer
             }
             else if (IpTools.IsTCPServerUp(ipaddress, 21, 200))
             {
-                if (IpTools.IsTCPServerUp(ipaddress, 503, 200))
+                if (IpTools.IsTCPServerUp(ipaddress, MB_TCPConnection.BEIJERMODBUSPORT, 200))
                 {
                     if (IpTools.IsTCPServerUp(ipaddress, 4841, 200))
                     {

@@ -17,7 +17,7 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.Koyo
     {
         public KoyoInterface(IPAddress ip)
         {
-            _lsrConn = new MB_TCPConnection(ip, 502, 1);
+            _lsrConn = new MB_TCPConnection(ip, MB_TCPConnection.MODBUSPORT, 1);
             _tagStore = new MB_Store(MBIpInterface);
         }
         /// <summary>

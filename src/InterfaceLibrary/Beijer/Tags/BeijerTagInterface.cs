@@ -120,7 +120,7 @@ namespace roaster_core.InterfaceLibrary.Beijer.Tags
         /// </summary>
         public BeijerTagInterface(IPAddress ip)
         {
-            _lsrConn = new MB_TCPConnection(ip, 503, 2);
+            _lsrConn = new MB_TCPConnection(ip, MB_TCPConnection.BEIJERMODBUSPORT, 2);
             List<TagElement> newTags = new List<TagElement>();
             var s = new Stopwatch();
             s.Start();                                       

@@ -3,6 +3,7 @@ using roaster_core.InterfaceLibrary.AutomationDirect.LSRModbus.Connections;
 using roaster_core.InterfaceLibrary.AutomationDirect.Tag;
 using roaster_core.InterfaceLibrary.Common;
 using roaster_core.Utils;
+using roaster_core.Globals;
 using RalrinorLoggingStatic;
 
 namespace roaster_core.InterfaceLibrary.AutomationDirect.LSRModbus.MB_Types
@@ -15,7 +16,7 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.LSRModbus.MB_Types
 			_startAddrRange = 0;
 			_endAddrRange = 9999;
 			// Register blocks are capped at 120 per read, below the Modbus limit of 125.
-			_maxAddrRange = 120;
+			_maxAddrRange = CoreCommon.MAXUSHORTGRP_SIZE;
 			_maxBlockRange = _maxAddrRange;
 		}
 		protected override bool BlockPollDevice()

@@ -4,6 +4,7 @@ using roaster_core.InterfaceLibrary.AutomationDirect.Tag;
 using roaster_core.InterfaceLibrary.Common;
 using RalrinorLoggingStatic;
 using roaster_core.Utils;
+using roaster_core.Globals;
 
 namespace roaster_core.InterfaceLibrary.AutomationDirect.LSRModbus.MB_Types
 {
@@ -16,7 +17,7 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.LSRModbus.MB_Types
 			_endAddrRange = 9999;
 			// Caps a single input read at 2000 addresses, the Modbus limit for one read-inputs
 			// request.
-			_maxAddrRange = 2000;
+			_maxAddrRange = CoreCommon.MAXBOOLGRP_SIZE;
 			_maxBlockRange = _maxAddrRange;
 
 		   

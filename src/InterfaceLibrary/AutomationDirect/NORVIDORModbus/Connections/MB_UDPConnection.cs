@@ -36,7 +36,7 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.NORVIDORModbus.Connecti
             {
                 // Binds the client to the device on port 502, the standard Modbus port; a bad
                 // address throws here and is turned into a false return.
-                UdpClient uDP = new UdpClient(DeviceIP.ToString(), 502);
+                UdpClient uDP = new UdpClient(DeviceIP.ToString(), MB_TCPConnection.MODBUSPORT);
                 ClientPortal = uDP;
             }
             catch (Exception e)
