@@ -30,7 +30,7 @@ namespace roaster_core.InterfaceLibrary.Beijer
         {
             // A single ping with a one-second timeout is done first, so an unreachable panel fails
             // fast before the FTP timeouts.
-            if (!IpTools.PingHost(DeviceIP, 1000, 1)) { return false; }
+            if (!IpTools.PingHost(DeviceIP, IpTools.PINGTIMOUT, 1)) { return false; }
             if (!FTPConn.Connect(false)) return false;
 
             return true;
@@ -91,7 +91,7 @@ namespace roaster_core.InterfaceLibrary.Beijer
         }
         public override bool Connect()
         {
-            if (!IpTools.PingHost(DeviceIP, 1000, 1)) { return false; }
+            if (!IpTools.PingHost(DeviceIP, IpTools.PINGTIMOUT, 1)) { return false; }
             // Register link first, then FTP. If FTP fails, the register link is left connected.
             if (!_beijer503.Connect()) return false;
             if (!FTPConn.Connect(false)) return false;
@@ -246,7 +246,7 @@ namespace roaster_core.InterfaceLibrary.Beijer
 
         public override bool Connect()
         {
-            if (!IpTools.PingHost(DeviceIP, 1000, 1)) { return false; }
+            if (!IpTools.PingHost(DeviceIP, IpTools.PINGTIMOUT, 1)) { return false; }
             if (!_beijer503.Connect()) return false;
             if (!FTPConn.Connect(false)) return false;
             _beijer503.Info.Refresh();

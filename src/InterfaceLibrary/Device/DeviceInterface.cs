@@ -133,7 +133,7 @@ namespace roaster_core.InterfaceLibrary.Device
 				{
 					// The device must answer a ping before any protocol probe is tried; silent
 					// hosts become DeviceUnknown with the address kept.
-					if (IpTools.PingHost(outIP, 1000, 1))
+					if (IpTools.PingHost(outIP, IpTools.PINGTIMOUT, 1))
 					{
 						DeviceTypes beijerType = BEIJERDevice.DetermineBeijerType(outIP);
 						if (beijerType == DeviceTypes.UNKNOWN)

@@ -57,7 +57,7 @@ namespace roaster_core.InterfaceLibrary.Device
 
 		public override bool Connect()
 		{
-			return IpTools.PingHost(DeviceIP, 1000, 1);
+			return IpTools.PingHost(DeviceIP, IpTools.PINGTIMOUT, 1);
 		}
 
 		public override void Disconnect()
@@ -70,7 +70,7 @@ namespace roaster_core.InterfaceLibrary.Device
 			get
 			{
 				// Every read sends a live ping of up to one second.
-				return IpTools.PingHost(DeviceIP, 1000, 1);
+				return IpTools.PingHost(DeviceIP, IpTools.PINGTIMOUT, 1);
 			}
 		}
 

@@ -89,7 +89,7 @@ namespace roaster_core.InterfaceLibrary.NORVIDORConnections
         /// Tries three sources in turn: the cached scan map and local interfaces, the same after a
         /// ping to fill the ARP cache, then SendARP on Windows. Returns null if none finds a MAC.
         /// </summary>
-        public static PhysicalAddress GetMacFromIP(IPAddress ipAddress, int timeout = 1000)
+        public static PhysicalAddress GetMacFromIP(IPAddress ipAddress, int timeout = PINGTIMOUT)
         {
             if (ipAddress == null)
                 throw new ArgumentNullException("ipAddress", "IP address cannot be null");
@@ -491,7 +491,7 @@ namespace roaster_core.InterfaceLibrary.NORVIDORConnections
         /// Argument, invalid-operation and not-supported errors stop at once, while other failures
         /// move on to the next attempt after 100 ms.
         /// </summary>
-        public static bool PingHost(IPAddress host, int timeout = 1000, int retryCount = 1)
+        public static bool PingHost(IPAddress host, int timeout = PINGTIMOUT, int retryCount = 1)
         {
             if (host == null)
             {
