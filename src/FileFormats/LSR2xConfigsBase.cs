@@ -104,7 +104,6 @@ namespace roaster_core.FileFormats
                 // up in a subfolder that must already exist.
                 var endLocaL = System.IO.Path.Combine(FolderLocation.FullName, CFGFileName);
 
-                var file = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream(qualFileToSearch);
                 var RdProf = GetEmbeddedFile(qualFileToSearch);
                 var data = RdProf.ReadToEnd();
                 RdProf.Close();

@@ -287,7 +287,7 @@ namespace roaster_core.FileFormats
             {
                 // Searches for a root between 0.25 and 4.0 minutes to within 0.01; on failure
                 // result stays at whatever value the search left, and the success flag is ignored.
-                var retVal = RobustNewtonRaphson.TryFindRoot(b, d, 0.25, 4.0, 0.01, 100, 20, out result);
+                RobustNewtonRaphson.TryFindRoot(b, d, 0.25, 4.0, 0.01, 100, 20, out result);
             }
             catch (Exception Ex)
             {

@@ -59,8 +59,7 @@ namespace roaster_core.InterfaceLibrary.LSRConnections
 			try
 			{
 				IPEndPoint anyIP = new IPEndPoint(IPAddress.Any, 0);
-				Byte[] receiveBytes = client.Receive(ref anyIP);
-				string returnData = Encoding.UTF8.GetString(receiveBytes);
+				client.Receive(ref anyIP);
 				return true;
 			}
 			catch (SocketException sx)

@@ -422,8 +422,7 @@ namespace roaster_core.InterfaceLibrary.NORVIDORConnections
             try
             {
                 IPEndPoint remoteEndPoint = new IPEndPoint(IPAddress.Any, 0);
-                byte[] response = udpClient.Receive(ref remoteEndPoint);
-                Encoding.UTF8.GetString(response);
+                udpClient.Receive(ref remoteEndPoint);
                 return true;
             }
             catch (SocketException ex)

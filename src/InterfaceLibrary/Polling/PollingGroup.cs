@@ -250,8 +250,6 @@ namespace roaster_core.InterfaceLibrary.Polling
         /// <param name="stateInfo"></param>
         private void PulseTick(object stateInfo)
         {
-            ushort tmp = _pongCounter;
-            ushort oldCounter = _pingCounter;
             // Timer ticks carry no timestamp, so a pass woken here stamps with the time PollGroup
             // starts, unless a timestamp is still pending from a strobe.
             lock (pulseOne)
@@ -364,7 +362,6 @@ namespace roaster_core.InterfaceLibrary.Polling
         {
             bool hadALocalStrobe = false;
 
-            Stopwatch sw = new Stopwatch();
             // The flag is read without a lock; a stop takes effect after the current wait or pass
             // ends.
             while (_keepGroupPolling)
@@ -392,8 +389,6 @@ namespace roaster_core.InterfaceLibrary.Polling
                         LLog.AppLog.Error("Group Timeout - Not Pulsed");
 
 
-                    sw.Reset();
-                    sw.Start();
 
                     // A timed-out wait polls nothing and leaves the last OK status in place.
                     if (hadALocalStrobe)
@@ -403,7 +398,6 @@ namespace roaster_core.InterfaceLibrary.Polling
                         pulseOne.Timestamp = null;
                     }
 
-                    sw.Stop();
                 }
                    
 

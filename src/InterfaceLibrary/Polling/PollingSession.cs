@@ -188,7 +188,7 @@ namespace roaster_core.InterfaceLibrary.Polling
                 lock (pulseOne)
                 {
                     // The fixed 4500 ms is three times the 1500 ms default tick period.
-                    bool hadALocalStrobe = Monitor.Wait(pulseOne, (int)(4500));
+                    bool hadALocalStrobe = Monitor.Wait(pulseOne, 4500);
 
 
                     if (hadALocalStrobe)

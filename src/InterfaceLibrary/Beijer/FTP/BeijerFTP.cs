@@ -396,21 +396,20 @@ namespace roaster_core.InterfaceLibrary.Beijer.FTP
                                 case iXFTP2Dot1:
                                 case T100FTP:
                                     {
-                                        Recipe2XBase RecipeRef = (Recipe2XBase)PotentialFile;
                                         // Only recipe types 1, 2 and 3 are uploaded on the older
                                         // layouts; any other type is silently skipped.
-                                        switch (RecipeRef.Recipe.RecipeType)
+                                        switch (PotentialFile.Recipe.RecipeType)
                                         {
                                             case 1: // baseline
                                                 // The upload runs before && success, so a failure
                                                 // earlier on does not stop the remaining files.
-                                                success = UploadBaseline(RecipeRef.FileHandle) && success;
+                                                success = UploadBaseline(PotentialFile.FileHandle) && success;
                                                 break;
                                             case 2: // burner
-                                                success = UploadBurner(RecipeRef.FileHandle) && success;
+                                                success = UploadBurner(PotentialFile.FileHandle) && success;
                                                 break;
                                             case 3: // profile
-                                                success = UploadProfile(RecipeRef.FileHandle) && success;
+                                                success = UploadProfile(PotentialFile.FileHandle) && success;
                                                 break;
                                         } // end switch
                                         break;
@@ -418,8 +417,7 @@ namespace roaster_core.InterfaceLibrary.Beijer.FTP
 
                                 case iXFTP2Dot4:
                                     {
-                                        Recipe2XBase RecipeRef = (Recipe2XBase)PotentialFile;
-                                        success = UploadRecipes2_4(RecipeRef.FileHandle) && success; // we really shouldn't care of the recipe type.
+                                        success = UploadRecipes2_4(PotentialFile.FileHandle) && success; // we really shouldn't care of the recipe type.
                                         break;
                                     }//end 2.4 case
 

@@ -122,14 +122,11 @@ namespace roaster_core.InterfaceLibrary.Beijer.Tags
         {
             _lsrConn = new MB_TCPConnection(ip, MB_TCPConnection.BEIJERMODBUSPORT, 2);
             List<TagElement> newTags = new List<TagElement>();
-            var s = new Stopwatch();
-            s.Start();                                       
             // Info must be connected before _tagStore is built, because its tags are copied into
             // that store on the next lines.
             newTags.AddRange(Info.SetConnection(this.MBIpInterface)); 
             _tagStore = new MB_Store(this.MBIpInterface);
             newTags.ForEach(x => _tagStore.AddElement(x));
-            s.Stop();
            
         }
 

@@ -162,7 +162,6 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.LSRModbus.MB_Types
 			if (_metaUShortTags.Length > 0)
 			{
 				ushort[] outArray = new ushort[_metaUShortTags.Length];
-				byte[] outStringBytes = new byte[outArray.Length * 2];
 				int i = 0;
 				foreach (MB_Tag<ushort> u16 in _metaUShortTags)
 				{

@@ -165,7 +165,7 @@ public class MB_TCPConnection : MB_Connection, ILSR_IP, IDisposable
     {
         try
         {
-            ((IDisposable)MBClient)?.Dispose();
+            MBClient?.Dispose();
             // Cleared so the next Connect builds a master on the new socket.
             MBClient = null;
             if(Client != null)
@@ -207,7 +207,7 @@ public class MB_TCPConnection : MB_Connection, ILSR_IP, IDisposable
         {
             if(disposing)
             {
-                ((IDisposable)MBClient)?.Dispose();
+                MBClient?.Dispose();
                 if(Client != null)
                 {
                     Client.Dispose();    // this calls close as well
