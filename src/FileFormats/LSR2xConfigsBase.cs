@@ -102,16 +102,16 @@ namespace roaster_core.FileFormats
             {
                 // The file is written straight into the folder, so a name holding path parts ends
                 // up in a subfolder that must already exist.
-                var endLocaL = System.IO.Path.Combine(FolderLocation.FullName, CFGFileName);
+                var targetPath = System.IO.Path.Combine(FolderLocation.FullName, CFGFileName);
 
-                var RdProf = GetEmbeddedFile(qualFileToSearch);
-                var data = RdProf.ReadToEnd();
-                RdProf.Close();
+                var reader = GetEmbeddedFile(qualFileToSearch);
+                var data = reader.ReadToEnd();
+                reader.Close();
 
                 // StreamWriter overwrites any existing file of that name and writes UTF-8.
-                StreamWriter WrProf = new StreamWriter(endLocaL);
-                WrProf.Write(data);
-                WrProf.Close();
+                StreamWriter writer = new StreamWriter(targetPath);
+                writer.Write(data);
+                writer.Close();
                 return true;
             }
 

@@ -255,23 +255,22 @@ namespace roaster_core.FileFormats
         {
             // Throws on an empty processed curve, and divides by zero if TapTime equals the first
             // or last time.
-            double numfirst = _rorOutputTimeCurve.First();
-            double fqin = TapTime;
-            double fqfin = fqin + ShiftInMinutes;
-            double fqlast = _rorOutputTimeCurve.Last();
+            double firstTime = _rorOutputTimeCurve.First();
+            double shiftedTapTime = TapTime + ShiftInMinutes;
+            double lastTime = _rorOutputTimeCurve.Last();
 
-            double scalar1 = (double)(numfirst - fqfin) / (numfirst - fqin);
-            double scalar2 = (double)(fqlast - fqfin) / (fqlast - fqin);
+            double scalar1 = (firstTime - shiftedTapTime) / (firstTime - TapTime);
+            double scalar2 = (lastTime - shiftedTapTime) / (lastTime - TapTime);
 
             for (int i = 0; i < _rorOutputTimeCurve.Count; i++)
             {
                 if (_rorOutputTimeCurve[i] < TapTime)
                 {
-                    _rorOutputTimeCurve[i] = ((1 - scalar1) * numfirst) + (_rorOutputTimeCurve[i] * scalar1);
+                    _rorOutputTimeCurve[i] = ((1 - scalar1) * firstTime) + (_rorOutputTimeCurve[i] * scalar1);
                 }
                 else
                 {
-                    _rorOutputTimeCurve[i] = ((1 - scalar2) * fqlast) + (_rorOutputTimeCurve[i] * scalar2);
+                    _rorOutputTimeCurve[i] = ((1 - scalar2) * lastTime) + (_rorOutputTimeCurve[i] * scalar2);
                 }
             }
         }

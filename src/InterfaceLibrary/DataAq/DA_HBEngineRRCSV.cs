@@ -81,7 +81,7 @@ namespace roaster_core.InterfaceLibrary.DataAq
 
 		private void APIControlGroup_GroupPollingFinished()
 		{
-			CheckRoasterDataCommon2Exhist();
+			EnsureRoasterData();
 			PackData(APIControlTags, _roasterData);
 
 			// The control groups run as a chain: this 6000 ms group strobes the 300s group when it
@@ -92,7 +92,7 @@ namespace roaster_core.InterfaceLibrary.DataAq
 
 		private void APIControlGroup_300s_GroupPollingFinished()
 		{
-			CheckRoasterDataCommon2Exhist();
+			EnsureRoasterData();
 			PackData(APIControlTags_300s, _roasterData);
 
 			// Last link of the control chain; the 800s group has no timer of its own and only
@@ -102,25 +102,25 @@ namespace roaster_core.InterfaceLibrary.DataAq
 
 		private void APIControlGroup_800s_GroupPollingFinished()
 		{
-			CheckRoasterDataCommon2Exhist();
+			EnsureRoasterData();
 			PackData(APIControlTags_800s, _roasterData);
 		}
 
 		private void ConfigsGroup_GroupPollingFinished()
 		{
-			CheckRoasterDataCommon2Exhist();
+			EnsureRoasterData();
 			PackData(ConfigTags, _roasterData);
 		}
 
 		private void FaultsGroup_GroupPollingFinished()
 		{
-			CheckRoasterDataCommon2Exhist();
+			EnsureRoasterData();
 			PackData(FaultTags, _roasterData);
 		}
 
 		private void WarningsGroup_GroupPollingFinished()
 		{
-			CheckRoasterDataCommon2Exhist();
+			EnsureRoasterData();
 			PackData(WarningsTags, _roasterData);
 		}
 
@@ -129,7 +129,7 @@ namespace roaster_core.InterfaceLibrary.DataAq
 		{
 			// Any handler can run first, so each one makes sure a record exists before packing
 			// into it.
-			CheckRoasterDataCommon2Exhist();
+			EnsureRoasterData();
 			//Synch deepcopy objects.
 			this._previousData = this._roasterData;
 			// The previous record is kept as is and a deep copy becomes the live one, so the
@@ -157,7 +157,7 @@ namespace roaster_core.InterfaceLibrary.DataAq
 			DataReady?.Invoke(_roasterData);
 		}
 
-		private void CheckRoasterDataCommon2Exhist()
+		private void EnsureRoasterData()
 		{
 			if (this._roasterData == null)
 				this._roasterData = new RRModbusCSV();

@@ -278,12 +278,12 @@ namespace roaster_core.InterfaceLibrary.Device
 		{
 			if (x is HBRoaster)
 			{
-				var xhb = x as HBRoaster;
+				var xBeijer = x as HBRoaster;
 				if (y is HBRoaster)
 				{
-					var yhb = y as HBRoaster;
+					var yBeijer = y as HBRoaster;
 					// Two roasters are ordered by their MBIpInterface address.
-					return (IPCompare(xhb.MBIpInterface.DeviceIP, yhb.MBIpInterface.DeviceIP));
+					return (IPCompare(xBeijer.MBIpInterface.DeviceIP, yBeijer.MBIpInterface.DeviceIP));
 				}
 			}
 			if (x is HBRoaster)
@@ -292,11 +292,11 @@ namespace roaster_core.InterfaceLibrary.Device
 				return 1;
 			if (x is BEIJERDevice)
 			{
-				var xhb = x as BEIJERDevice;
+				var xBeijer = x as BEIJERDevice;
 				if (y is BEIJERDevice)
 				{
-					var yhb = y as BEIJERDevice;
-					return (IPCompare(xhb.FTPConn.DeviceIP, yhb.FTPConn.DeviceIP));
+					var yBeijer = y as BEIJERDevice;
+					return (IPCompare(xBeijer.FTPConn.DeviceIP, yBeijer.FTPConn.DeviceIP));
 				}
 			}
 			if (x is BEIJERDevice)
@@ -306,11 +306,11 @@ namespace roaster_core.InterfaceLibrary.Device
 			//shouldn't happen but ok
 			if (x is HBRoaster)
 			{
-				var xhb = x as HBRoaster;
+				var xBeijer = x as HBRoaster;
 				if (y is HBRoaster)
 				{
-					var yhb = y as HBRoaster;
-					return (IPCompare(xhb.MBIpInterface.DeviceIP, yhb.MBIpInterface.DeviceIP));
+					var yBeijer = y as HBRoaster;
+					return (IPCompare(xBeijer.MBIpInterface.DeviceIP, yBeijer.MBIpInterface.DeviceIP));
 				}
 			}
 			if (x.Connection is ILSR_IP && y.Connection is ILSR_IP)

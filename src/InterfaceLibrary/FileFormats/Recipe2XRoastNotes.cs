@@ -175,8 +175,8 @@ namespace roaster_core.FileFormats
 
             // Must match the UTF-16 little-endian encoding used by ToJSONHexString, or the JSON
             // comes back as garbage.
-            var x = new UnicodeEncoding();
-            var jsonString = x.GetString(bytes.ToArray());
+            var encoding = new UnicodeEncoding();
+            var jsonString = encoding.GetString(bytes.ToArray());
 
             Recipe2XRoastNotes jsonresult = null;
             if (!string.IsNullOrEmpty(jsonString))
@@ -587,7 +587,7 @@ namespace roaster_core.FileFormats
             if (Approximated)
             {
                 var ptsData = AnchorPoints2Array();
-                var LastIndex = ptsData.Item1[ptsData.Item2.Length - 1];
+                var lastTime = ptsData.Item1[ptsData.Item2.Length - 1];
                 if (ptsData.Item1.Length > 4 && ptsData.Item1.Length > 4)
                 {
                     // Only runs in anchor mode. Otherwise _anchorPSpline and _anchorCurve keep
@@ -598,9 +598,9 @@ namespace roaster_core.FileFormats
                     // The curve is sampled every 0.05, and the loop stops short of the last time.
                     // That exact end point is appended after it, so the curve always ends on the
                     // last anchor.
-                    for (double x = 0; x < LastIndex; x += SPLINE_RESOLUTION)
+                    for (double x = 0; x < lastTime; x += SPLINE_RESOLUTION)
                         _anchorCurve.Add(new ValueAtTimePoint(x, _anchorPSpline.Interpolate(x)));
-                    _anchorCurve.Add(new ValueAtTimePoint(LastIndex, _anchorPSpline.Interpolate(LastIndex)));
+                    _anchorCurve.Add(new ValueAtTimePoint(lastTime, _anchorPSpline.Interpolate(lastTime)));
                 }
             }
         }
@@ -705,11 +705,11 @@ namespace roaster_core.FileFormats
         /// </summary>
         public void GenerateSpline(double degerrorband)
         {
-            var LastIndex = RoastEnd.Fiducial.Time;
+            var roastEndTime = RoastEnd.Fiducial.Time;
             double minX = 0;
             // The first candidate anchor sits halfway to the end of roast. With the end at 12, it
             // is tried at 6.
-            double maxX = (LastIndex - minX) / 2;
+            double maxX = (roastEndTime - minX) / 2;
 
             MarkerPoints = new List<ValueAtTimePoint>();
             // Add the beginning and the end and initial guess in
@@ -766,15 +766,15 @@ namespace roaster_core.FileFormats
                     else
                     {
                         minX += APPROXIMATE_RESOLUTION;
-                        maxX = (LastIndex - minX) / 2 + minX;
+                        maxX = (roastEndTime - minX) / 2 + minX;
                     }
                 }
-                else if (LastIndex - minX > APPROXIMATE_RESOLUTION)
+                else if (roastEndTime - minX > APPROXIMATE_RESOLUTION)
                 {
                     // On a good fit the accepted anchor becomes the new start, and the next guess
                     // is halfway to the end: from 6 with the end at 12, the next try is 9.
                     minX = maxX;
-                    maxX = (LastIndex - minX) / 2 + minX;
+                    maxX = (roastEndTime - minX) / 2 + minX;
                 }
                 else
                 {
@@ -787,7 +787,7 @@ namespace roaster_core.FileFormats
             _anchorCurve = new List<ValueAtTimePoint>();
             // This curve is sampled at 0.3 and may stop short of the end time, unlike
             // UpdateAnchorCurve's 0.05 grid with its appended end point.
-            for (double x = 0; x <= LastIndex; x += APPROXIMATE_RESOLUTION)
+            for (double x = 0; x <= roastEndTime; x += APPROXIMATE_RESOLUTION)
                 _anchorCurve.Add(new ValueAtTimePoint(x, _anchorPSpline.Interpolate(x)));
         }
 

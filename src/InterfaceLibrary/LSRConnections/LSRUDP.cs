@@ -34,7 +34,7 @@ namespace roaster_core.InterfaceLibrary.LSRConnections
 		#endregion
 
 		#region Object Data and Properties
-		protected UdpClient _TCPclientInterface;
+		protected UdpClient _udpClient;
 
 		protected IPAddress _ipAddress;
 		protected bool _lastPing;
@@ -324,25 +324,25 @@ namespace roaster_core.InterfaceLibrary.LSRConnections
 		/// <returns></returns>
 		public static bool InternetIsConnected()
 		{
-			string _corp_HQServer = IpTools.InternetCheckHosts[0];
-			string _corp_HQServer2 = IpTools.InternetCheckHosts[1];
-			string _corp_HQServer3 = IpTools.InternetCheckHosts[2];
+			string checkHost1 = IpTools.InternetCheckHosts[0];
+			string checkHost2 = IpTools.InternetCheckHosts[1];
+			string checkHost3 = IpTools.InternetCheckHosts[2];
 			bool returnvalue = false;
 			try
 			{
 				// The three public resolvers are tried in turn and the first reply wins, so at
 				// most three one-second pings are sent.
-				if (PingHost(_corp_HQServer))
+				if (PingHost(checkHost1))
 				{
 					returnvalue = true;
 					return returnvalue;
 				}
-				if (PingHost(_corp_HQServer2))
+				if (PingHost(checkHost2))
 				{
 					returnvalue = true;
 					return returnvalue;
 				}
-				if (PingHost(_corp_HQServer3))
+				if (PingHost(checkHost3))
 				{
 					returnvalue = true;
 					return returnvalue;
@@ -578,11 +578,11 @@ namespace roaster_core.InterfaceLibrary.LSRConnections
 		{
 			get
 			{
-				return _TCPclientInterface;
+				return _udpClient;
 			}
 			set
 			{
-				_TCPclientInterface = value;
+				_udpClient = value;
 			}
 		}
 

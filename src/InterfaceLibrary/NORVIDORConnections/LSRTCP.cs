@@ -62,10 +62,10 @@ namespace roaster_core.InterfaceLibrary.NORVIDORConnections
                 if (Client == null)
                     Client = CreateTCPClient();
 
-                IPEndPoint localEndPoint = new IPEndPoint(DeviceIP, Port);
+                IPEndPoint deviceEndPoint = new IPEndPoint(DeviceIP, Port);
                 // Blocking connect with the socket's default timeout; failures are logged, not
                 // thrown, and the result is read from IsConnected.
-                this.Client.Connect(localEndPoint);
+                this.Client.Connect(deviceEndPoint);
                 ConnectionChanged?.Invoke(IsConnected);
             }
             catch (Exception ex)

@@ -8,7 +8,7 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.Tag
     /// </summary>
     public class Sample<T>
     {
-        private readonly DateTime _dateNow;
+        private readonly DateTime _timeStamp;
         private T _value;
         public bool Recorded { get; set; }
 
@@ -28,7 +28,7 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.Tag
         {
             Recorded = false;
             // Stamped in UTC when no common date is given.
-            _dateNow = DateTime.UtcNow;
+            _timeStamp = DateTime.UtcNow;
             _value = Value;
         }
 
@@ -39,7 +39,7 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.Tag
             return _value.ToString();
         }
 
-        public DateTime TimeStamp { get => _dateNow; }
+        public DateTime TimeStamp { get => _timeStamp; }
 
         /// <summary>
         /// Lets several samples share one timestamp, stored as given without converting to UTC.
@@ -47,7 +47,7 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.Tag
         public Sample(T Value, DateTime CommonDate)
         {
             Recorded = false;
-            _dateNow = CommonDate;
+            _timeStamp = CommonDate;
             _value = Value;
         }
     }

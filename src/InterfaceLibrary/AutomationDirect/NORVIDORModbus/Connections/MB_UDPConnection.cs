@@ -11,7 +11,7 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.NORVIDORModbus.Connecti
 {
     public class MB_UDPConnection : MB_Connection
     {
-        protected UdpClient _TCPclientInterface;
+        protected UdpClient _udpClient;
         #region Constructor
         /// <summary>
         /// Constructor
@@ -91,7 +91,7 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.NORVIDORModbus.Connecti
         #region Propert_Fields
         public IPAddress DeviceIP { get; set; }
         public override event ConnectionBase.ConnectionEvent ConnectionChanged;
-        public UdpClient ClientPortal { get => _TCPclientInterface; set => _TCPclientInterface = value; }
+        public UdpClient ClientPortal { get => _udpClient; set => _udpClient = value; }
         
         #endregion
 
