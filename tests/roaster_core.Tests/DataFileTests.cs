@@ -16,7 +16,7 @@ namespace roaster_core.Tests
     /// </summary>
     public class DataFileTests : IDisposable
     {
-        private readonly DirectoryInfo _dir = Directory.CreateTempSubdirectory("i6_");
+        private readonly DirectoryInfo _dir = Directory.CreateTempSubdirectory("datafiles_");
 
         public void Dispose()
         {

@@ -83,7 +83,7 @@ namespace roaster_core.Tests
         [Fact]
         public void SerialLinkHoldsThePortItsModbusClientOpens()
         {
-            string near = Path.Combine(Path.GetTempPath(), "i8-serial-near"), far = near.Replace("near", "far");
+            string near = Path.Combine(Path.GetTempPath(), "serial-near"), far = near.Replace("near", "far");
             using StandIn pty = StandIn.PtyPair(near, far);
             MB_RTUClient client = new MB_RTUClient(near, 1);
             NORVIDORSerial serial = client.NORVIDORConn;
