@@ -33,9 +33,9 @@ namespace roaster_core.Tests
         [Fact]
         public void RtuClientReadsAndWritesOverSerialPort()
         {
-            using StandIn pty = StandIn.PtyPair("/tmp/i3_ttyA", "/tmp/i3_ttyB");
-            using StandIn controller = StandIn.Device("rtu /tmp/i3_ttyB");
-            MB_RTUClient client = new MB_RTUClient("/tmp/i3_ttyA");
+            using StandIn pty = StandIn.PtyPair("/tmp/rtu-ttyA", "/tmp/rtu-ttyB");
+            using StandIn controller = StandIn.Device("rtu /tmp/rtu-ttyB");
+            MB_RTUClient client = new MB_RTUClient("/tmp/rtu-ttyA");
             Assert.True(client.Connect());
             Assert.Equal(new ushort[] { 725 }, client.ReadInputRegisters(0, 1));
             client.WriteHoldingRegister(5, 42);
@@ -47,8 +47,8 @@ namespace roaster_core.Tests
         [Fact]
         public void RtuClientOpensTheSerialPortItIsGiven()
         {
-            using StandIn pty = StandIn.PtyPair("/tmp/i3_ttyA", "/tmp/i3_ttyB");
-            SerialPort port = new SerialPort("/tmp/i3_ttyA", 19200);
+            using StandIn pty = StandIn.PtyPair("/tmp/rtu-ttyA", "/tmp/rtu-ttyB");
+            SerialPort port = new SerialPort("/tmp/rtu-ttyA", 19200);
             MB_RTUClient client = new MB_RTUClient("COM9", 0, port);
             Assert.Same(port, client.COM_Port);
             Assert.True(client.Connect());
