@@ -102,17 +102,16 @@ namespace roaster_core.FileFormats
             {
                 // The file is written straight into the folder, so a name holding path parts ends
                 // up in a subfolder that must already exist.
-                var endLocaL = System.IO.Path.Combine(FolderLocation.FullName, CFGFileName);
+                var targetPath = System.IO.Path.Combine(FolderLocation.FullName, CFGFileName);
 
-                var file = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream(qualFileToSearch);
-                var RdProf = GetEmbeddedFile(qualFileToSearch);
-                var data = RdProf.ReadToEnd();
-                RdProf.Close();
+                var reader = GetEmbeddedFile(qualFileToSearch);
+                var data = reader.ReadToEnd();
+                reader.Close();
 
                 // StreamWriter overwrites any existing file of that name and writes UTF-8.
-                StreamWriter WrProf = new StreamWriter(endLocaL);
-                WrProf.Write(data);
-                WrProf.Close();
+                StreamWriter writer = new StreamWriter(targetPath);
+                writer.Write(data);
+                writer.Close();
                 return true;
             }
 
@@ -129,22 +128,29 @@ namespace roaster_core.FileFormats
             // The order matters: every config text holding "LSRRoasterConfig2_4" or
             // "LSRRoasterConfig2_1" also holds "LSRRoasterConfig", so the more specific names must
             // be tested first.
-            if (configTextFile.Contains("LSRRoasterConfig2_4"))
+            try
             {
-                configClass = JsonConvert.DeserializeObject<LSRRoasterConfig2_4>(configTextFile);
-                return (configClass != null);
+                if (configTextFile.Contains("LSRRoasterConfig2_4"))
+                {
+                    configClass = JsonConvert.DeserializeObject<LSRRoasterConfig2_4>(configTextFile);
+                    return (configClass != null);
+                }
+                else if (configTextFile.Contains("LSRRoasterConfig2_1"))
+                {
+                    configClass = JsonConvert.DeserializeObject<LSRRoasterConfig2_1>(configTextFile);
+                    return (configClass != null);
+                }
+                else if (configTextFile.Contains("LSRRoasterConfig"))
+                {
+                    // Any text naming "LSRRoasterConfig" with no known suffix is read as a 2.0x
+                    // config.
+                    configClass = JsonConvert.DeserializeObject<LSRRoasterConfig2_0x>(configTextFile);
+                    return (configClass != null);
+                }
             }
-            else if (configTextFile.Contains("LSRRoasterConfig2_1"))
+            catch (JsonException)
             {
-                configClass = JsonConvert.DeserializeObject<LSRRoasterConfig2_1>(configTextFile);
-                return (configClass != null);
-            }
-            else if (configTextFile.Contains("LSRRoasterConfig"))
-            {
-                // Any text naming "LSRRoasterConfig" with no known suffix is read as a 2.0x
-                // config.
-                configClass = JsonConvert.DeserializeObject<LSRRoasterConfig2_0x>(configTextFile);
-                return (configClass != null);
+                // Malformed text is not a config.
             }
 
             configClass = null;

@@ -33,9 +33,9 @@ namespace roaster_core.Tests
         [Fact]
         public void RtuClientReadsAndWritesOverSerialPort()
         {
-            using StandIn pty = StandIn.PtyPair("/tmp/i3_ttyA", "/tmp/i3_ttyB");
-            using StandIn controller = StandIn.Device("rtu /tmp/i3_ttyB");
-            MB_RTUClient client = new MB_RTUClient("/tmp/i3_ttyA");
+            using StandIn pty = StandIn.PtyPair("/tmp/rtu-ttyA", "/tmp/rtu-ttyB");
+            using StandIn controller = StandIn.Device("rtu /tmp/rtu-ttyB");
+            MB_RTUClient client = new MB_RTUClient("/tmp/rtu-ttyA");
             Assert.True(client.Connect());
             Assert.Equal(new ushort[] { 725 }, client.ReadInputRegisters(0, 1));
             client.WriteHoldingRegister(5, 42);
@@ -47,8 +47,8 @@ namespace roaster_core.Tests
         [Fact]
         public void RtuClientOpensTheSerialPortItIsGiven()
         {
-            using StandIn pty = StandIn.PtyPair("/tmp/i3_ttyA", "/tmp/i3_ttyB");
-            SerialPort port = new SerialPort("/tmp/i3_ttyA", 19200);
+            using StandIn pty = StandIn.PtyPair("/tmp/rtu-ttyA", "/tmp/rtu-ttyB");
+            SerialPort port = new SerialPort("/tmp/rtu-ttyA", 19200);
             MB_RTUClient client = new MB_RTUClient("COM9", 0, port);
             Assert.Same(port, client.COM_Port);
             Assert.True(client.Connect());
@@ -97,6 +97,7 @@ namespace roaster_core.Tests
             Assert.Equal(0xffff, MB_Connection.MBAddress("50001"));
             Assert.Equal(0xffff, MB_Connection.MBAddress("4000X"));
             Assert.Equal("MIR7", MB_Connection.NextElementAddress("MIR5", 2));
+            Assert.Equal("40002", MB_Connection.NextElementAddress("40001"));
         }
 
         [Fact]
@@ -236,6 +237,9 @@ namespace roaster_core.Tests
             Assert.Equal(new ushort[] { 725, 0, 10, 16981 }, new[] { bean.Value, next.Value, state.Value, hr.Value });
             Assert.True(input.Value && coil.Value);
             Assert.InRange(store.Timestamp, before, DateTime.UtcNow);
+            // Coils 0 and 2000 are 2001 coils apart, more than one read takes: a block of their own.
+            store.AddElement(new MB_CoilTag("MC2001", "Far"));
+            Assert.Equal(6, store.TagBlocks.Count);
         }
     }
 }

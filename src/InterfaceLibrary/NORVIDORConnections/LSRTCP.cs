@@ -53,17 +53,19 @@ namespace roaster_core.InterfaceLibrary.NORVIDORConnections
 
             try
             {
-                if (disconnectFirst)
+                // A client left over from a dropped connection cannot connect again, so it is
+                // released and replaced below.
+                if (disconnectFirst || Client != null)
                     Disconnect();
                 // Disconnect sets Client to null after closing it, so a closed client must be
                 // replaced before reconnecting.
                 if (Client == null)
                     Client = CreateTCPClient();
 
-                IPEndPoint localEndPoint = new IPEndPoint(DeviceIP, Port);
+                IPEndPoint deviceEndPoint = new IPEndPoint(DeviceIP, Port);
                 // Blocking connect with the socket's default timeout; failures are logged, not
                 // thrown, and the result is read from IsConnected.
-                this.Client.Connect(localEndPoint);
+                this.Client.Connect(deviceEndPoint);
                 ConnectionChanged?.Invoke(IsConnected);
             }
             catch (Exception ex)
@@ -77,13 +79,15 @@ namespace roaster_core.InterfaceLibrary.NORVIDORConnections
         {
             try
             {
-                if (IsConnected)
+                if (Client != null)
                 {
+                    bool wasConnected = IsConnected;
                     Client?.Close();
                     // Dropping the reference after Close makes IsConnected false, so the event
                     // below reports false.
                     Client = null;
-                    ConnectionChanged?.Invoke(IsConnected);
+                    if (wasConnected)
+                        ConnectionChanged?.Invoke(IsConnected);
                 }
             }
             catch (Exception ex)

@@ -120,16 +120,13 @@ namespace roaster_core.InterfaceLibrary.Beijer.Tags
         /// </summary>
         public BeijerTagInterface(IPAddress ip)
         {
-            _lsrConn = new MB_TCPConnection(ip, 503, 2);
+            _lsrConn = new MB_TCPConnection(ip, MB_TCPConnection.BEIJERMODBUSPORT, 2);
             List<TagElement> newTags = new List<TagElement>();
-            var s = new Stopwatch();
-            s.Start();                                       
             // Info must be connected before _tagStore is built, because its tags are copied into
             // that store on the next lines.
             newTags.AddRange(Info.SetConnection(this.MBIpInterface)); 
             _tagStore = new MB_Store(this.MBIpInterface);
             newTags.ForEach(x => _tagStore.AddElement(x));
-            s.Stop();
            
         }
 

@@ -11,7 +11,7 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.NORVIDORModbus.Connecti
 {
     public class MB_UDPConnection : MB_Connection
     {
-        protected UdpClient _TCPclientInterface;
+        protected UdpClient _udpClient;
         #region Constructor
         /// <summary>
         /// Constructor
@@ -36,7 +36,7 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.NORVIDORModbus.Connecti
             {
                 // Binds the client to the device on port 502, the standard Modbus port; a bad
                 // address throws here and is turned into a false return.
-                UdpClient uDP = new UdpClient(DeviceIP.ToString(), 502);
+                UdpClient uDP = new UdpClient(DeviceIP.ToString(), MB_TCPConnection.MODBUSPORT);
                 ClientPortal = uDP;
             }
             catch (Exception e)
@@ -91,7 +91,7 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.NORVIDORModbus.Connecti
         #region Propert_Fields
         public IPAddress DeviceIP { get; set; }
         public override event ConnectionBase.ConnectionEvent ConnectionChanged;
-        public UdpClient ClientPortal { get => _TCPclientInterface; set => _TCPclientInterface = value; }
+        public UdpClient ClientPortal { get => _udpClient; set => _udpClient = value; }
         
         #endregion
 
