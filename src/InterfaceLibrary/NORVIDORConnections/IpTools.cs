@@ -31,7 +31,6 @@ namespace roaster_core.InterfaceLibrary.NORVIDORConnections
         /// </summary>
         private const NetworkInterfaceType PropVirtualInterfaceType = (NetworkInterfaceType)53;
 
-        private static ManualResetEvent TimeoutObject = new ManualResetEvent(false);
 
         [DllImport("Iphlpapi.dll", EntryPoint = "SendARP")]
         internal static extern int SendArp(int destIpAddress, int srcIpAddress, byte[] macAddress, ref int macAddressLength);
@@ -412,7 +411,6 @@ namespace roaster_core.InterfaceLibrary.NORVIDORConnections
         /// </summary>
         public static bool IsUDPServerUp(IPAddress ipaddr, int port, int timeout)
         {
-            TimeoutObject.Reset();
             UdpClient udpClient = new UdpClient();
             udpClient.Client.SendTimeout = timeout;
             udpClient.Client.ReceiveTimeout = timeout;
