@@ -208,7 +208,10 @@ namespace roaster_core.Tests
             Assert.Equal(new ushort[] { 2120, 320 }, setTemps.Value);
             Assert.Equal(72.5, bean.Temperature_F);
             Assert.Equal(212.0, charge.Temperature_F);
-            Assert.Equal(4255, dw.Value);
+            Assert.Equal(4255u, dw.Value);
+            c.WriteHoldingRegisters(61, new ushort[] { 7 });
+            store.Refresh();
+            Assert.Equal(74255u, dw.Value);
             text.Text = "NEXT";
             text.Refresh();
             Assert.Equal("NEXT", text.Text);

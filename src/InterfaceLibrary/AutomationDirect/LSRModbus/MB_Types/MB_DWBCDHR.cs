@@ -8,7 +8,7 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.LSRModbus.MB_Types
 	/// Two-register BCD value. Register 1 holds the high four decimal digits and register 0 the low
 	/// four.
 	/// </summary>
-	public class MB_DWBCDHR : MB_MetaTag<ushort>
+	public class MB_DWBCDHR : MB_MetaTag<uint>
 	{
 		public MB_DWBCDHR()
 			: base(2)

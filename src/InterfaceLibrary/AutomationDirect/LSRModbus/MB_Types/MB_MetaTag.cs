@@ -157,7 +157,7 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.LSRModbus.MB_Types
 		/// Processes the ushort array to uint.
 		/// </summary>
 		/// <returns></returns>
-		protected ushort ProcessUshortArrayToUint()
+		protected uint ProcessUshortArrayToUint()
 		{
 			if (_metaUShortTags.Length > 0)
 			{
@@ -169,11 +169,11 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.LSRModbus.MB_Types
 				}
 
 				// Each register is read as its hex digits, treated as BCD. Example: 0x0012, 0x3456
-				// gives 12*10000+3456 = 123456, which is then cast to ushort.
+				// gives 12*10000+3456 = 123456.
 				string tbuff1 = string.Format("{0:X}", outArray[1]);
 				string tbuff = string.Format("{0:X}", outArray[0]);
 
-				return Convert.ToUInt16(Math.Round((Convert.ToDouble(tbuff1.Trim()) * 10000 + Convert.ToDouble(tbuff.Trim())) / 10, 1) * 10);
+				return Convert.ToUInt32(Math.Round((Convert.ToDouble(tbuff1.Trim()) * 10000 + Convert.ToDouble(tbuff.Trim())) / 10, 1) * 10);
 			}
 			else
 			{ return 0; }
