@@ -243,6 +243,13 @@ namespace roaster_core.Tests
             // Coils 0 and 2000 are 2001 coils apart, more than one read takes: a block of their own.
             store.AddElement(new MB_CoilTag("MC2001", "Far"));
             Assert.Equal(6, store.TagBlocks.Count);
+            // A store given its connection only after its tags polls them through it.
+            MB_Store later = new MB_Store();
+            MB_InputRegisterTag laterBean = new MB_InputRegisterTag("MIR1", "LaterBean");
+            later.AddElement(laterBean);
+            later.SetConnection(c);
+            later.Refresh();
+            Assert.Equal(725, laterBean.Value);
         }
     }
 }

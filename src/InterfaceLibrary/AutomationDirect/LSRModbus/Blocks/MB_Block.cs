@@ -57,6 +57,7 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.LSRModbus.Blocks
         }
 
         public ushort MaxBlockRange { get => _maxBlockRange; set => _maxBlockRange = value; }
+        public MB_Connection Connection { get => _lconn; set => _lconn = value; }
         /// <summary>
         /// On an empty block this gives 1, because both bounds are 0xFFFF.
         /// </summary>

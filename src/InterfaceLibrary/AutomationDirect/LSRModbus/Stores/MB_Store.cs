@@ -145,6 +145,11 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.LSRModbus.Stores
         public override void SetConnection (ConnectionBase mbcon)
         {
             _comms = mbcon;
+            // Blocks made before the connection was set poll through the new one too.
+            _mbsTagInputsBlocks.ForEach(block => block.Connection = MB_Conn);
+            _mbsTagCoilBlocks.ForEach(block => block.Connection = MB_Conn);
+            _mbsTagInRegsBlocks.ForEach(block => block.Connection = MB_Conn);
+            _mbsTagHoldRegBlocks.ForEach(block => block.Connection = MB_Conn);
         }
         /// <summary>
         /// Returns the Store's Common Modbus Connection

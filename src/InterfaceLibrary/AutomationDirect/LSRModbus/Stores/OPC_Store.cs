@@ -42,8 +42,8 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.LSRModbus.Stores
                 // If not then create a new block
                 if (block == null)
                 {
-                    // Blocks share the store's connection object, so SetConnection replaces the
-                    // field but does not change blocks already made.
+                    // Blocks share the store's connection object; SetConnection passes a new one
+                    // on to blocks already made.
                     var nblock = new OPC_TagBlock(this._comms);
                     _opcTagsInBlock.Add(nblock);
                     AddBlockToStore(nblock);
@@ -81,6 +81,7 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.LSRModbus.Stores
         public override void SetConnection(ConnectionBase comms)
         {
             _comms = comms;
+            _opcTagsInBlock.ForEach(x => x.Connection = OPCComms);
         }
     }
 }

@@ -21,6 +21,7 @@ namespace roaster_core.InterfaceLibrary.AutomationDirect.LSRModbus.Stores
 		private Opc.UaFx.OpcReadNode[] _Nodes = null;
 		public Dictionary<string, LSROPCTag> TagByName;
 		public bool Inited { get; set; }
+		public OPC_Connection Connection { get => _comms; set => _comms = value; }
 		private LSROPCTagCollection _allBlockTags = new LSROPCTagCollection();
 		private List<Opc.UaFx.OpcReadNode> _opcReadNodes;
 
