@@ -164,6 +164,8 @@ namespace roaster_core.Tests
             ObservableCollection<int> sorted = new ObservableCollection<int> { 2, 2, 1, 1 };
             roaster_core.Utils.Extensions.Sort(sorted);
             Assert.Equal(new[] { 1, 1, 2, 2 }, sorted);
+            sorted.AddRange(new[] { 3, 4 });
+            Assert.Equal(new[] { 1, 1, 2, 2, 3, 4 }, sorted);
         }
     }
 }

@@ -23,12 +23,11 @@ namespace roaster_core.InterfaceLibrary.Common
         private static readonly double SENTINALTIME_OFFSET = 0.075;
 
         /// <summary>
-        /// Adds every item again to the same collection; the collection changes during its own
-        /// enumeration, which throws InvalidOperationException unless it is empty.
+        /// Adds each of the items to the end of the collection, in order.
         /// </summary>
-        public static void AddRange<T>(this ObservableCollection<T> collection)
+        public static void AddRange<T>(this ObservableCollection<T> collection, IEnumerable<T> items)
         {
-            foreach (var i in collection)
+            foreach (var i in items)
             {
                 collection.Add(i);
             }
