@@ -718,8 +718,9 @@ namespace roaster_core.Managers
             {
                 return;
             }
-            // Unlike RemoveDevice, this neither disconnects the device nor removes it from groups
-            // directly; Refresh prunes the groups afterwards.
+            // Like RemoveDevice, the device is disconnected; it is not removed from groups
+            // directly, as Refresh prunes the groups afterwards.
+            Devices[idx].Disconnect();
             Devices.RemoveAt(idx);
             Refresh();
 

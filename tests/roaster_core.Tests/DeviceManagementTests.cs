@@ -167,6 +167,10 @@ namespace roaster_core.Tests
             manager.AutoGroup();
             Assert.Equal(new[] { "127.0.0.27", "127.0.0.28" }, manager.GetGroup("R2PAIR01").Select(d => ((ILSR_IP)d.Connection).DeviceIP.ToString()));
             Assert.Equal("127.0.0.29", ((ILSR_IP)manager.Ungrouped.Single().Connection).DeviceIP.ToString());
+            DeviceInterface paired = manager.SearchDevices("127.0.0.27");
+            Assert.True(paired.Connect());
+            manager.RemoveDeviceAt(manager.Devices.IndexOf(paired));
+            Assert.False(paired.IsConnected);
         }
 
         [Fact]
