@@ -27,10 +27,7 @@ namespace roaster_core.InterfaceLibrary.Common
         /// </summary>
         public static void AddRange<T>(this ObservableCollection<T> collection, IEnumerable<T> items)
         {
-            foreach (var i in items)
-            {
-                collection.Add(i);
-            }
+            roaster_core.Utils.Extensions.AddRange(collection, items);
         }
 
         /// <summary>
